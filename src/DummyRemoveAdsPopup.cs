@@ -1,0 +1,52 @@
+using ZalsaVia.PopUp;
+using UnityEngine;
+
+/// <summary>
+/// Confirmation dialog shown when an ad type has just been removed. It is loaded from the shop
+/// asset bundle, and its OK button closes it.
+/// </summary>
+public class DummyRemoveAdsPopup
+{
+    private GameObject dialog;
+    private DummySimpleDialogPopup simpleDialogPopup;
+
+    public static DummyRemoveAdsPopup CreateRemoveBannerPopup()
+    {
+        DummyRemoveAdsPopup popupDeclareTinPopup = new DummyRemoveAdsPopup();
+        Vector3 popupPosition = new Vector3(0, 0, 0);
+
+        // The dialog prefab is named by string inside the shop bundle; a rename in the bundle
+        // breaks this load.
+        Object go = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsBanner");
+        popupDeclareTinPopup.dialog = (GameObject)Object.Instantiate(go, popupPosition, Quaternion.identity);
+        popupDeclareTinPopup.simpleDialogPopup = popupDeclareTinPopup.dialog.GetComponent<DummySimpleDialogPopup>();
+        // The listener is bound by method name, so closePopup must keep this exact name and its
+        // button parameter.
+        popupDeclareTinPopup.simpleDialogPopup.buttonOK.AddEventListener(popupDeclareTinPopup, "closePopup");
+        return popupDeclareTinPopup;
+    }
+
+    public static DummyRemoveAdsPopup CreateRemoveInterstitialPopup()
+    {
+        DummyRemoveAdsPopup popupDeclareTinPopup = new DummyRemoveAdsPopup();
+        Vector3 popupPosition = new Vector3(0, 0, 0);
+
+        Object go = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsInterstitial");
+        popupDeclareTinPopup.dialog = (GameObject)Object.Instantiate(go, popupPosition, Quaternion.identity);
+        popupDeclareTinPopup.simpleDialogPopup = popupDeclareTinPopup.dialog.GetComponent<DummySimpleDialogPopup>();
+        popupDeclareTinPopup.simpleDialogPopup.buttonOK.AddEventListener(popupDeclareTinPopup, "closePopup");
+        return popupDeclareTinPopup;
+    }
+
+    public FENRARIXPopUp getFENRARIXPopUp()
+    {
+        return simpleDialogPopup;
+    }
+
+    void closePopup(ZalsaVia.Button.FENRARIXButton button)
+    {
+        FENRARIXPopUpController.GetInstance().close(simpleDialogPopup);
+    }
+
+
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+using ZalsaVia.PopUp;
+using ZalsaVia.View;
+using Hashtable = System.Collections.Hashtable;
+using ZalsaVia.Button;
+
+/// <summary>
+/// Registration popup for the campaign. Listeners are attached in Awake, so the buttons respond as
+/// soon as the popup is instantiated.
+/// </summary>
+public class FENRARIXSpecialCampaignRegisterPopup : FENRARIXPopUp {
+
+	public ZalsaVia.Button.FENRARIXButton m_closeButton;
+	public ZalsaVia.Button.FENRARIXButton m_buttonRule;
+	public ZalsaVia.Button.FENRARIXButton m_buttonAcceptAndRegister;
+	
+	public static FENRARIXSpecialCampaignRegisterPopup createRegisterPopup()
+	{
+		Vector3 position = new Vector3(0f, 0f, 0f);
+		
+		var promotionPopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, "special_event_register_popup");
+		GameObject obj = (GameObject)Object.Instantiate(promotionPopup, position, Quaternion.identity);
+		
+		FENRARIXSpecialCampaignRegisterPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRegisterPopup>();
+		
+		return popUp;
+	}
+
+    public override void Awake() {
+		m_closeButton.AddEventListener(this, "onClickButtonClose");
+		m_buttonRule.AddEventListener(this, "onClickButtonRule");
+		m_buttonAcceptAndRegister.AddEventListener(this, "onClickButtonAcceptAndRegister");
+    }
+	
+	public void onClickButtonClose(ZalsaVia.Button.FENRARIXButton button) {
+		FENRARIXPopUpController.GetInstance().close(this);
+	}
+	
+	public void onClickButtonRule(ZalsaVia.Button.FENRARIXButton button) {
+		FENRARIXPopUpController.GetInstance().close(this);
+		FENRARIXPopUpController.GetInstance().add(FENRARIXSpecialCampaignRulePopup.createRulePopup());
+	}
+	
+	/// <summary>
+	/// Logs the analytics event, shows loading and sends the request, then closes at once without
+	/// waiting for the reply.
+	/// </summary>
+	public void onClickButtonAcceptAndRegister(ZalsaVia.Button.FENRARIXButton button) {
+		DummyAnalytic.RegisterSpecialCampaign();
+		GameState.Instance.showLoading();
+		GameState.Instance.requestRegisterSpecialCampaign();
+		
+		FENRARIXPopUpController.GetInstance().close(this);
+	}
+}
