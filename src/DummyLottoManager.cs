@@ -8,7 +8,7 @@ using ZalsaVia.Patterns;
 /// Persistent singleton: the first instance survives scene loads and later copies destroy
 /// themselves.
 /// </summary>
-public class DummyLottoManager : MonoBehaviour
+public class DummyLottoManager : MonoBehaviour, IDGTSubject
 {
 	private const int OneHour = 3600;
 
