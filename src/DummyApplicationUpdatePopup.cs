@@ -71,6 +71,6 @@ public class DummyApplicationUpdatePopup {
             Application.OpenURL("market://details?id=com.selderio.dummyth");
         }
         // The popup closes on every platform, even when no store page was opened.
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().close(this.simpleDialogPopup);
+        FENRARIXPopUpController.GetInstance().close(this.simpleDialogPopup);
     }
 }

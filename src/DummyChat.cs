@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class DummyChat
 {
+	public const TypeChat CHAT_TYPE_USER = TypeChat.User;
+
 	public DummyChat(int msgType, string from, string message, Color color, int sitIndex)
 	{
 		// Any msgType other than 1, 2 or 3 leaves type at the enum default.

@@ -167,7 +167,7 @@ public class DummyDialogBuySticker : ZalsaVia.PopUp.FENRARIXPopUp{
     /// </summary>
     /// <param name="sender">Close popup.</param>
     private void onClickButtonClose(ZalsaVia.Button.FENRARIXButton sender) {
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().close(this);
+        FENRARIXPopUpController.GetInstance().close(this);
     }
 
     private void onClickBuy(ZalsaVia.Button.FENRARIXButton sender)
@@ -184,6 +184,6 @@ public class DummyDialogBuySticker : ZalsaVia.PopUp.FENRARIXPopUp{
         string message = "เจ้าต้องการซื้อ " + saleItem.itemName + " ราคา " + DummyHelper.getTextMoney(saleItem.price) + " " + saleItem.priceUnitString;
         DummySimplePopUpConfirm popUpConfirm = new DummySimplePopUpConfirm(title, message,
             m_callbackBuyItem, null);
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().add(popUpConfirm.getFENRARIXPopUp());
+        FENRARIXPopUpController.GetInstance().add(popUpConfirm.getFENRARIXPopUp());
     }
 }

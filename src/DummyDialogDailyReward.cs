@@ -90,7 +90,7 @@ public class DummyDialogDailyReward : ZalsaVia.PopUp.FENRARIXPopUp {
         // The cards are disabled so a second tap cannot claim the reward again before the popup
         // closes.
         this.disableAllButton();
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().close(this);
+        FENRARIXPopUpController.GetInstance().close(this);
     }
 
     /// <summary>

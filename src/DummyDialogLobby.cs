@@ -340,7 +340,7 @@ public class DummyDialogLobby : MonoBehaviour {
     private void onClickButtonVideoAds(FENRARIXButton selector)
     {
         FENRARIXVideoAdsController.CheckVideoAdsCondition();
-        DummyAnalytic.ShowPopupVideoAdsCondition();
+        SeldeRioAnalytic.ShowPopupVideoAdsCondition();
     }
 
 	private void onClickButtonLotto(FENRARIXButton selector)

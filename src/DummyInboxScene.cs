@@ -37,7 +37,7 @@ public class DummyInboxScene : MonoBehaviour, IDGTObserver
 
 	public void Start()
 	{
-		DummyAnalytic.ShowInbox();
+		SeldeRioAnalytic.ShowInbox();
 		DummyInboxController.GetInstance().addObserver(this);
 		m_buttonClose.AddEventListener(this, "onClickClose");
 	}
@@ -122,7 +122,7 @@ public class DummyInboxScene : MonoBehaviour, IDGTObserver
 			GameState.GetInstance().dummyUser.currentChip+=inbox.chip;
 		}
 		GameState.GetInstance().dummyAcceptInbox(inbox.id);
-		DummyAnalytic.ReceiveItemFromInbox(inbox.bg_type);
+		SeldeRioAnalytic.ReceiveItemFromInbox(inbox.bg_type.ToString());
 		DummyInboxController inboxMgr = DummyInboxController.GetInstance();
 		// Removing the inbox makes the controller notify observers, which redraws this list.
 		inboxMgr.removeInbox(inbox);
@@ -130,7 +130,7 @@ public class DummyInboxScene : MonoBehaviour, IDGTObserver
 
 	private void onClickClose(FENRARIXButton sender)
 	{
-		DummyAnalytic.CloseInbox();
+		SeldeRioAnalytic.CloseInbox();
 		StartCoroutine(FENRARIXSceneController.Instance.ChangeGameScene("LobbyScene"));
 	}
 

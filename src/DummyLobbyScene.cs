@@ -5,7 +5,6 @@ using fenrarix;
 using fenrarix.dummy;
 using ZalsaVia;
 using ZalsaVia.Button;
-using ZalsaVia.Sound;
 
 /// <summary>
 /// Lobby screen that keeps a map from room ID to room, updated live from room-list messages.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZalsaVia.PopUp;
 using ZalsaVia.Button;
-using ZalsaVia.Common;
 
 public class DummyLottoBelowBetMinPopup
 {

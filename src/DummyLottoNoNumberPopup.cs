@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZalsaVia.Button;
 using ZalsaVia.PopUp;
-using ZalsaVia.RequestManager;
 
 public class DummyLottoNoNumberPopup
 {

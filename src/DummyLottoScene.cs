@@ -156,7 +156,7 @@ public class DummyLottoScene : MonoBehaviour, IDGTObserver {
     /// <param name="sender">Sender.</param>
     void onClickShowRuleButton(ZalsaVia.Button.FENRARIXButton sender) {
         DummyLottoRulePopup _ruleLottoPopUp = new DummyLottoRulePopup();
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().add(_ruleLottoPopUp.getFENRARIXPopUp());
+        FENRARIXPopUpController.GetInstance().add(_ruleLottoPopUp.getFENRARIXPopUp());
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class DummyLottoScene : MonoBehaviour, IDGTObserver {
         GameObject alertDialog = ((GameObject)GameObject.Instantiate(resDialog, screenPosition, Quaternion.identity));
         DummyLottoHistoryPopup dialogPopup = alertDialog.GetComponent<DummyLottoHistoryPopup>();
 
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().add(dialogPopup);
+        FENRARIXPopUpController.GetInstance().add(dialogPopup);
     }
 
     #endregion 

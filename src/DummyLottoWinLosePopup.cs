@@ -117,7 +117,7 @@ public class DummyLottoWinLosePopup : ZalsaVia.PopUp.FENRARIXPopUp
         {
             GameState.Instance.SendClosePopupLose();
         }
-        ZalsaVia.PopUp.FENRARIXPopUpController.GetInstance().close(this);
+        FENRARIXPopUpController.GetInstance().close(this);
     }
     #endregion
 }

@@ -39,7 +39,7 @@ public class DummyNewsPopup : FENRARIXPopUp {
 	}
 	protected override void onShow () {
 		initUI ();
-		DummyAnalytic.ShowNews ();
+		SeldeRioAnalytic.ShowNews ();
 	}
 	
 	/// <summary>
@@ -56,7 +56,7 @@ public class DummyNewsPopup : FENRARIXPopUp {
 	/// Analytics gets a 1-based page number, e.g. index 0 is reported as page 1.
 	/// </summary>
 	private void setNewsWithIndex (int index) {
-		DummyAnalytic.ChangeNewsPage (index + 1);
+		SeldeRioAnalytic.ChangeNewsPage (index + 1);
 		currentIndex = index;
 		// The previous page is destroyed first so only one news instance is ever a child of the
 		// popup.
@@ -116,7 +116,7 @@ public class DummyNewsPopup : FENRARIXPopUp {
 		}
 	}
 	private void closePopup (FENRARIXButton button) {
-		DummyAnalytic.CloseNews ();
+		SeldeRioAnalytic.CloseNews ();
 		FENRARIXPopUpController.GetInstance ().close (this);
 	}
 }

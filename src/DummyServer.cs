@@ -1,5 +1,3 @@
-using fenrarix.dummy.lobby;
-
 /// <summary>
 /// Per-server user counts. Only userCCU is used for the fullness display.
 /// </summary>

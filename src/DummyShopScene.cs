@@ -72,7 +72,7 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
     /// </summary>
     public static void updateGoldWhenBuyed() {
 		if(GoldObject != null) {
-			DummyAnalytic.ShopBuyGoldFinish(GoldObject.itemName);
+			SeldeRioAnalytic.ShopBuyGoldFinish(GoldObject.itemName);
 			DummyItemShop.GetInstance().updateUserBonusGold(GoldObject);
 			GoldObject = null;
         }
@@ -385,7 +385,7 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 				Debug.Log("onClickItemToBuy Gold");
 				DummyGold dummyGold = shopObject as DummyGold;
 				GoldObject = dummyGold;
-				DummyAnalytic.ShopBuyGold(dummyGold.itemName);
+				SeldeRioAnalytic.ShopBuyGold(dummyGold.itemName);
 				// Input is blocked for every object while the store purchase runs. Raycasts are
 				// turned back on elsewhere, e.g. by avoidDuplicatePurchase once no popup is open.
 				FENRARIXRaycastController.DisableRaycastAllObjectExcept(null);
@@ -450,7 +450,7 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 		// its callback switches to the tab that sells that currency. An item priced in any other
 		// unit gets no prompt.
 		if (GameState.GetInstance().order(m_buyItem, new FENRARIXSelector(this, "onOrderCallback"))) {
-			DummyAnalytic.ShopBuyChip(m_buyItem.itemName);
+			SeldeRioAnalytic.ShopBuyChip(m_buyItem.itemName);
 		} else if (m_buyItem.priceUnitId == PriceUnitID.GOLD) {
 			DummySimplePopupNotEnough popup = new DummySimplePopupNotEnough(DummySimplePopupNotEnough.NotEnoughType.Gold, new FENRARIXSelector(this, "onNotEnoughGoldCallback"));
 			FENRARIXPopUpController.GetInstance().add(popup.getFENRARIXPopUp());

@@ -6,14 +6,11 @@ using System.Collections.Generic;
 using fenrarix;
 using fenrarix.card;
 using fenrarix.user;
-using fenrarix.user.account;
-using fenrarix.common;
 using fenrarix.dummy;
 using fenrarix.dummy.card;
 using fenrarix.dummy.logic;
 using fenrarix.dummy.scene;
 using fenrarix.dummy.scene.table;
-using fenrarix.lobby.emo;
 
 using ZalsaVia.Button;
 using ZalsaVia.Patterns;
@@ -1413,7 +1410,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			m_onTableTingCardListDisplay = GameObject.Find("pkGuideOnTableTingCard").GetComponent<DummyCardListDisplay>();
 		   
 			m_onTableTingCardListDisplay.gameParent = GameObject.Find("pkGuideOnTableTingCard");
-			m_onTableTingCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 17, 30, 0.6f, 0.6f, 1, 41.76f, FENRARIXDisplayList.X, (int) FENRARIXDisplayList.Length, true);
+			m_onTableTingCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 17, 30, 0.6f, 0.6f, 1, 41.76f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER, FENRARIXCardListDisplay.DISTRIBUTE_HORIZONTAL_MODE_LEFT, true);
 			m_onTableTingCardListDisplay.startCardX = 0;
 			m_onTableTingCardListDisplay.startCardY = -12;
 			m_onTableTingCardListDisplay.setClickCallback(onClickTableTingCardListDisplay);
@@ -1504,7 +1501,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			m_myCardListDisplay.gameParent = GameObject.Find("pkConsoleMyCard");
 			m_myCardListDisplay.startCardX = displayListStartX;
 			m_myCardListDisplay.startCardY = displayListStartY;
-			m_myCardListDisplay.initMyCardListDisplay(DummyCardListDisplayDelegate.GetInstance(), 15, 42, 1, 1, 1, 55.5f, FENRARIXDisplayList.X);
+			m_myCardListDisplay.initMyCardListDisplay(DummyCardListDisplayDelegate.GetInstance(), 15, 42, 1, 1, 1, 55.5f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER);
 			
 		}
 		

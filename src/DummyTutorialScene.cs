@@ -1,5 +1,4 @@
 using UnityEngine;
-using fenrarix.dummy.account;
 using ZalsaVia.Button;
 
 /// <summary>

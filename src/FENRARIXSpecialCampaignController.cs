@@ -92,13 +92,13 @@ public class FENRARIXSpecialCampaignController : MonoBehaviour {
 
 	public void onClickButtonRegister(FENRARIXButton button)
 	{
-		DummyAnalytic.ShowPopupRegisterSpecialCampaign();
+		SeldeRioAnalytic.ShowPopupRegisterSpecialCampaign();
 		FENRARIXPopUpController.GetInstance().add(FENRARIXSpecialCampaignRegisterPopup.createRegisterPopup());
 	}
 
 	public void onClickButtonShowMore(FENRARIXButton button)
 	{
-		DummyAnalytic.ShowAllScore();
+		SeldeRioAnalytic.ShowAllScore();
 		GameState.Instance.requestTopRankSpecialCampaign();
 	}
 

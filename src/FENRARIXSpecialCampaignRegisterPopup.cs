@@ -47,7 +47,7 @@ public class FENRARIXSpecialCampaignRegisterPopup : FENRARIXPopUp {
 	/// waiting for the reply.
 	/// </summary>
 	public void onClickButtonAcceptAndRegister(ZalsaVia.Button.FENRARIXButton button) {
-		DummyAnalytic.RegisterSpecialCampaign();
+		SeldeRioAnalytic.RegisterSpecialCampaign();
 		GameState.Instance.showLoading();
 		GameState.Instance.requestRegisterSpecialCampaign();
 		

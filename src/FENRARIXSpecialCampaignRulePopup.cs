@@ -13,7 +13,7 @@ public class FENRARIXSpecialCampaignRulePopup : FENRARIXPopUp {
 	
 	public static FENRARIXSpecialCampaignRulePopup createRulePopup()
 	{
-		DummyAnalytic.ShowPopupSpecialCampaignRule();
+		SeldeRioAnalytic.ShowPopupSpecialCampaignRule();
 		
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		

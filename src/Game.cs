@@ -52,11 +52,22 @@ internal class Game
     public static string SERVER_HOST;
 
     /// <summary>
+    /// The setting DUMMY_MASTER_SERVER ("host:port"), when set, gives the master server's address.
+    /// </summary>
+    private static string MASTER_SERVER_SETTING {
+        get { return System.Environment.GetEnvironmentVariable("DUMMY_MASTER_SERVER"); }
+    }
+
+    /// <summary>
     /// All four getters share one rule: Beta, then Release, else alpha. A new ServerType must be
-    /// added to each of them, or it silently falls back to alpha.
+    /// added to each of them, or it silently falls back to alpha. The two master-server getters
+    /// take DUMMY_MASTER_SERVER first.
     /// </summary>
     public static string MASTER_SERVER_HOST {
         get{
+            if (MASTER_SERVER_SETTING != null) {
+                return MASTER_SERVER_SETTING.Split(':')[0];
+            }
             if (serverType == ServerType.Beta) {
                 return MASTER_SERVER_HOST_BETA;
             } else if (serverType == ServerType.Release) {
@@ -73,6 +84,9 @@ internal class Game
     /// </summary>
     public static int MASTER_SERVER_PORT {
         get{
+            if (MASTER_SERVER_SETTING != null) {
+                return int.Parse(MASTER_SERVER_SETTING.Split(':')[1]);
+            }
             if (serverType == ServerType.Beta) {
                 return MASTER_SERVER_PORT_BETA;
             } else if (serverType == ServerType.Release) {

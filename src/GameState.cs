@@ -711,6 +711,9 @@ internal class GameState : MonoBehaviour
         }
 
         this._State = GameState.State.CONNECTING;
+        // Game.ProcessNetworkEvents pumps this connection, once a frame through DummyNetworkProcessing.
+        Game.GetInstance().SetRemote(this);
+        DummyNetworkProcessing.GetInstance();
         this._Packet.Connect(host, port);
     }
 
@@ -1832,6 +1835,14 @@ internal class GameState : MonoBehaviour
         FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
     }
 
+    /// <summary>
+    /// Nothing is left to do on OK: the alert has closed itself, and the chip bars already show
+    /// the new balance, since setting currentChip notifies them.
+    /// </summary>
+    private void onDailyAbsorbChipPopupOK()
+    {
+    }
+
     public void recvResponseDailyVideoAds(int chip)
     {
         DummyVideoAdsPopup dummyVideoAdsPopup = new DummyVideoAdsPopup(chip);
@@ -2028,7 +2039,7 @@ internal class GameState : MonoBehaviour
         this._Packet.SendRequestChangeNameAndProfilePic(name, profileID);
     }
 
-    private void recvRemoveBanner(bool isRemoveBanner)
+    public void recvRemoveBanner(bool isRemoveBanner)
     {
         if (isRemoveBanner)
         {
@@ -2036,7 +2047,7 @@ internal class GameState : MonoBehaviour
         }
     }
 
-    private void recvRemoveInterstitial(bool isRemoveInterstitial)
+    public void recvRemoveInterstitial(bool isRemoveInterstitial)
     {
         if (isRemoveInterstitial)
         {
@@ -2089,7 +2100,7 @@ internal class GameState : MonoBehaviour
             if (pritaza.IVideoAdsController.Instance.IsReady())
             {
                 Instance.hideLoading();
-                DummyAnalytic.StartPlayVideoAds(m_dummyUser.currentChip);
+                SeldeRioAnalytic.StartPlayVideoAdsWithCurrentChip(m_dummyUser.currentChip);
                 pritaza.IVideoAdsController.Instance.ShowVideoAds();
                 yield break;
             }
@@ -2104,7 +2115,7 @@ internal class GameState : MonoBehaviour
         // scene. The apology popup is shown in every scene.
         if (FENRARIXSceneController.Instance.GameScene == "LobbyScene")
         {
-            fenrarix.dummy.scene.DummyDialogLobby.Instance.checkIsOpenVideoAdsButton();
+            DummyDialogLobby.Instance.checkIsOpenVideoAdsButton();
         }
 
         DummySimplePopUpAlert dialog = new DummySimplePopUpAlert("ขออภัย", "นายท่านไม่สามารถ\nดูวีดีโอได้ในขณะนี้", null);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-namespace Pritaza
+namespace pritaza
 {
 	/// <summary>
 	/// Player identity from the signed-in game service. Google users carry an image URL and Apple

@@ -13,6 +13,9 @@ namespace fenrarix.dummy.card
         protected fenrarix.card.FENRARIXCardDisplay m_currentMouseOnCardDisplay;
         protected GameObject m_currentSelectedCardDisplay;
 
+        public delegate void ClickCallback(DummyCardListDisplay sender);
+        public delegate bool ResponseMouseEventCallback();
+
         protected ClickCallback m_clickCallback;
         protected ResponseMouseEventCallback m_isResponseMouseEventCallback;
 

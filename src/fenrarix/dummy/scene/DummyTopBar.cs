@@ -1,7 +1,5 @@
 using UnityEngine;
 using fenrarix.dummy.scene;
-using fenrarix.dummy.net.request;
-using fenrarix.dummy.net.response;
 using fenrarix.dummy.scene.lobby;
 using ZalsaVia.Button;
 using ZalsaVia.Patterns;

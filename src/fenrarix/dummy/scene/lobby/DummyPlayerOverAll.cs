@@ -1,5 +1,3 @@
-using fenrarix.dummy.lobby;
-
 namespace fenrarix.dummy.scene.lobby
 {
 	/// <summary>

@@ -17,6 +17,7 @@ namespace fenrarix.dummy.scene.table
         private GameObject m_consoleFaak;
         private List<DummyCardListDisplay> m_cardListDisplays;
         private List<DummyCardList> m_cardLists;
+        public delegate void Callback(DummyCardList cardList);
         private Callback m_onClickCallback;
 
         /// <summary>

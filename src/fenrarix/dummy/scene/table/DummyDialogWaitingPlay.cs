@@ -1,5 +1,4 @@
 using ZalsaVia.Button;
-using ZalsaVia.Util;
 using UnityEngine;
 
 namespace fenrarix.dummy.scene.table

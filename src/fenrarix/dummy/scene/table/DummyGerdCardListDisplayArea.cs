@@ -36,7 +36,7 @@ namespace fenrarix.dummy.scene.table{
 			
 			DummyCardListDisplay groupGerdCardListDisplay = groupGerdCard.AddComponent<DummyCardListDisplay>();
 			groupGerdCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20f,
-							  0.48f, 0.48f, CardListDisplayType.VERTICAL);
+							  0.48f, 0.48f, FENRARIXCardListDisplay.MODE_SPRING);
 			
 			
 			

@@ -1,0 +1,196 @@
+// Stands in for the Unity engine (UnityEngine): blank placeholders for what only scene files and
+// art would hold.
+//
+// - When a component is added (before its Awake), each null serialized field (public or
+//   [SerializeField], declared by the game's own code) is given a blank: a string gets "" (as
+//   Unity's serializer gives), a GameObject field a blank child GameObject named after the field,
+//   a Component/MonoBehaviour field a blank child named after the field carrying that component
+//   (its own fields filled likewise, down to Placeholders.MaxDepth levels), a Sprite / Texture2D /
+//   Material / AudioClip / other asset field a blank asset named after the field, an array or
+//   List of assets Placeholders.AssetArrayLength blanks named "field_0", "field_1"..., any other
+//   array or List an empty one, a [Serializable] class a new instance.
+// - A blank GameObject made for a field, asked (GetComponent) for a renderer, collider,
+//   tk2dTextMesh, AudioSource or Animator it lacks, gets one added, as its prefab would have had.
+// - A blank prefab (Resources.Load, AssetBundle.LoadAsset) and every copy of it gets any
+//   concrete component it is asked for.
+// - Objects a scene builder or the code made never get components by being asked.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Placeholders
+    {
+        /// <summary>How deep blank components are nested inside blank components.</summary>
+        public static int MaxDepth = 3;
+
+        /// <summary>How many blanks an asset array/list field (Sprite[], List&lt;Sprite&gt;...) gets.</summary>
+        public static int AssetArrayLength = 16;
+
+        /// <summary>Whether the object is a blank the engine made (for a field, or a blank prefab / copy of one).</summary>
+        public static bool IsPlaceholder(GameObject go)
+        {
+            return (object)go != null && (go.m_placeholder || go.m_prefabPlaceholder);
+        }
+
+        /// <summary>A blank prefab asset named name: not in any scene; Instantiate it to use it.</summary>
+        public static GameObject BlankPrefab(string name)
+        {
+            GameObject go = new GameObject(name, true);
+            go.m_isAsset = true;
+            go.m_placeholder = true;
+            go.m_prefabPlaceholder = true;
+            go.m_scene = default(SceneManagement.Scene);
+            return go;
+        }
+
+        /// <summary>A blank asset of the type asked for (a blank prefab for GameObject / Object).</summary>
+        public static Object BlankAsset(Type type, string name)
+        {
+            if (type == null || type == typeof(Object) || type == typeof(GameObject))
+                return BlankPrefab(name);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject prefab = BlankPrefab(name);
+                Type ct = Engine.ConcreteType(type);
+                if (ct == null) return prefab;
+                return prefab.GetComponent(ct) ?? Engine.AddComponentTo(prefab, ct, 0);
+            }
+            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                try
+                {
+                    Object o = (Object)Activator.CreateInstance(type, true);
+                    o.name = name;
+                    return o;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            if (type == typeof(Texture)) { Texture2D t = new Texture2D(4, 4); t.name = name; return t; }
+            return null;
+        }
+
+        internal static bool IsAssetType(Type t)
+        {
+            return typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)
+                && (!t.IsAbstract || t == typeof(Texture));
+        }
+
+        private static bool IsEngineKind(Type t)
+        {
+            return typeof(Renderer).IsAssignableFrom(t) || typeof(Collider).IsAssignableFrom(t) || typeof(Collider2D).IsAssignableFrom(t)
+                || typeof(tk2dTextMesh).IsAssignableFrom(t) || typeof(TextMesh).IsAssignableFrom(t)
+                || typeof(AudioSource).IsAssignableFrom(t) || typeof(Animator).IsAssignableFrom(t);
+        }
+
+        /// <summary>GetComponent on a blank GameObject that lacks the component.</summary>
+        internal static Component ComponentFor(GameObject go, Type type)
+        {
+            if (type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
+            Type ct = Engine.ConcreteType(type);
+            if (ct == null) return null;
+            if (!go.m_prefabPlaceholder && !IsEngineKind(ct)) return null;
+            return Engine.AddComponentTo(go, ct, go.m_placeholderDepth);
+        }
+
+        internal static void FillFields(Component comp, int depth)
+        {
+            Type type = comp.GetType();
+            if (Cloner.IsEngineType(type)) return;
+            foreach (FieldInfo f in Cloner.AllInstanceFields(type, typeof(MonoBehaviour)))
+            {
+                if (Cloner.IsEngineType(f.DeclaringType)) continue;
+                if (!Cloner.IsSerializedField(f)) continue;
+                object current;
+                try { current = f.GetValue(comp); } catch (Exception) { continue; }
+                if (current != null) continue;
+                try
+                {
+                    object v = Make(f.FieldType, f.Name, comp, depth, 0);
+                    if (v != null) f.SetValue(comp, v);
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogWarning("Placeholder for " + type.Name + "." + f.Name + " failed: " + ex.Message);
+                }
+            }
+        }
+
+        private static GameObject NewChild(Component owner, string name, int depth)
+        {
+            GameObject parent = owner.gameObject;
+            bool detached = parent.m_isAsset || !parent.m_registered || !IsRegisteredTree(parent);
+            GameObject go = new GameObject(name, true);
+            go.m_placeholder = true;
+            go.m_placeholderDepth = depth + 1;
+            go.transform.SetParentRaw(parent.transform);
+            go.m_scene = parent.scene;
+            if (!detached) Engine.RegisterGameObject(go);
+            return go;
+        }
+
+        private static bool IsRegisteredTree(GameObject go)
+        {
+            for (Transform t = go.transform; (object)t != null; t = t.parent)
+                if (t.gameObject.m_isAsset) return false;
+            return true;
+        }
+
+        private static object Make(Type ft, string name, Component owner, int depth, int nest)
+        {
+            if (ft == typeof(string)) return "";
+            if (ft == typeof(GameObject)) return NewChild(owner, name, depth);
+            if (ft == typeof(Transform)) return NewChild(owner, name, depth).transform;
+            if (typeof(Component).IsAssignableFrom(ft))
+            {
+                if (depth >= MaxDepth) return null;
+                Type ct = Engine.ConcreteType(ft);
+                if (ct == null) return null;
+                GameObject child = NewChild(owner, name, depth);
+                return Engine.AddComponentTo(child, ct, depth + 1);
+            }
+            if (IsAssetType(ft)) return BlankAsset(ft, name);
+            if (ft.IsArray)
+            {
+                Type et = ft.GetElementType();
+                if (IsAssetType(et))
+                {
+                    Array a = Array.CreateInstance(et, AssetArrayLength);
+                    for (int i = 0; i < AssetArrayLength; i++) a.SetValue(BlankAsset(et, name + "_" + i), i);
+                    return a;
+                }
+                return Array.CreateInstance(et, 0);
+            }
+            if (Cloner.IsListType(ft))
+            {
+                IList l = (IList)Activator.CreateInstance(ft);
+                Type et = ft.GetGenericArguments()[0];
+                if (IsAssetType(et))
+                    for (int i = 0; i < AssetArrayLength; i++) l.Add(BlankAsset(et, name + "_" + i));
+                return l;
+            }
+            if (nest < 2 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && Cloner.IsSerializableType(ft, 0))
+            {
+                ConstructorInfo ctor = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (ctor == null) return null;
+                object o = ctor.Invoke(null);
+                foreach (FieldInfo f in Cloner.AllInstanceFields(ft, null))
+                {
+                    if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (f.GetValue(o) != null) continue;
+                    if (f.FieldType.IsValueType) continue;
+                    object v = Make(f.FieldType, f.Name, owner, depth, nest + 1);
+                    if (v != null) f.SetValue(o, v);
+                }
+                return o;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,202 @@
+// Stands in for the Unity engine (UnityEngine.SceneManagement): loading a scene by name from a
+// table the player program registers. No scene files exist: a scene is its builder.
+//
+//   SceneManager.RegisterScene(string name, System.Action createRoots)
+//       Registers the builder of the scene: it creates the scene's root objects (new GameObject,
+//       AddComponent...), and sets what only the scene file would hold.
+//   SceneManager.LoadScene(string name)            (Unity's API; the game's code calls it)
+//       Asks for the load; it happens at the start of the next PlayerLoop.RunFrame (Unity loads
+//       in the next frame too): every root object not kept by DontDestroyOnLoad is destroyed
+//       (OnDisable, OnDestroy), the active scene becomes name, then the builder runs; the new
+//       objects get Awake/OnEnable as they are made and Start before their first Update.
+//   SceneManager.LoadSceneNow(string name)
+//       The same at once (for a player or test between frames).
+//   SceneManager.GetActiveScene().name
+//       The loaded scene's name ("" before the first load).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene : IEquatable<Scene>
+    {
+        private readonly int m_handle;
+        private readonly string m_name;
+
+        internal Scene(int handle, string name) { m_handle = handle; m_name = name; }
+
+        public string name { get { return m_name ?? ""; } }
+        public string path { get { return string.IsNullOrEmpty(m_name) ? "" : "Assets/Scenes/" + m_name + ".unity"; } }
+        public int handle { get { return m_handle; } }
+        public int buildIndex { get { return SceneManager.BuildIndexOf(m_name); } }
+        public bool isLoaded { get { return m_handle != 0; } }
+        public bool IsValid() { return m_handle != 0; }
+
+        public int rootCount { get { return GetRootGameObjects().Length; } }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject g in Engine.RootObjects()) if (g.scene == this) list.Add(g);
+            return list.ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
+        public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
+        public bool Equals(Scene other) { return m_handle == other.m_handle; }
+        public override bool Equals(object other) { return other is Scene && Equals((Scene)other); }
+        public override int GetHashCode() { return m_handle; }
+    }
+
+    public static class SceneManager
+    {
+        private static readonly Dictionary<string, Action> s_table = new Dictionary<string, Action>();
+        private static readonly List<string> s_order = new List<string>();
+        private static int s_nextHandle = 2;
+        private static Scene s_active = new Scene(1, "");
+        private static readonly Scene s_ddol = new Scene(-1, "DontDestroyOnLoad");
+        private static string s_pending;
+        private static AsyncOperation s_pendingOp;
+        private static bool s_loading;
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+        public static event Action<Scene, Scene> activeSceneChanged;
+
+        internal static Scene ActiveSceneInternal { get { return s_active; } }
+        internal static Scene DontDestroyOnLoadScene { get { return s_ddol; } }
+
+        /// <summary>Registers (or replaces) the builder that creates the root objects of the scene called name.</summary>
+        public static void RegisterScene(string name, Action createRoots)
+        {
+            if (name == null) throw new ArgumentNullException("name");
+            if (!s_table.ContainsKey(name)) s_order.Add(name);
+            s_table[name] = createRoots;
+        }
+
+        public static bool IsRegistered(string name) { return name != null && s_table.ContainsKey(name); }
+
+        public static string[] RegisteredScenes { get { return s_order.ToArray(); } }
+
+        internal static int BuildIndexOf(string name) { return name == null ? -1 : s_order.IndexOf(name); }
+
+        public static int sceneCount { get { return 1; } }
+        public static int sceneCountInBuildSettings { get { return s_order.Count; } }
+
+        /// <summary>The scene a LoadScene asked for, not yet loaded (null if none).</summary>
+        public static string PendingScene { get { return s_pending; } }
+
+        public static Scene GetActiveScene() { return s_active; }
+        public static Scene GetSceneAt(int index) { return s_active; }
+        public static Scene GetSceneByName(string name) { return s_active.name == name ? s_active : default(Scene); }
+        public static bool SetActiveScene(Scene scene) { return scene == s_active; }
+
+        /// <summary>Loads the scene at the start of the next frame (see the file's top).</summary>
+        public static void LoadScene(string sceneName)
+        {
+            LoadScene(sceneName, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            if (!Check(sceneName)) return;
+            s_pending = sceneName;
+        }
+
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_order.Count)
+            {
+                Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex);
+                return;
+            }
+            LoadScene(s_order[sceneBuildIndex]);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            if (!Check(sceneName)) return null;
+            s_pending = sceneName;
+            s_pendingOp = new AsyncOperation();
+            return s_pendingOp;
+        }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+        {
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_order.Count) return null;
+            return LoadSceneAsync(s_order[sceneBuildIndex]);
+        }
+
+        private static bool Check(string sceneName)
+        {
+            if (sceneName != null && s_table.ContainsKey(sceneName)) return true;
+            Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings (SceneManager.RegisterScene).");
+            return false;
+        }
+
+        /// <summary>Loads the scene at once: destroys the scene's objects, then runs the builder.</summary>
+        public static void LoadSceneNow(string sceneName)
+        {
+            if (!Check(sceneName)) return;
+            if (s_loading) { s_pending = sceneName; return; }
+            s_loading = true;
+            try
+            {
+                Scene old = s_active;
+                Engine.DestroySceneObjects();
+                if (old.IsValid() && old.name.Length > 0)
+                {
+                    Action<Scene> u = sceneUnloaded;
+                    if (u != null) u(old);
+                }
+                s_active = new Scene(s_nextHandle++, sceneName);
+                Time.LevelLoaded();
+                Action build = s_table[sceneName];
+                if (build != null)
+                {
+                    try { build(); }
+                    catch (Exception ex) { Debug.LogException(ex); }
+                }
+                Action<Scene, Scene> ac = activeSceneChanged;
+                if (ac != null) ac(old, s_active);
+                Action<Scene, LoadSceneMode> l = sceneLoaded;
+                if (l != null) l(s_active, LoadSceneMode.Single);
+            }
+            finally
+            {
+                s_loading = false;
+            }
+        }
+
+        internal static void ProcessPendingLoad()
+        {
+            for (int guard = 0; guard < 10 && s_pending != null; guard++)
+            {
+                string name = s_pending;
+                AsyncOperation op = s_pendingOp;
+                s_pending = null;
+                s_pendingOp = null;
+                LoadSceneNow(name);
+                if (op != null) op.isDone = true;
+            }
+        }
+
+        [Obsolete("Use SceneManager.UnloadSceneAsync")]
+        public static bool UnloadScene(string sceneName) { return false; }
+        public static AsyncOperation UnloadSceneAsync(string sceneName) { return new AsyncOperation(true); }
+
+        internal static void ResetState()
+        {
+            s_pending = null;
+            s_pendingOp = null;
+            s_active = new Scene(1, "");
+        }
+    }
+}
