@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using ZalsaVia.Button;
+using ZalsaVia.PopUp;
+
+/// <summary>
+/// The start: what Unity would do. It registers the scene table, loads "LoginScene", runs the
+/// frames, and takes the player's typed lines: screen, click NAME, type TEXT, wait SECONDS, quit.
+/// </summary>
+public static class Player
+{
+	public static void Main(string[] args)
+	{
+		Start();
+		Console.WriteLine(Run("screen"));
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
+			Console.WriteLine(Run(line));
+		}
+	}
+
+	public static void Start()
+	{
+		PlayerLoop.Reset();
+		SceneTable.Register();
+		SceneManager.LoadScene("LoginScene");
+		Wait(1f);
+	}
+
+	/// <summary>
+	/// Runs one typed line and gives back what the player would read.
+	/// </summary>
+	public static string Run(string line)
+	{
+		line = line.Trim();
+		int space = line.IndexOf(' ');
+		string command = space < 0 ? line : line.Substring(0, space);
+		string argument = space < 0 ? string.Empty : line.Substring(space + 1);
+		switch (command) {
+			case "screen":
+				return Screen();
+			case "click":
+				GameObject target = Find(argument);
+				if (target == null || !PlayerLoop.ClickNow(target)) {
+					return "nothing to click: " + argument;
+				}
+				Wait(0.2f);
+				return "clicked " + argument;
+			case "type":
+				// Typed with the keyboard open for a frame, as the scene filters what is typed, then Done.
+				if (!TouchScreenKeyboard.Type(argument, false)) {
+					return "no keyboard open";
+				}
+				Wait(0.1f);
+				TouchScreenKeyboard.Type(TouchScreenKeyboard.Last.text, true);
+				Wait(0.1f);
+				return "typed " + argument;
+			case "wait":
+				Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+				return "waited " + argument;
+			default:
+				return "commands: screen, click NAME, type TEXT, wait SECONDS, quit";
+		}
+	}
+
+	/// <summary>
+	/// Game time runs with the frames; each frame also gives the network a moment of real time.
+	/// </summary>
+	public static void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds; t += PlayerLoop.DefaultDeltaTime) {
+			PlayerLoop.RunFrame(PlayerLoop.DefaultDeltaTime);
+			Thread.Sleep(2);
+		}
+	}
+
+	/// <summary>
+	/// The active object of that name; the last made wins, as the newest popup is on top.
+	/// </summary>
+	public static GameObject Find(string name)
+	{
+		GameObject found = null;
+		foreach (GameObject go in PlayerLoop.AllGameObjects()) {
+			if (go.name == name && go.activeInHierarchy) {
+				found = go;
+			}
+		}
+		return found;
+	}
+
+	static string Screen()
+	{
+		StringBuilder screen = new StringBuilder("scene: " + SceneManager.GetActiveScene().name + "\n");
+		foreach (GameObject go in PlayerLoop.AllGameObjects()) {
+			if (!go.activeInHierarchy) {
+				continue;
+			}
+			// GetComponents, unlike GetComponent, never gives a blank placeholder one.
+			if (go.GetComponents<FENRARIXPopUp>().Length > 0) {
+				screen.Append("popup: " + go.name + "\n");
+			}
+			foreach (tk2dTextMesh text in go.GetComponents<tk2dTextMesh>()) {
+				if (text.text != string.Empty) {
+					screen.Append("text " + go.name + ": " + text.text + "\n");
+				}
+			}
+			if (go.GetComponents<FENRARIXButton>().Length > 0) {
+				screen.Append("button: " + go.name + "\n");
+			}
+		}
+		return screen.ToString().TrimEnd();
+	}
+}
