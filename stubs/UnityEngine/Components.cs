@@ -13,6 +13,7 @@ namespace UnityEngine
         [SerializeField] private string m_SortingLayerName = "Default";
         [SerializeField] private int m_SortingOrder;
         [SerializeField] private Material m_Material;
+        [NonSerialized] private bool m_materialOwned;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isVisible { get { return m_Enabled && (object)gameObject != null && gameObject.activeInHierarchy; } }
@@ -20,18 +21,24 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 
-        /// <summary>The renderer's own material (created blank on first use, like Unity's instance copy).</summary>
+        /// <summary>The renderer's own material: on first use a copy of the shared one (or a blank), like Unity's instance.</summary>
         public Material material
         {
             get
             {
-                if ((object)m_Material == null) { m_Material = new Material((Shader)null); m_Material.name = name + " (Instance)"; }
+                if (!m_materialOwned || (object)m_Material == null)
+                {
+                    Material src = m_Material;
+                    m_Material = (object)src == null ? new Material((Shader)null) : new Material(src);
+                    m_Material.name = ((object)src == null ? "Default-Material" : src.name) + " (Instance)";
+                    m_materialOwned = true;
+                }
                 return m_Material;
             }
-            set { m_Material = value; }
+            set { m_Material = value; m_materialOwned = true; }
         }
 
-        public Material sharedMaterial { get { return material; } set { m_Material = value; } }
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_materialOwned = false; } }
         public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) m_Material = value[0]; } }
         public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 
@@ -159,26 +166,27 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>
-        /// The enabled 2D colliders on active objects at the point. Colliders are tested against
-        /// their world bounds; besides, while the player clicks an object (PlayerLoop.Click), a
-        /// point at the click lands on the colliders of that object and of its ancestors (the art
-        /// behind a button encloses it).
+        /// The enabled 2D colliders on active objects at the point. While the player clicks an
+        /// object (PlayerLoop.Click, press to release), the click's point lands on the colliders
+        /// of that object and of its ancestors (the art behind a button encloses it) and on no
+        /// other: blank objects all stand at the origin, so their bounds say nothing. Any other
+        /// point is tested against the colliders' world bounds.
         /// </summary>
         public static Collider2D[] OverlapPointAll(Vector2 point)
         {
             List<Collider2D> hits = new List<Collider2D>();
-            foreach (Object o in Engine.FindObjects(typeof(Collider2D), false))
-            {
-                Collider2D c = (Collider2D)o;
-                if (!c.enabled) continue;
-                if (c.OverlapPoint(point)) hits.Add(c);
-            }
             GameObject target = Input.ClickTarget;
             if ((object)target != null && target.IsAlive && Input.IsAtClickPoint(point))
             {
                 for (Transform t = target.transform; (object)t != null; t = t.parent)
                     foreach (Collider2D c in t.gameObject.GetComponents<Collider2D>())
                         if (c.enabled && !hits.Contains(c)) hits.Add(c);
+                return hits.ToArray();
+            }
+            foreach (Object o in Engine.FindObjects(typeof(Collider2D), false))
+            {
+                Collider2D c = (Collider2D)o;
+                if (c.enabled && c.OverlapPoint(point)) hits.Add(c);
             }
             return hits.ToArray();
         }

@@ -70,11 +70,6 @@ namespace UnityEngine
                 foreach (Component c in g.ComponentsRaw.ToArray())
                 {
                     if (!c.IsAlive || !type.IsInstanceOfType(c)) continue;
-                    if (!includeInactive)
-                    {
-                        Behaviour b = c as Behaviour;
-                        if ((object)b != null && !b.enabled && !(c is MonoBehaviour)) continue;
-                    }
                     yield return c;
                 }
             }
@@ -134,6 +129,7 @@ namespace UnityEngine
             comp.AttachTo(go);
             // Blank stand-ins for the serialized references a scene or prefab would have set.
             Placeholders.FillFields(comp, placeholderDepth);
+            Placeholders.ApplyConfigurations(comp);
             MonoBehaviour mb = comp as MonoBehaviour;
             if ((object)mb != null && !go.m_isAsset)
             {

@@ -58,9 +58,12 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
 
+        private const string InvokePrefix = "\u0001Invoke:";
+
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            StartCoroutine(InvokeRoutine(methodName, time, repeatRate));
+            if (!IsAlive || !gameObject.activeInHierarchy) return;
+            Coroutines.Start(this, InvokeRoutine(methodName, time, repeatRate), InvokePrefix + methodName);
         }
 
         private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
@@ -74,9 +77,10 @@ namespace UnityEngine
             }
         }
 
-        public void CancelInvoke() { Coroutines.StopAll(this); }
-        public void CancelInvoke(string methodName) { }
-        public bool IsInvoking(string methodName) { return false; }
+        public void CancelInvoke() { Coroutines.StopByPrefix(this, InvokePrefix); }
+        public void CancelInvoke(string methodName) { Coroutines.StopByName(this, InvokePrefix + methodName); }
+        public bool IsInvoking() { return Coroutines.AnyByPrefix(this, InvokePrefix); }
+        public bool IsInvoking(string methodName) { return Coroutines.AnyByName(this, InvokePrefix + methodName); }
     }
 
     public class YieldInstruction { }
@@ -143,7 +147,7 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> s_all = new List<Coroutine>();
 
-        internal static int Count { get { return s_all.Count; } }
+        internal static int Count { get { int n = 0; foreach (Coroutine c in s_all) if (!c.done) n++; return n; } }
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -199,7 +203,7 @@ namespace UnityEngine
                 if (!moved)
                 {
                     c.stack.Pop();
-                    if (c.stack.Count == 0) { Finish(c); return; }
+                    if (c.stack.Count == 0) { Finish(c); ResumeWaiters(c); return; }
                     continue; // the enclosing routine resumes at once
                 }
                 object y = top.Current;
@@ -213,6 +217,13 @@ namespace UnityEngine
                 if (w != null) c.resumeAt = Time.time + w.m_Seconds;
                 return;
             }
+        }
+
+        /// <summary>Coroutines that yielded c resume as soon as it ends, as in Unity.</summary>
+        private static void ResumeWaiters(Coroutine c)
+        {
+            foreach (Coroutine w in s_all.ToArray())
+                if (!w.done && ReferenceEquals(w.waitingOn, c) && OwnerAlive(w)) Step(w);
         }
 
         private static void Finish(Coroutine c)
@@ -232,12 +243,12 @@ namespace UnityEngine
                 if (!OwnerAlive(c)) { Finish(c); continue; }
                 object w = c.waitingOn;
                 if (w is WaitForEndOfFrame) continue;
+                if (c.steppedFrame == Time.frameCount) continue; // yielded this frame: wait for the next one
                 if (w is WaitForSeconds)
                 {
-                    if (Time.time >= c.resumeAt) Step(c);
+                    if (Time.time >= c.resumeAt - 1e-5f) Step(c);
                     continue;
                 }
-                if (c.steppedFrame == Time.frameCount) continue; // yielded this frame: wait for the next one
                 CustomYieldInstruction cy = w as CustomYieldInstruction;
                 if (cy != null)
                 {
@@ -286,6 +297,26 @@ namespace UnityEngine
         {
             foreach (Coroutine c in s_all)
                 if (ReferenceEquals(c.owner, owner) && c.methodName == methodName) Finish(c);
+        }
+
+        internal static void StopByPrefix(MonoBehaviour owner, string prefix)
+        {
+            foreach (Coroutine c in s_all)
+                if (ReferenceEquals(c.owner, owner) && c.methodName != null && c.methodName.StartsWith(prefix, StringComparison.Ordinal)) Finish(c);
+        }
+
+        internal static bool AnyByPrefix(MonoBehaviour owner, string prefix)
+        {
+            foreach (Coroutine c in s_all)
+                if (!c.done && ReferenceEquals(c.owner, owner) && c.methodName != null && c.methodName.StartsWith(prefix, StringComparison.Ordinal)) return true;
+            return false;
+        }
+
+        internal static bool AnyByName(MonoBehaviour owner, string name)
+        {
+            foreach (Coroutine c in s_all)
+                if (!c.done && ReferenceEquals(c.owner, owner) && c.methodName == name) return true;
+            return false;
         }
 
         internal static void StopByRoutine(MonoBehaviour owner, IEnumerator routine)

@@ -2,6 +2,7 @@
 // "destroyed == null" semantics, Instantiate as a deep copy of a hierarchy with references into
 // the copy remapped, Destroy at the end of the frame, DontDestroyOnLoad, FindObjectOfType),
 // the serialization attributes, and the exception type.
+#pragma warning disable SYSLIB0050 // FieldAttributes.NotSerialized: how [NonSerialized] shows, as Unity's serializer reads it
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -292,6 +293,8 @@ namespace UnityEngine
             List<GameObject> created = new List<GameObject>();
             GameObject root = CloneTree(srcGo, map, created);
             root.name = srcGo.name + "(Clone)";
+            // A blank that the code instantiates stood for a prefab: its copy gets what it is asked for.
+            if (srcGo.m_placeholder) root.m_prefabPlaceholder = true;
 
             // Serialized state, with references remapped into the copy.
             foreach (KeyValuePair<Object, Object> kv in map)
@@ -409,7 +412,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (((f.Attributes & FieldAttributes.NotSerialized) != 0) || f.IsInitOnly) continue;
                     f.SetValue(copy, f.GetValue(original));
                 }
                 t = t.BaseType;
@@ -426,7 +429,7 @@ namespace UnityEngine
         /// <summary>Whether Unity's serializer keeps this field.</summary>
         internal static bool IsSerializedField(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || ((f.Attributes & FieldAttributes.NotSerialized) != 0)) return false;
             if (IsEngineType(f.DeclaringType)) return true; // engine state (sprite, text, enabled, ...)
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) return false;
             if (f.Name.Contains("<")) return false; // auto-property backing field
@@ -513,7 +516,7 @@ namespace UnityEngine
             catch (Exception) { return v; }
             foreach (FieldInfo f in AllInstanceFields(t, null))
             {
-                if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) continue;
+                if (f.IsStatic || f.IsInitOnly || ((f.Attributes & FieldAttributes.NotSerialized) != 0)) continue;
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))
                 {
                     continue;

@@ -7,13 +7,18 @@
 //   a Component/MonoBehaviour field a blank child named after the field carrying that component
 //   (its own fields filled likewise, down to Placeholders.MaxDepth levels), a Sprite / Texture2D /
 //   Material / AudioClip / other asset field a blank asset named after the field, an array or
-//   List of assets Placeholders.AssetArrayLength blanks named "field_0", "field_1"..., any other
-//   array or List an empty one, a [Serializable] class a new instance.
+//   List of assets Placeholders.AssetArrayLength blanks named "field_0", "field_1"..., an array or
+//   List of GameObjects or components Placeholders.CollectionLength blank children "field_0"...,
+//   any other array or List (int[]...) an empty one, a [Serializable] class a new instance.
+// - Placeholders.Configure<T>(beforeAwake) lets the player say what every T holds, as its prefab
+//   or scene file would (counts, values): run on each T added, after the blanks, before Awake.
 // - A blank GameObject made for a field, asked (GetComponent) for a renderer, collider,
 //   tk2dTextMesh, AudioSource or Animator it lacks, gets one added, as its prefab would have had.
 // - A blank prefab (Resources.Load, AssetBundle.LoadAsset) and every copy of it gets any
-//   concrete component it is asked for.
+//   concrete component it is asked for; so does the copy Instantiate makes of any blank
+//   GameObject (a blank in a GameObject field that the code instantiates stood for a prefab).
 // - Objects a scene builder or the code made never get components by being asked.
+#pragma warning disable SYSLIB0050 // FieldAttributes.NotSerialized: how [NonSerialized] shows, as Unity's serializer reads it
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +33,58 @@ namespace UnityEngine
 
         /// <summary>How many blanks an asset array/list field (Sprite[], List&lt;Sprite&gt;...) gets.</summary>
         public static int AssetArrayLength = 16;
+
+        /// <summary>How many blank children an array/list field of GameObjects or components gets.</summary>
+        public static int CollectionLength = 8;
+
+        private static readonly List<KeyValuePair<Type, Action<Component>>> s_configure = new List<KeyValuePair<Type, Action<Component>>>();
+
+        /// <summary>
+        /// What every T holds, as its prefab or scene file would: beforeAwake runs on each T
+        /// added from now on (blank or not), after its blank placeholders are made and before
+        /// its Awake. Later registrations run after earlier ones.
+        /// </summary>
+        public static void Configure<T>(Action<T> beforeAwake) where T : Component
+        {
+            if (beforeAwake == null) return;
+            s_configure.Add(new KeyValuePair<Type, Action<Component>>(typeof(T), c => beforeAwake((T)c)));
+        }
+
+        public static void ClearConfigurations() { s_configure.Clear(); }
+
+        internal static void ApplyConfigurations(Component comp)
+        {
+            if (s_configure.Count == 0) return;
+            Type t = comp.GetType();
+            foreach (KeyValuePair<Type, Action<Component>> kv in s_configure.ToArray())
+            {
+                if (!kv.Key.IsAssignableFrom(t)) continue;
+                try { kv.Value(comp); }
+                catch (Exception ex) { Debug.LogException(ex, comp); }
+            }
+        }
+
+        /// <summary>count blank children of owner named baseName_0, baseName_1..., each carrying a T.</summary>
+        public static List<T> BlankChildren<T>(Component owner, string baseName, int count) where T : Component
+        {
+            List<T> list = new List<T>();
+            Type ct = Engine.ConcreteType(typeof(T));
+            if (ct == null) return list;
+            for (int i = 0; i < count; i++)
+            {
+                GameObject child = NewChild(owner, baseName + "_" + i, owner.gameObject.m_placeholderDepth);
+                list.Add((T)(child.GetComponent(ct) ?? Engine.AddComponentTo(child, ct, child.m_placeholderDepth)));
+            }
+            return list;
+        }
+
+        /// <summary>count blank child GameObjects of owner named baseName_0, baseName_1...</summary>
+        public static List<GameObject> BlankChildren(Component owner, string baseName, int count)
+        {
+            List<GameObject> list = new List<GameObject>();
+            for (int i = 0; i < count; i++) list.Add(NewChild(owner, baseName + "_" + i, owner.gameObject.m_placeholderDepth));
+            return list;
+        }
 
         /// <summary>Whether the object is a blank the engine made (for a field, or a blank prefab / copy of one).</summary>
         public static bool IsPlaceholder(GameObject go)
@@ -155,23 +212,35 @@ namespace UnityEngine
                 return Engine.AddComponentTo(child, ct, depth + 1);
             }
             if (IsAssetType(ft)) return BlankAsset(ft, name);
-            if (ft.IsArray)
+            if (ft.IsArray || Cloner.IsListType(ft))
             {
-                Type et = ft.GetElementType();
+                Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                List<object> items = new List<object>();
                 if (IsAssetType(et))
                 {
-                    Array a = Array.CreateInstance(et, AssetArrayLength);
-                    for (int i = 0; i < AssetArrayLength; i++) a.SetValue(BlankAsset(et, name + "_" + i), i);
+                    for (int i = 0; i < AssetArrayLength; i++) items.Add(BlankAsset(et, name + "_" + i));
+                }
+                else if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                {
+                    bool isComp = et != typeof(GameObject);
+                    Type ct = isComp ? Engine.ConcreteType(et) : null;
+                    if (!isComp || (ct != null && depth < MaxDepth))
+                        for (int i = 0; i < CollectionLength; i++)
+                        {
+                            GameObject child = NewChild(owner, name + "_" + i, depth);
+                            if (!isComp) items.Add(child);
+                            else if (ct == typeof(Transform)) items.Add(child.transform);
+                            else items.Add(Engine.AddComponentTo(child, ct, depth + 1));
+                        }
+                }
+                if (ft.IsArray)
+                {
+                    Array a = Array.CreateInstance(et, items.Count);
+                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
                     return a;
                 }
-                return Array.CreateInstance(et, 0);
-            }
-            if (Cloner.IsListType(ft))
-            {
                 IList l = (IList)Activator.CreateInstance(ft);
-                Type et = ft.GetGenericArguments()[0];
-                if (IsAssetType(et))
-                    for (int i = 0; i < AssetArrayLength; i++) l.Add(BlankAsset(et, name + "_" + i));
+                foreach (object o in items) l.Add(o);
                 return l;
             }
             if (nest < 2 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && Cloner.IsSerializableType(ft, 0))
@@ -181,7 +250,7 @@ namespace UnityEngine
                 object o = ctor.Invoke(null);
                 foreach (FieldInfo f in Cloner.AllInstanceFields(ft, null))
                 {
-                    if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsStatic || f.IsInitOnly || ((f.Attributes & FieldAttributes.NotSerialized) != 0)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     if (f.GetValue(o) != null) continue;
                     if (f.FieldType.IsValueType) continue;

@@ -13,18 +13,26 @@
 //   UnityEngine.PlayerLoop.Click(GameObject go)
 //       Queues a click on go: the next RunFrame presses (Input.mousePosition at go's screen
 //       point, GetMouseButtonDown(0), OnMouseDown), the one after releases (GetMouseButtonUp(0),
-//       OnMouseUp, OnMouseUpAsButton). Returns false (and queues nothing) if go is inactive,
-//       destroyed, on layer 2 ("Ignore Raycast"), or has colliders that are all disabled.
-//       The messages go to every enabled MonoBehaviour on go (private methods too).
+//       OnMouseUpAsButton then OnMouseUp, in Unity's order). Returns false (and queues nothing)
+//       if go is inactive, destroyed, on layer 2 ("Ignore Raycast"), or has colliders that are
+//       all disabled (a disabled collider takes no clicks). Like Unity's SendMessage, the
+//       messages go to every MonoBehaviour on go, private methods too, disabled ones too.
 //   UnityEngine.PlayerLoop.ClickNow(GameObject go, float deltaTime = 1/30f)
 //       Click, then runs the two frames.
 //   UnityEngine.PlayerLoop.Drag(GameObject go, Vector2 screenDelta, int frames = 5)
 //       Queues a press on go, a move by screenDelta over that many frames (OnMouseDrag each
-//       frame), and a release (OnMouseUp; no OnMouseUpAsButton unless the release is over go).
+//       frame), and a release (OnMouseUp; OnMouseUpAsButton only if the move is under a pixel).
+//   UnityEngine.PlayerLoop.AddComponent<T>(GameObject go, Action<T> beforeAwake)
+//       For scene builders: adds T with beforeAwake run after the placeholders are filled and
+//       before Awake/OnEnable, as a scene file's values are set before Awake.
 //   UnityEngine.TouchScreenKeyboard.Type(string text, bool done = true)
 //       Types into the last opened on-screen keyboard (TouchScreenKeyboard.Last).
 //   UnityEngine.SceneManagement.SceneManager.RegisterScene(string name, System.Action createRoots)
 //       The scene table (see SceneManager.cs).
+//   UnityEngine.Placeholders.Configure<T>(Action<T> beforeAwake), Placeholders.BlankChildren(...)
+//       What a prefab or scene file would hold for every T (see Placeholders.cs).
+//   UnityEngine.Debug.LogWriter / ErrorWriter / LogEnabled
+//       Where Debug.Log (stdout) and warnings/errors/exceptions (stderr) go.
 //   UnityEngine.PlayerLoop.ExceptionLogged (event) / PlayerLoop.LoggedExceptions
 //       Exceptions thrown by the game's messages and coroutines are logged and the loop goes on,
 //       as in Unity; these let a caller see them.
@@ -126,6 +134,9 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Puts the mouse at a screen point (pixels) for the frames to come.</summary>
+        public static void SetMousePosition(Vector3 screenPosition) { Input.SetMousePosition(screenPosition); }
+
         /// <summary>Whether Unity would send go mouse messages: active, not ignored by raycasts, a collider enabled if it has any.</summary>
         public static bool IsClickable(GameObject go)
         {
@@ -143,17 +154,40 @@ namespace UnityEngine
             return !hasCollider || enabledCollider;
         }
 
-        /// <summary>Sends a mouse message (OnMouseDown, ...) to every enabled MonoBehaviour on go.</summary>
+        /// <summary>Sends a mouse message (OnMouseDown, ...) to every MonoBehaviour on go, as Unity's SendMessage does.</summary>
         internal static void SendMouse(GameObject go, string message)
         {
             if ((object)go == null || !go.IsAlive || !go.activeInHierarchy) return;
             foreach (Component c in go.ComponentsRaw.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if ((object)mb == null || !mb.IsAlive || !mb.enabled) continue;
+                if ((object)mb == null || !mb.IsAlive) continue;
                 if (!go.activeInHierarchy) break;
                 Engine.Call(mb, message);
             }
+        }
+
+        /// <summary>
+        /// Adds a T to go with beforeAwake run before its Awake and OnEnable (after the blank
+        /// placeholders are filled), as a scene file's values are in place before Awake.
+        /// </summary>
+        public static T AddComponent<T>(GameObject go, Action<T> beforeAwake) where T : Component
+        {
+            if ((object)go == null) throw new ArgumentNullException("go");
+            bool wasActive = go.activeSelf;
+            if (wasActive) go.m_activeSelf = false; // no messages: the object only seems inactive while T is set up
+            T comp;
+            try
+            {
+                comp = go.AddComponent<T>();
+                if (beforeAwake != null && comp != null) beforeAwake(comp);
+            }
+            finally
+            {
+                if (wasActive) go.m_activeSelf = true;
+            }
+            if ((object)comp != null && go.activeInHierarchy) Engine.ActiveChanged(go, true); // wakes T and the blanks made for it
+            return comp;
         }
 
         /// <summary>Destroys every object and forgets coroutines, pending loads and time (for tests).</summary>
@@ -357,8 +391,8 @@ namespace UnityEngine
                 s_pressed = null;
                 if ((object)pressed != null && pressed.IsAlive)
                 {
-                    PlayerLoop.SendMouse(pressed, "OnMouseUp");
                     if (step.asButton && PlayerLoop.IsClickable(pressed)) PlayerLoop.SendMouse(pressed, "OnMouseUpAsButton");
+                    PlayerLoop.SendMouse(pressed, "OnMouseUp");
                 }
             }
         }
@@ -377,7 +411,6 @@ namespace UnityEngine
             s_mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         }
 
-        /// <summary>Sets the mouse position (screen pixels) for the next frames.</summary>
-        public static void SetMousePositionForPlayer(Vector3 screenPosition) { s_mousePosition = screenPosition; }
+        internal static void SetMousePosition(Vector3 screenPosition) { s_mousePosition = screenPosition; }
     }
 }

@@ -8,7 +8,9 @@
 //       Asks for the load; it happens at the start of the next PlayerLoop.RunFrame (Unity loads
 //       in the next frame too): every root object not kept by DontDestroyOnLoad is destroyed
 //       (OnDisable, OnDestroy), the active scene becomes name, then the builder runs; the new
-//       objects get Awake/OnEnable as they are made and Start before their first Update.
+//       objects get Awake/OnEnable as they are made and Start before their first Update. If no
+//       enabled Camera tagged "MainCamera" exists after the builder ran, a default "Main Camera"
+//       (orthographic size 5 at (0, 0, -10)) is added to the scene, as a Unity 2D scene holds one.
 //   SceneManager.LoadSceneNow(string name)
 //       The same at once (for a player or test between frames).
 //   SceneManager.GetActiveScene().name
@@ -163,6 +165,16 @@ namespace UnityEngine.SceneManagement
                 {
                     try { build(); }
                     catch (Exception ex) { Debug.LogException(ex); }
+                }
+                // Every scene of a Unity 2D project holds a "Main Camera"; if the builder made
+                // none and none was kept, the scene gets the default one.
+                if ((object)Camera.main == null)
+                {
+                    GameObject cam = new GameObject("Main Camera");
+                    cam.tag = "MainCamera";
+                    cam.transform.position = new Vector3(0f, 0f, -10f);
+                    cam.AddComponent<Camera>();
+                    cam.AddComponent<AudioListener>();
                 }
                 Action<Scene, Scene> ac = activeSceneChanged;
                 if (ac != null) ac(old, s_active);

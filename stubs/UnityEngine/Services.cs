@@ -13,8 +13,16 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Set false to silence Debug.Log (warnings and errors still print).</summary>
+        /// <summary>Set false to silence Debug.Log (warnings and errors still print). Env DUMMY_QUIET_LOG set = false.</summary>
         public static bool LogEnabled = Environment.GetEnvironmentVariable("DUMMY_QUIET_LOG") == null;
+
+        private static TextWriter s_logWriter, s_errorWriter;
+
+        /// <summary>Where Debug.Log goes (default: standard output).</summary>
+        public static TextWriter LogWriter { get { return s_logWriter ?? Console.Out; } set { s_logWriter = value; } }
+
+        /// <summary>Where warnings, errors and exceptions go (default: standard error).</summary>
+        public static TextWriter ErrorWriter { get { return s_errorWriter ?? Console.Error; } set { s_errorWriter = value; } }
 
         public static bool isDebugBuild { get { return true; } }
         public static bool developerConsoleVisible { get; set; }
@@ -34,12 +42,12 @@ namespace UnityEngine
             if (h != null) h(text, type);
             if (type == LogType.Log)
             {
-                if (LogEnabled) Console.Out.WriteLine(text);
+                if (LogEnabled) LogWriter.WriteLine(text);
             }
             else
             {
                 string prefix = type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
-                Console.Error.WriteLine(prefix + text);
+                ErrorWriter.WriteLine(prefix + text);
             }
         }
 
