@@ -21,8 +21,9 @@ public static class SceneTable
 		});
 		Scene("FacebookLoginScene", typeof(DummyFacebookLoginScene));
 		SceneManager.RegisterScene("GuestLoginScene", delegate {
-			DummyGuestLoginScene scene = Root("DummyGuestLoginScene", typeof(DummyGuestLoginScene)).GetComponent<DummyGuestLoginScene>();
-			scene.profileSelectedArray = Children(scene.gameObject, "profileSelected", 7).ToArray();
+			PlayerLoop.AddComponent<DummyGuestLoginScene>(new GameObject("DummyGuestLoginScene"), delegate(DummyGuestLoginScene scene) {
+				scene.profileSelectedArray = Placeholders.BlankChildren(scene, "profileSelected", 7).ToArray();
+			});
 		});
 		Scene("UpgradeGuestScene", typeof(DummyUpgradeGuestScene));
 		Scene("ForceUpgradeGuestScene", typeof(DummyForceUpgradeGuestScene));
@@ -37,16 +38,13 @@ public static class SceneTable
 			Root("DummyGoldBar", typeof(DummyGoldBar));
 			Root("DummyXPBar", typeof(DummyXPBar));
 			Root("FENRARIXSpecialCampaignController", typeof(FENRARIXSpecialCampaignController));
-			Root("DummyDialogLobby", typeof(DummyDialogLobby));
 		});
 		Scene("ServerSelectScene", typeof(DummyServerScene));
 		SceneManager.RegisterScene("TableScene", delegate {
-			GameObject root = new GameObject("DummyTableScene");
-			for (int i = 1; i <= 4; i++) {
-				new GameObject("PlayerSlot" + i).AddComponent<DummyPlayerSlot>().transform.parent = root.transform;
-			}
-			DummyTableScene table = root.AddComponent<DummyTableScene>();
-			table.m_playerSlots = Children(root, "PlayerSlot", 4).ConvertAll(delegate(GameObject slot) { return slot; });
+			PlayerLoop.AddComponent<DummyTableScene>(new GameObject("DummyTableScene"), delegate(DummyTableScene table) {
+				table.m_playerSlots = Placeholders.BlankChildren<DummyPlayerSlot>(table, "PlayerSlot", 4).ConvertAll(GameObjectOf);
+				table.m_onTableGerdCardListDisplayAreas = Placeholders.BlankChildren<DummyGerdCardListDisplayArea>(table, "GerdArea", 4).ConvertAll(GameObjectOf);
+			});
 		});
 		Scene("ShopScene", typeof(DummyShopScene));
 		Scene("InboxScene", typeof(DummyInboxScene));
@@ -73,17 +71,8 @@ public static class SceneTable
 		return go;
 	}
 
-	static List<GameObject> Children(GameObject parent, string name, int count)
+	static GameObject GameObjectOf(Component component)
 	{
-		List<GameObject> children = new List<GameObject>();
-		for (int i = 1; i <= count; i++) {
-			Transform child = parent.transform.Find(name + i);
-			if (child == null) {
-				child = new GameObject(name + i).transform;
-				child.parent = parent.transform;
-			}
-			children.Add(child.gameObject);
-		}
-		return children;
+		return component.gameObject;
 	}
 }

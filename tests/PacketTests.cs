@@ -5,20 +5,22 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using fenrarix.dummy.card;
+using UnityEngine;
 using Xunit;
 
 // GameState's connection through Packet, against a server played by the test on a loopback port.
 public class PacketTests
 {
-	// What DummyNetworkProcessing does each frame, until done or 5 seconds have passed.
+	// Runs frames (DummyNetworkProcessing pumps the connection in each) until done, for at most 5 seconds.
 	static void PumpUntil(Func<bool> done)
 	{
 		Stopwatch watch = Stopwatch.StartNew();
 		while (!done())
 		{
 			Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-			Game.GetInstance().ProcessNetworkEvents();
+			PlayerLoop.RunFrame();
 			Thread.Sleep(10);
 		}
 	}
@@ -27,7 +29,9 @@ public class PacketTests
 	static TcpClient ConnectGameState(GameState gs, TcpListener listener)
 	{
 		gs.Connect("127.0.0.1", ((IPEndPoint) listener.LocalEndpoint).Port);
-		TcpClient server = listener.AcceptTcpClient();
+		Task<TcpClient> accept = listener.AcceptTcpClientAsync();
+		Assert.True(accept.Wait(5000), "no connection");
+		TcpClient server = accept.Result;
 		server.ReceiveTimeout = 5000;
 		PumpUntil(() => gs.Connected());
 		return server;
