@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using ZalsaVia.Button;
+using ZalsaVia.PopUp;
 using fenrarix.dummy.scene;
 using fenrarix.dummy.scene.table;
 
@@ -18,6 +21,8 @@ public static class SceneTable
 			camera.tag = "MainCamera";
 			Root("DummyLottoManager", typeof(DummyLottoManager));
 			Root("FENRARIXRateController", typeof(FENRARIXRateController));
+			// The build's setting: how many players a server (channel) holds.
+			Game.MAX_NUM_USER_IN_CHANNEL = 200;
 		});
 		Scene("FacebookLoginScene", typeof(DummyFacebookLoginScene));
 		SceneManager.RegisterScene("GuestLoginScene", delegate {
@@ -31,6 +36,7 @@ public static class SceneTable
 		Scene("MultipleLoginScene", typeof(DummyMultipleLoginScene));
 		Scene("LoginServerBusyScene", typeof(DummyLoginServerBusyScene));
 		SceneManager.RegisterScene("LobbyScene", delegate {
+			LobbyPrefabs();
 			Root("DummyLobbyScene", typeof(DummyLobbyScene));
 			Root("DummyMenuBar", typeof(DummyMenuBar));
 			Root("DummyTopBar", typeof(DummyTopBar));
@@ -46,15 +52,93 @@ public static class SceneTable
 				table.m_onTableGerdCardListDisplayAreas = Placeholders.BlankChildren<DummyGerdCardListDisplayArea>(table, "GerdArea", 4).ConvertAll(GameObjectOf);
 			});
 		});
-		Scene("ShopScene", typeof(DummyShopScene));
+		SceneManager.RegisterScene("ShopScene", delegate {
+			PlayerLoop.AddComponent<DummyShopScene>(new GameObject("DummyShopScene"), delegate(DummyShopScene shop) {
+				shop.m_kShopCell = CellPrefab<DummyShopCell>(shop.m_kShopCell, "shopCell");
+			});
+		});
 		Scene("InboxScene", typeof(DummyInboxScene));
 		SceneManager.RegisterScene("LottoScene", delegate {
-			Root("DummyLottoScene", typeof(DummyLottoScene));
+			PlayerLoop.AddComponent<DummyLottoScene>(new GameObject("DummyLottoScene"), delegate(DummyLottoScene lotto) {
+				lotto.m_lottoCell = CellPrefab<DummyLottoCell>(lotto.m_lottoCell, "lottoCell");
+			});
 			Root("DummyLottoBuyNumberController", typeof(DummyLottoBuyNumberController));
 			Root("DummyLottoEndBetController", typeof(DummyLottoEndBetController));
 		});
 		Scene("TutorialScene", typeof(DummyTutorialScene));
 		Scene("TutorialChapterScene", typeof(DummyTutorialContentScene));
+	}
+
+	static bool s_lobbyPrefabs;
+
+	/// <summary>
+	/// The lobby's scene file and theme prefab: one game-mode button a mode, a stake cell with its
+	/// "TextMesh" label, and the turn times with one button each.
+	/// </summary>
+	static void LobbyPrefabs()
+	{
+		if (s_lobbyPrefabs) {
+			return;
+		}
+		s_lobbyPrefabs = true;
+		Placeholders.Configure<DummyDialogLobby>(delegate(DummyDialogLobby lobby) {
+			lobby.m_listFilterGameMode = ActiveButtons(lobby, lobby.m_listFilterGameMode, "m_listFilterGameMode", 3);
+			GameObject label = new GameObject("TextMesh");
+			label.AddComponent<tk2dTextMesh>();
+			label.transform.parent = lobby.m_kRoomCell.transform;
+		});
+		Placeholders.Configure<DummyLobbyTurnTime>(delegate(DummyLobbyTurnTime turnTime) {
+			turnTime.m_listFilterTurnTime = new int[] { 10, 20, 30 };
+			turnTime.m_listFilterTurnTimeButton = ActiveButtons(turnTime, turnTime.m_listFilterTurnTimeButton, "m_listFilterTurnTimeButton", 3);
+		});
+		// A popup's prefab has its own 2D collider (its panel): a tap on it is inside.
+		Placeholders.Configure<FENRARIXPopUp>(delegate(FENRARIXPopUp popup) {
+			if (Placeholders.IsPlaceholder(popup.gameObject) && popup.GetComponents<Collider2D>().Length == 0) {
+				popup.gameObject.AddComponent<BoxCollider2D>();
+			}
+		});
+		// The edit-profile prefab holds the 7 guest pictures to pick from, "profilePic_1".."profilePic_7".
+		Placeholders.Configure<DummyEditProfilePopup>(delegate(DummyEditProfilePopup popup) {
+			for (int i = 1; i <= 7; i++) {
+				int index = i;
+				GameObject pic = new GameObject("profilePic_" + i);
+				pic.transform.parent = popup.transform;
+				PlayerLoop.AddComponent<DummyProfilePicSelect>(pic, delegate(DummyProfilePicSelect select) {
+					typeof(DummyProfilePicSelect).GetField("m_index", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(select, index);
+					((Component)typeof(DummyProfilePicSelect).GetField("m_profilePicButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(select)).name = "profilePic_" + index;
+				});
+			}
+		});
+		// Each page of the news bundle holds its "news" (DummyNews), here with the page's name as its text.
+		Placeholders.Configure<DummyNewsPopup>(delegate(DummyNewsPopup popup) {
+			string bundle = DummyResources.NEWS_BUNDLE.AssetBundleName;
+			for (int i = 1; FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(bundle, "news_" + i); i++) {
+				GameObject page = (GameObject)FENRARIXDownloadAssetBundleController.GetInstance().Load(bundle, "news_" + i);
+				if (page.transform.FindChild("news") == null) {
+					GameObject news = new GameObject("news");
+					news.AddComponent<tk2dTextMesh>().text = page.name;
+					news.AddComponent<DummyNews>();
+					news.transform.parent = page.transform;
+				}
+			}
+		});
+	}
+
+	/// <summary>count on/off buttons in place of the blanks (the code casts them to FENRARIXButtonActive).</summary>
+	static FENRARIXButton[] ActiveButtons(Component owner, FENRARIXButton[] blanks, string name, int count)
+	{
+		foreach (FENRARIXButton blank in blanks) {
+			UnityEngine.Object.DestroyImmediate(blank.gameObject);
+		}
+		return Placeholders.BlankChildren<FENRARIXButtonActive>(owner, name, count).ToArray();
+	}
+
+	/// <summary>A table row prefab holding two cells (the code reads GetChild(0) and GetChild(1)); a prefab, so not on screen.</summary>
+	static GameObject CellPrefab<T>(GameObject prefab, string name) where T : Component
+	{
+		Placeholders.BlankChildren<T>(prefab.transform, name, 2);
+		prefab.SetActive(false);
+		return prefab;
 	}
 
 	static void Scene(string name, Type behaviour)

@@ -387,9 +387,10 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 				GoldObject = dummyGold;
 				SeldeRioAnalytic.ShopBuyGold(dummyGold.itemName);
 				// Input is blocked for every object while the store purchase runs. Raycasts are
-				// turned back on elsewhere, e.g. by avoidDuplicatePurchase once no popup is open.
+				// turned back on by avoidDuplicatePurchase once no popup is open.
 				FENRARIXRaycastController.DisableRaycastAllObjectExcept(null);
 				pritaza.RemoteIap_v2.instance.Purchase(dummyGold.DummyPurchaseKey);
+				StartCoroutine(avoidDuplicatePurchase());
 			}
 			else if (onTab == TabSelected.tabChip)
 			{

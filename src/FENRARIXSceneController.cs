@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
+using fenrarix.dummy.util;
 
 /// <summary>
 /// Persistent scene switcher. It also keeps the shop tab the next ShopScene opens on.
@@ -31,11 +32,21 @@ public class FENRARIXSceneController : MonoBehaviour {
 
 	/// <summary>
 	/// The engine loads the scene in the next frame, so the coroutine finishes a frame later,
-	/// once the new scene's behaviours are awake and started.
+	/// once the new scene's behaviours are awake and started. What the network brings meanwhile
+	/// waits for the new scene, or a popup made now would go with the old one.
 	/// </summary>
 	public IEnumerator ChangeGameScene (string sceneName) {
 		SceneManager.LoadScene (sceneName);
+		if (!DummyNetworkProcessing.GetInstance ().disableNetwork) {
+			DummyNetworkProcessing.GetInstance ().disableNetwork = true;
+			StartCoroutine (enableNetworkNextFrame ());
+		}
 		yield return null;
+	}
+
+	private IEnumerator enableNetworkNextFrame () {
+		yield return null;
+		DummyNetworkProcessing.GetInstance ().disableNetwork = false;
 	}
 
 	public IEnumerator ChangeGameSceneWithDelay (string sceneName, float delay) {

@@ -16,7 +16,17 @@ public class FENRARIXVideoAdsController {
             string userStringId = GameState.GetInstance().getUserStringKey();
             
             pritaza.IVideoAdsController.Instance.SetGameUserAndServerId(userStringId, SERVER_ID);          
+            // The plug-in answers through its events; hooked once, whatever the logins.
+            pritaza.IVideoAdsController.Instance.VideoDisplayConditionRetrieved -= RetrieveVideoCondition;
+            pritaza.IVideoAdsController.Instance.VideoDisplayConditionRetrieved += RetrieveVideoCondition;
+            pritaza.IVideoAdsController.Instance.VideoAdsFinished -= VideoAdsFinished;
+            pritaza.IVideoAdsController.Instance.VideoAdsFinished += VideoAdsFinished;
         }
+    }
+
+    static void VideoAdsFinished()
+    {
+        GameState.GetInstance().requestPlayVideoAdsFinish();
     }
 
     public static void CheckVideoAdsCondition()

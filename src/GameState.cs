@@ -356,6 +356,9 @@ internal class GameState : MonoBehaviour
     public void recvUpgradeGuestSystemComplete()
     {
         DummyGuestAccount.Instance.removeGuestAccount();
+        // The master server's connection is closed quietly, as login opens its own.
+        this.m_notShowDisconnectedPopup = true;
+        Disconnect();
         StartCoroutine(FENRARIXSceneController.Instance.ChangeGameScene("LoginScene"));
     }
 
@@ -957,6 +960,7 @@ internal class GameState : MonoBehaviour
         this.m_dummyUser.gerdFaakSpeto = userdata.gerdFaakSpeto;
         this.m_dummyUser.gold = userdata.gold;
         this.m_dummyUser.isVIP = userdata.isVIP;
+        this.m_dummyUser.isGM = userdata.isGM;
         this.m_dummyUser.isPlayedAlphaTest = userdata.isPlayedAlphaTest;
         this.m_dummyUser.isVideoAdsAvailable = userdata.isVideoAdsAvailable;
         this.m_dummyUser.monthlyDaysLeft = userdata.monthlyDaysLeft;
@@ -1018,6 +1022,18 @@ internal class GameState : MonoBehaviour
         }
 
         RemoteIap_v2.instance.SetupIAP();
+        // The store answers a paid purchase through this event: once only, whatever the logins.
+        RemoteIap_v2.instance.PurchaseCompleted -= purchaseCompleted;
+        RemoteIap_v2.instance.PurchaseCompleted += purchaseCompleted;
+    }
+
+    /// <summary>A paid hot deal goes to the server; a gold pack adds its bonus.</summary>
+    private static void purchaseCompleted(string productId)
+    {
+        if (productId == DummyHotdealController.hotDealID)
+            GetInstance().dummyBuyHotDeal();
+        else
+            DummyShopScene.updateGoldWhenBuyed();
     }
 
     public void recvDummyDailyReward(int multiplier)
@@ -1656,6 +1672,10 @@ internal class GameState : MonoBehaviour
     public void recvLobbyUpdateNumPlayingRoom(int numPlayingPublicRoom, int numPlayingPrivateRoom)
     {
         DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        if (component != null)
+        {
+            component.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
+        }
     }
 
     public void recvBatchItem(int batch_chip, int batch_gold, string title, string message)

@@ -40,6 +40,9 @@ public sealed class JobSession : IDisposable
 
 	public void Dispose()
 	{
+		// The app closes: the popup queue and the input block it set are the game's statics, and go with it.
+		FENRARIXPopUpController.GetInstance().closeAll();
+		FENRARIXRaycastController.EnableRaycastAllObject();
 		Server.Stop();
 		PlayerLoop.Reset();
 		File.Delete(m_prefs);

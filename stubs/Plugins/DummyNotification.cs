@@ -19,12 +19,7 @@ public static class DummyNotification
 
     private static readonly Dictionary<string, Scheduled> s_scheduled = new Dictionary<string, Scheduled>();
 
-    /// <summary>What the device holds, by key.</summary>
-    public static IReadOnlyDictionary<string, Scheduled> scheduled
-    {
-        get { return s_scheduled; }
-    }
-
+    ///
     public static void AddLocalNotification(string key, int delaySeconds, string text)
     {
         Scheduled reminder = new Scheduled { fireTime = DateTime.Now.AddSeconds(delaySeconds), text = text };

@@ -80,11 +80,12 @@ namespace StandIn
 				p.AdsCount = 0;
 			}
 
+			// What the lobby reads as it opens comes first; the client holds the rest until the lobby is up.
+			c.Send("recvItemShop", Plain("saleItems"), Plain("inventoryItems"), Plain("golds"));
+			c.Send("recvDummyNewInbox", p.Inbox.Count(m => !m.Seen));
 			c.Send("recvLoggedIn", p.Record(), Inventory(p), Plain("exchangeRates"));
 			p.LastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-			c.Send("recvItemShop", Plain("saleItems"), Plain("inventoryItems"), Plain("golds"));
 			SendLottoTime(p);
-			c.Send("recvDummyNewInbox", p.Inbox.Count(m => !m.Seen));
 			if (newDay)
 			{
 				p.RewardOffer = 1 + p.Level / 10;

@@ -341,8 +341,9 @@ namespace StandIn
 						p.Conn?.Send("recvGMGiftChip", chip);
 						return "gift " + chip + " to " + p.Uid;
 					case "kick":
-						p.Conn?.Send("recvDummyKick", "ถูกเตะออก", "คุณถูกเตะออกจากเซิร์ฟเวอร์");
-						p.Conn?.Close();
+						p.Conn?.Send("recvDummyKick", "ถูกเตะออก", "คุณถูกเตะออกจากห้อง");
+						// The notice stays up as the kick moves the client out of its room; a closed connection would close it.
+						Standup(p);
 						return "kicked " + p.Uid;
 					case "alert":
 						p.Conn?.Send("recvAlert", w[2], w.Length > 3 ? w[3] : "");

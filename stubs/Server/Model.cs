@@ -77,7 +77,7 @@ namespace StandIn
 	public class Seat
 	{
 		public Player P;
-		public bool Ready, Away;
+		public bool Ready, Away, KickAsHost;
 		public List<int> Hand = new List<int>();
 		public bool Drawn, DidGerd, DarkKnock, IsGebHua, Speto2, SpetoQ;
 		public int Total;

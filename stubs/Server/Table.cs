@@ -225,16 +225,18 @@ namespace StandIn
 			{
 				Seat s = room.Seats[i];
 				bool due = !room.Playing && s.Human && (i == room.Host ? room.AllReady : !s.Ready);
-				if (due && s.KickAt == DateTime.MaxValue)
-				{
-					s.KickAt = DateTime.Now.AddSeconds(KICK_SECONDS);
-					s.P.Conn.Send("recvStartWaitReadyTimeout", KICK_SECONDS);
-				}
-				else if (!due && s.KickAt != DateTime.MaxValue)
+				// A countdown started for the other role (ready, or start as host) starts again.
+				if (s.KickAt != DateTime.MaxValue && (!due || s.KickAsHost != (i == room.Host)))
 				{
 					s.KickAt = DateTime.MaxValue;
 					if (s.Human)
 						s.P.Conn.Send("recvStopWaitReadyTimeout");
+				}
+				if (due && s.KickAt == DateTime.MaxValue)
+				{
+					s.KickAt = DateTime.Now.AddSeconds(KICK_SECONDS);
+					s.KickAsHost = i == room.Host;
+					s.P.Conn.Send("recvStartWaitReadyTimeout", KICK_SECONDS);
 				}
 			}
 		}

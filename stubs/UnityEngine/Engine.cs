@@ -56,11 +56,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return RootObjects().IndexOf(go);
-        }
-
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
         {
             foreach (GameObject g in AllGameObjects())
@@ -156,11 +151,6 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool HasMessage(MonoBehaviour mb, string name)
-        {
-            return MessageMethod(mb.GetType(), name) != null;
-        }
-
         /// <summary>Calls a parameterless message (private too); an exception is logged, as Unity does.</summary>
         internal static bool Call(MonoBehaviour mb, string name)
         {
@@ -169,25 +159,6 @@ namespace UnityEngine
             try
             {
                 object r = m.Invoke(mb, null);
-                System.Collections.IEnumerator e = r as System.Collections.IEnumerator;
-                if (e != null && mb.IsAlive && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
-            }
-            catch (TargetInvocationException ex)
-            {
-                Debug.LogException(ex.InnerException ?? ex, mb);
-            }
-            return true;
-        }
-
-        internal static bool SendMessageTo(MonoBehaviour mb, string name, object value)
-        {
-            MethodInfo m = Reflect.FindMethod(mb.GetType(), name, value == null ? 0 : 1);
-            if (m == null) m = Reflect.FindMethod(mb.GetType(), name, -1);
-            if (m == null) return false;
-            try
-            {
-                object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-                object r = m.Invoke(mb, args);
                 System.Collections.IEnumerator e = r as System.Collections.IEnumerator;
                 if (e != null && mb.IsAlive && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
             }

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -32,11 +30,6 @@ namespace UnityEngine
         public GameObject(string name) : this(name, false)
         {
             Engine.RegisterGameObject(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         /// <summary>Creates the object without registering it (for the copy Instantiate makes).</summary>
@@ -74,11 +67,6 @@ namespace UnityEngine
                 return (object)p == null || p.gameObject.activeInHierarchy;
             }
         }
-
-        [Obsolete("use activeSelf / activeInHierarchy / SetActive")]
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -130,19 +118,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-                if (c.IsAlive && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -150,123 +125,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_components) if (c.IsAlive && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            if (includeInactive || activeInHierarchy)
-            {
-                Component c = GetComponent(type);
-                if (c != null) return c;
-            }
-            for (int i = 0; i < m_transform.childCount; i++)
-            {
-                Component c = m_transform.GetChild(i).gameObject.GetComponentInChildren(type, includeInactive);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(typeof(T), includeInactive, list);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(type, includeInactive, list);
-            return list.ToArray();
-        }
-
-        private void CollectInChildren<T>(Type type, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (Component c in m_components) if (c.IsAlive && type.IsInstanceOfType(c)) list.Add((T)(object)c);
-            for (int i = 0; i < m_transform.childCount; i++)
-                m_transform.GetChild(i).gameObject.CollectInChildren(type, includeInactive, list);
-        }
-
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-        public Component GetComponentInParent(Type type)
-        {
-            Transform t = m_transform;
-            while ((object)t != null)
-            {
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
-                t = t.parent;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            Transform t = m_transform;
-            while ((object)t != null)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-                t = t.parent;
-            }
-            return list.ToArray();
-        }
-
         // ---- messages ------------------------------------------------------------------------
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (Component c in m_components.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if ((object)mb == null || !mb.IsAlive) continue;
-                if (Engine.SendMessageTo(mb, methodName, value)) any = true;
-            }
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Transform t = m_transform;
-            while ((object)t != null) { t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver); t = t.parent; }
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            for (int i = 0; i < m_transform.childCount; i++)
-                m_transform.GetChild(i).gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
 
         // ---- find ----------------------------------------------------------------------------
 
@@ -293,31 +152,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.AllGameObjects())
-                if (go.m_tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.AllGameObjects())
-                if (go.m_tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
     }
 
     public class Component : Object
@@ -341,14 +175,6 @@ namespace UnityEngine
             set { if ((object)m_gameObject == null) base.name = value; else m_gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tag) { return m_gameObject.CompareTag(tag); }
-
         private GameObject Go
         {
             get
@@ -360,29 +186,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return Go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return Go.GetComponent(type); }
-        public Component GetComponent(string type) { return Go.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return Go.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return Go.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> results) { Go.GetComponents(results); }
-        public Component[] GetComponents(Type type) { return Go.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return Go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return Go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type t) { return Go.GetComponentInChildren(t); }
-        public Component GetComponentInChildren(Type t, bool includeInactive) { return Go.GetComponentInChildren(t, includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return Go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type t) { return Go.GetComponentsInChildren(t); }
-        public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return Go.GetComponentsInChildren(t, includeInactive); }
-        public T GetComponentInParent<T>() { return Go.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type t) { return Go.GetComponentInParent(t); }
-        public T[] GetComponentsInParent<T>() { return Go.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return Go.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { Go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { Go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Go.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component
@@ -403,14 +207,7 @@ namespace UnityEngine
         }
 
         internal bool EnabledRaw { get { return m_Enabled; } set { m_Enabled = value; } }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && IsAlive && gameObject.activeInHierarchy; }
-        }
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -429,11 +226,6 @@ namespace UnityEngine
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { Transform t = this; while ((object)t.m_parent != null) t = t.m_parent; return t; }
         }
 
         public int childCount { get { return m_children.Count; } }
@@ -509,30 +301,6 @@ namespace UnityEngine
         [Obsolete("FindChild has been deprecated. Use Transform.Find instead")]
         public Transform FindChild(string n) { return Find(n); }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_parent) if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_children.ToArray()) c.SetParent(null);
-        }
-
-        public int GetSiblingIndex() { return (object)m_parent == null ? Engine.RootIndex(gameObject) : m_parent.m_children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)m_parent == null) return;
-            m_parent.m_children.Remove(this);
-            index = Mathf.Clamp(index, 0, m_parent.m_children.Count);
-            m_parent.m_children.Insert(index, this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { if ((object)m_parent != null) SetSiblingIndex(m_parent.m_children.Count); }
-
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         // ---- position, rotation, scale -------------------------------------------------------
@@ -540,12 +308,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
         public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
-        }
 
         public Vector3 position
         {
@@ -559,20 +321,10 @@ namespace UnityEngine
             set { m_localRotation = (object)m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return (object)m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -580,56 +332,11 @@ namespace UnityEngine
             return (object)m_parent == null ? v : m_parent.TransformPoint(v);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = (object)m_parent == null ? p : m_parent.InverseTransformPoint(p);
             v = Quaternion.Inverse(m_localRotation) * (v - m_localPosition);
             return new Vector3(m_localScale.x != 0 ? v.x / m_localScale.x : 0f, m_localScale.y != 0 ? v.y / m_localScale.y : 0f, m_localScale.z != 0 ? v.z / m_localScale.z : 0f);
         }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World) position += translation;
-            else position += TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 translation, Transform relativeTo) { position += (object)relativeTo == null ? translation : relativeTo.TransformDirection(translation); }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
-        public void Rotate(Vector3 axis, float angle) { m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-        public void LookAt(Transform target) { }
-        public void LookAt(Vector3 worldPosition) { }
-    }
-
-    public class RectTransform : Transform
-    {
-        [NonSerialized] public Vector2 anchoredPosition;
-        [NonSerialized] public Vector2 sizeDelta;
-        [NonSerialized] public Vector2 anchorMin;
-        [NonSerialized] public Vector2 anchorMax;
-        [NonSerialized] public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 }

@@ -17,8 +17,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_registered;
         [NonSerialized] internal int m_order;
 
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -47,40 +45,8 @@ namespace UnityEngine
             return Coroutines.Start(this, e, methodName);
         }
 
-        [Obsolete("StartCoroutine_Auto has been deprecated. Use StartCoroutine instead")]
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         /// <summary>Stops every coroutine on this behaviour that was started with this method name.</summary>
         public void StopCoroutine(string methodName) { Coroutines.StopByName(this, methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.StopByRoutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-
-        private const string InvokePrefix = "\u0001Invoke:";
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (!IsAlive || !gameObject.activeInHierarchy) return;
-            Coroutines.Start(this, InvokeRoutine(methodName, time, repeatRate), InvokePrefix + methodName);
-        }
-
-        private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
-        {
-            if (time > 0f) yield return new WaitForSeconds(time); else yield return null;
-            while (true)
-            {
-                if (enabled) Engine.SendMessageTo(this, methodName, null);
-                if (repeatRate <= 0f) yield break;
-                yield return new WaitForSeconds(repeatRate);
-            }
-        }
-
-        public void CancelInvoke() { Coroutines.StopByPrefix(this, InvokePrefix); }
-        public void CancelInvoke(string methodName) { Coroutines.StopByName(this, InvokePrefix + methodName); }
-        public bool IsInvoking() { return Coroutines.AnyByPrefix(this, InvokePrefix); }
-        public bool IsInvoking(string methodName) { return Coroutines.AnyByName(this, InvokePrefix + methodName); }
     }
 
     public class YieldInstruction { }
@@ -98,8 +64,6 @@ namespace UnityEngine
         internal bool done;
 
         internal Coroutine() { }
-
-        public bool IsFinished { get { return done; } }
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -108,17 +72,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float m_until;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; m_until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -135,19 +89,10 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     /// <summary>Runs the coroutines of the stand-in's player loop.</summary>
     internal static class Coroutines
     {
         private static readonly List<Coroutine> s_all = new List<Coroutine>();
-
-        internal static int Count { get { int n = 0; foreach (Coroutine c in s_all) if (!c.done) n++; return n; } }
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -297,37 +242,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in s_all)
                 if (ReferenceEquals(c.owner, owner) && c.methodName == methodName) Finish(c);
-        }
-
-        internal static void StopByPrefix(MonoBehaviour owner, string prefix)
-        {
-            foreach (Coroutine c in s_all)
-                if (ReferenceEquals(c.owner, owner) && c.methodName != null && c.methodName.StartsWith(prefix, StringComparison.Ordinal)) Finish(c);
-        }
-
-        internal static bool AnyByPrefix(MonoBehaviour owner, string prefix)
-        {
-            foreach (Coroutine c in s_all)
-                if (!c.done && ReferenceEquals(c.owner, owner) && c.methodName != null && c.methodName.StartsWith(prefix, StringComparison.Ordinal)) return true;
-            return false;
-        }
-
-        internal static bool AnyByName(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine c in s_all)
-                if (!c.done && ReferenceEquals(c.owner, owner) && c.methodName == name) return true;
-            return false;
-        }
-
-        internal static void StopByRoutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_all)
-                if (ReferenceEquals(c.owner, owner) && ReferenceEquals(c.routine, routine)) Finish(c);
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, owner)) Finish(routine);
         }
 
         internal static void StopAll(MonoBehaviour owner)

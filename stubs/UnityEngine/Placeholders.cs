@@ -50,8 +50,6 @@ namespace UnityEngine
             s_configure.Add(new KeyValuePair<Type, Action<Component>>(typeof(T), c => beforeAwake((T)c)));
         }
 
-        public static void ClearConfigurations() { s_configure.Clear(); }
-
         internal static void ApplyConfigurations(Component comp)
         {
             if (s_configure.Count == 0) return;

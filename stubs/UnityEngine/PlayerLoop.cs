@@ -61,9 +61,7 @@ namespace UnityEngine
             if (h != null) h(ex);
         }
 
-        /// <summary>Whether a frame is running now.</summary>
-        public static bool InFrame { get { return s_inFrame; } }
-
+        ///
         /// <summary>Runs one frame of deltaTime seconds.</summary>
         public static void RunFrame(float deltaTime)
         {
@@ -90,25 +88,8 @@ namespace UnityEngine
 
         public static void RunFrame() { RunFrame(DefaultDeltaTime); }
 
-        /// <summary>Runs frames of deltaTime until seconds of stand-in time have passed.</summary>
-        public static void RunFor(float seconds, float deltaTime = DefaultDeltaTime)
-        {
-            if (deltaTime <= 0f) deltaTime = DefaultDeltaTime;
-            float end = Time.time + seconds;
-            do
-            {
-                float dt = Math.Min(deltaTime, Math.Max(end - Time.time, 0f));
-                if (dt <= 0f) dt = deltaTime;
-                RunFrame(dt);
-            } while (Time.time < end - 1e-5f);
-        }
-
-        /// <summary>Runs n frames of deltaTime.</summary>
-        public static void RunFrames(int n, float deltaTime = DefaultDeltaTime)
-        {
-            for (int i = 0; i < n; i++) RunFrame(deltaTime);
-        }
-
+        ///
+        ///
         /// <summary>Queues a click on go over the next two frames; false if go can't be clicked.</summary>
         public static bool Click(GameObject go)
         {
@@ -126,17 +107,8 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Queues a press on go, a move by screenDelta pixels over frames frames, and a release.</summary>
-        public static bool Drag(GameObject go, Vector2 screenDelta, int frames = 5)
-        {
-            if (!IsClickable(go)) return false;
-            Input.QueueDrag(go, screenDelta, Math.Max(1, frames));
-            return true;
-        }
-
-        /// <summary>Puts the mouse at a screen point (pixels) for the frames to come.</summary>
-        public static void SetMousePosition(Vector3 screenPosition) { Input.SetMousePosition(screenPosition); }
-
+        ///
+        ///
         /// <summary>Whether Unity would send go mouse messages: active, not ignored by raycasts, a collider enabled if it has any.</summary>
         public static bool IsClickable(GameObject go)
         {
@@ -201,15 +173,11 @@ namespace UnityEngine
             lock (LoggedExceptions) LoggedExceptions.Clear();
         }
 
-        /// <summary>The root GameObjects of the loaded scenes (DontDestroyOnLoad ones too), in creation order.</summary>
-        public static GameObject[] RootObjects() { return Engine.RootObjects().ToArray(); }
-
+        ///
         /// <summary>Every live GameObject (active or not), in creation order.</summary>
         public static GameObject[] AllGameObjects() { return Engine.AllGameObjects().ToArray(); }
 
-        /// <summary>The number of running coroutines.</summary>
-        public static int CoroutineCount { get { return Coroutines.Count; } }
-    }
+        ///    }
 
     public static class Time
     {
@@ -217,22 +185,12 @@ namespace UnityEngine
         private static float s_deltaTime = PlayerLoop.DefaultDeltaTime;
         private static int s_frameCount;
         private static float s_unscaledTime;
-        private static readonly System.Diagnostics.Stopwatch s_clock = System.Diagnostics.Stopwatch.StartNew();
 
         /// <summary>Stand-in time at the start of this frame, in seconds (advances only with frames).</summary>
         public static float time { get { return s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return s_unscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_deltaTime / Math.Max(timeScale, 1e-6f); } }
-        public static float smoothDeltaTime { get { return s_deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return s_time; } }
-        public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_frameCount; } }
-        public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static int captureFramerate { get; set; }
 
         private static float s_levelLoadTime;
 
@@ -252,26 +210,6 @@ namespace UnityEngine
             s_time = 0f; s_unscaledTime = 0f; s_frameCount = 0; s_levelLoadTime = 0f;
             s_deltaTime = PlayerLoop.DefaultDeltaTime; timeScale = 1f;
         }
-    }
-
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, KeypadEnter = 271,
-        Mouse0 = 323, Mouse1, Mouse2, Menu = 319
-    }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>
@@ -295,33 +233,9 @@ namespace UnityEngine
         private static GameObject s_clickTarget;
 
         public static Vector3 mousePosition { get { return s_mousePosition; } }
-        public static bool mousePresent { get { return true; } }
-        public static bool touchSupported { get { return false; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool anyKey { get { return s_held; } }
-        public static bool anyKeyDown { get { return s_down; } }
-        public static string inputString { get { return ""; } }
-        public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_held; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKey(string name) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKeyUp(string name) { return false; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static void ResetInputAxes() { }
 
         /// <summary>The object being clicked now (press to release), for Physics2D.OverlapPointAll.</summary>
         internal static GameObject ClickTarget { get { return s_clickTarget; } }
@@ -337,14 +251,6 @@ namespace UnityEngine
         {
             s_steps.Enqueue(new PointerStep { target = go, down = true });
             s_steps.Enqueue(new PointerStep { target = go, up = true, asButton = true });
-        }
-
-        internal static void QueueDrag(GameObject go, Vector2 delta, int frames)
-        {
-            s_steps.Enqueue(new PointerStep { target = go, down = true });
-            for (int i = 0; i < frames; i++)
-                s_steps.Enqueue(new PointerStep { target = go, drag = true, delta = delta / frames });
-            s_steps.Enqueue(new PointerStep { target = go, up = true, asButton = delta.sqrMagnitude < 1f });
         }
 
         private static Vector3 ScreenPointOf(GameObject go)
@@ -410,7 +316,5 @@ namespace UnityEngine
             s_clickTarget = null;
             s_mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         }
-
-        internal static void SetMousePosition(Vector3 screenPosition) { s_mousePosition = screenPosition; }
     }
 }

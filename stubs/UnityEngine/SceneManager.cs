@@ -30,20 +30,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name) { m_handle = handle; m_name = name; }
 
         public string name { get { return m_name ?? ""; } }
-        public string path { get { return string.IsNullOrEmpty(m_name) ? "" : "Assets/Scenes/" + m_name + ".unity"; } }
-        public int handle { get { return m_handle; } }
-        public int buildIndex { get { return SceneManager.BuildIndexOf(m_name); } }
-        public bool isLoaded { get { return m_handle != 0; } }
         public bool IsValid() { return m_handle != 0; }
-
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject g in Engine.RootObjects()) if (g.scene == this) list.Add(g);
-            return list.ToArray();
-        }
 
         public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
         public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
@@ -78,22 +65,8 @@ namespace UnityEngine.SceneManagement
             s_table[name] = createRoots;
         }
 
-        public static bool IsRegistered(string name) { return name != null && s_table.ContainsKey(name); }
-
-        public static string[] RegisteredScenes { get { return s_order.ToArray(); } }
-
-        internal static int BuildIndexOf(string name) { return name == null ? -1 : s_order.IndexOf(name); }
-
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return s_order.Count; } }
-
-        /// <summary>The scene a LoadScene asked for, not yet loaded (null if none).</summary>
-        public static string PendingScene { get { return s_pending; } }
-
+        ///
         public static Scene GetActiveScene() { return s_active; }
-        public static Scene GetSceneAt(int index) { return s_active; }
-        public static Scene GetSceneByName(string name) { return s_active.name == name ? s_active : default(Scene); }
-        public static bool SetActiveScene(Scene scene) { return scene == s_active; }
 
         /// <summary>Loads the scene at the start of the next frame (see the file's top).</summary>
         public static void LoadScene(string sceneName)
@@ -105,35 +78,6 @@ namespace UnityEngine.SceneManagement
         {
             if (!Check(sceneName)) return;
             s_pending = sceneName;
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_order.Count)
-            {
-                Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex);
-                return;
-            }
-            LoadScene(s_order[sceneBuildIndex]);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            if (!Check(sceneName)) return null;
-            s_pending = sceneName;
-            s_pendingOp = new AsyncOperation();
-            return s_pendingOp;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= s_order.Count) return null;
-            return LoadSceneAsync(s_order[sceneBuildIndex]);
         }
 
         private static bool Check(string sceneName)
@@ -199,10 +143,6 @@ namespace UnityEngine.SceneManagement
                 if (op != null) op.isDone = true;
             }
         }
-
-        [Obsolete("Use SceneManager.UnloadSceneAsync")]
-        public static bool UnloadScene(string sceneName) { return false; }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return new AsyncOperation(true); }
 
         internal static void ResetState()
         {

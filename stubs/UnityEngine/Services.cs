@@ -24,9 +24,6 @@ namespace UnityEngine
         /// <summary>Where warnings, errors and exceptions go (default: standard error).</summary>
         public static TextWriter ErrorWriter { get { return s_errorWriter ?? Console.Error; } set { s_errorWriter = value; } }
 
-        public static bool isDebugBuild { get { return true; } }
-        public static bool developerConsoleVisible { get; set; }
-
         /// <summary>Every message logged goes here too (message, type).</summary>
         public static event Action<string, LogType> MessageLogged;
 
@@ -52,15 +49,8 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Emit(Text(message), LogType.Log); }
-        public static void Log(object message, Object context) { Emit(Text(message), LogType.Log); }
-        public static void LogFormat(string format, params object[] args) { Emit(string.Format(format, args), LogType.Log); }
-        public static void LogFormat(Object context, string format, params object[] args) { Emit(string.Format(format, args), LogType.Log); }
         public static void LogWarning(object message) { Emit(Text(message), LogType.Warning); }
-        public static void LogWarning(object message, Object context) { Emit(Text(message), LogType.Warning); }
-        public static void LogWarningFormat(string format, params object[] args) { Emit(string.Format(format, args), LogType.Warning); }
         public static void LogError(object message) { Emit(Text(message), LogType.Error); }
-        public static void LogError(object message, Object context) { Emit(Text(message), LogType.Error); }
-        public static void LogErrorFormat(string format, params object[] args) { Emit(string.Format(format, args), LogType.Error); }
 
         public static void LogException(Exception exception) { LogException(exception, null); }
 
@@ -76,28 +66,7 @@ namespace UnityEngine
         {
             try { return o.name; } catch (Exception) { return "?"; }
         }
-
-        public static void Assert(bool condition) { if (!condition) Emit("Assertion failed", LogType.Assert); }
-        public static void Assert(bool condition, object message) { if (!condition) Emit("Assertion failed: " + Text(message), LogType.Assert); }
-        public static void Assert(bool condition, string message) { if (!condition) Emit("Assertion failed: " + message, LogType.Assert); }
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
-
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
-
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { English = 10, Thai = 36, Unknown = 42 }
-    public enum ApplicationSandboxType { Unknown, NotSandboxed, Sandboxed, SandboxBroken }
 
     public static class Application
     {
@@ -114,41 +83,6 @@ namespace UnityEngine
             Action<string> h = URLOpened;
             if (h != null) h(url);
         }
-
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isFocused { get { return true; } }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static string version { get; set; } = "1.0";
-        public static string unityVersion { get { return "5.6.0f3"; } }
-        public static string productName { get; set; } = "Dummy";
-        public static string companyName { get; set; } = "";
-        public static string identifier { get; set; } = "com.example.dummy";
-        [Obsolete] public static string bundleIdentifier { get { return identifier; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Thai; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
-        public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-        public static string streamingAssetsPath { get { return Path.Combine(Directory.GetCurrentDirectory(), "StreamingAssets"); } }
-        [Obsolete("Use SceneManager.GetActiveScene().name")] public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-        [Obsolete("Use SceneManager.LoadScene")] public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-
-        public static bool QuitRequested { get; private set; }
-        public static event Action quitting;
-
-        public static void Quit()
-        {
-            QuitRequested = true;
-            Console.Out.WriteLine("Application.Quit");
-            Action h = quitting;
-            if (h != null) h();
-        }
-
-        public static void Quit(int exitCode) { Quit(); }
     }
 
     /// <summary>
@@ -245,7 +179,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -256,16 +189,6 @@ namespace UnityEngine
             if (key == null || !Prefs.TryGetValue(key, out e) || e.type != 'i') return defaultValue;
             int v;
             return int.TryParse(e.value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Entry e;
-            if (key == null || !Prefs.TryGetValue(key, out e) || e.type != 'f') return defaultValue;
-            float v;
-            return float.TryParse(e.value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
         }
 
         public static string GetString(string key) { return GetString(key, ""); }
@@ -279,75 +202,18 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return key != null && Prefs.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            if (key != null && Prefs.Remove(key)) Write();
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            Write();
-        }
-
-        public static void Save() { Prefs.GetHashCode(); Write(); }
-
-        /// <summary>Forgets what was read, so the next use reads the file again (tests).</summary>
-        public static void Reload() { s_prefs = null; }
-    }
-
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-    }
+        ///    }
 
     /// <summary>A fixed 1280x720 landscape screen.</summary>
     public static class Screen
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 160f; } }
-        public static bool fullScreen { get; set; } = true;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static void SetResolution(int width, int height, bool fullscreen) { }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Handheld
     {
         /// <summary>Prints "Handheld.Vibrate" instead of vibrating.</summary>
         public static void Vibrate() { Console.Out.WriteLine("Handheld.Vibrate"); }
-        public static void StartActivityIndicator() { }
-        public static void StopActivityIndicator() { }
-        public static bool use32BitDisplayBuffer { get; set; }
-    }
-
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
-
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("DUMMY_DEVICE_ID") ?? "stand-in-device-0001"; } }
-        public static string deviceModel { get { return "Stand-in"; } }
-        public static string deviceName { get { return "stand-in"; } }
-        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string operatingSystem { get { return "Android OS (stand-in)"; } }
-        public static int systemMemorySize { get { return 2048; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static string graphicsDeviceName { get { return "none"; } }
     }
 }
