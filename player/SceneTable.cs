@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using ZalsaVia.Button;
 using ZalsaVia.PopUp;
+using fenrarix.dummy.card;
 using fenrarix.dummy.scene;
 using fenrarix.dummy.scene.table;
 
@@ -16,6 +17,7 @@ public static class SceneTable
 {
 	public static void Register()
 	{
+		LobbyPrefabs();
 		SceneManager.RegisterScene("LoginScene", delegate {
 			GameObject camera = Root("Main Camera", typeof(Camera), typeof(UILogin));
 			camera.tag = "MainCamera";
@@ -36,7 +38,7 @@ public static class SceneTable
 		Scene("MultipleLoginScene", typeof(DummyMultipleLoginScene));
 		Scene("LoginServerBusyScene", typeof(DummyLoginServerBusyScene));
 		SceneManager.RegisterScene("LobbyScene", delegate {
-			LobbyPrefabs();
+			HotDealPrefab();
 			Root("DummyLobbyScene", typeof(DummyLobbyScene));
 			Root("DummyMenuBar", typeof(DummyMenuBar));
 			Root("DummyTopBar", typeof(DummyTopBar));
@@ -47,20 +49,34 @@ public static class SceneTable
 		});
 		Scene("ServerSelectScene", typeof(DummyServerScene));
 		SceneManager.RegisterScene("TableScene", delegate {
+			TablePrefabs();
+			// The discard pile and the hand's place, which the table finds by name.
+			Root("pkGuideOnTableTingCard", typeof(DummyCardListDisplay));
+			Root("pkConsoleMyCard");
 			PlayerLoop.AddComponent<DummyTableScene>(new GameObject("DummyTableScene"), delegate(DummyTableScene table) {
 				table.m_playerSlots = Placeholders.BlankChildren<DummyPlayerSlot>(table, "PlayerSlot", 4).ConvertAll(GameObjectOf);
 				table.m_onTableGerdCardListDisplayAreas = Placeholders.BlankChildren<DummyGerdCardListDisplayArea>(table, "GerdArea", 4).ConvertAll(GameObjectOf);
+				// The action buttons sit in the console, which shows and hides them together.
+				foreach (Component button in new Component[] { table.m_buttonGerd, table.m_buttonFaak, table.m_buttonTing, table.m_buttonDarkKnock, table.m_buttonLong, table.m_buttonPid, table.m_buttonEnd }) {
+					button.transform.parent = table.m_consoleButton.transform;
+				}
+				table.consoleFaak.AddComponent<DummyConsoleFaak>();
+				// The discard pile is left unset in the scene (the table finds it by name), and the dark knock console starts hidden.
+				UnityEngine.Object.DestroyImmediate(table.m_onTableTingCardListDisplay.gameObject);
+				table.m_onTableTingCardListDisplay = null;
+				table.m_consoleDarkKnock.gameObject.SetActive(false);
+				table.gameObject.AddComponent<DummyMyCardListDisplay>();
 			});
 		});
 		SceneManager.RegisterScene("ShopScene", delegate {
 			PlayerLoop.AddComponent<DummyShopScene>(new GameObject("DummyShopScene"), delegate(DummyShopScene shop) {
-				shop.m_kShopCell = CellPrefab<DummyShopCell>(shop.m_kShopCell, "shopCell");
+				shop.m_kShopCell = CellPrefab<DummyShopCell>(shop.m_kShopCell, "shopCell", 2);
 			});
 		});
 		Scene("InboxScene", typeof(DummyInboxScene));
 		SceneManager.RegisterScene("LottoScene", delegate {
 			PlayerLoop.AddComponent<DummyLottoScene>(new GameObject("DummyLottoScene"), delegate(DummyLottoScene lotto) {
-				lotto.m_lottoCell = CellPrefab<DummyLottoCell>(lotto.m_lottoCell, "lottoCell");
+				lotto.m_lottoCell = CellPrefab<DummyLottoCell>(lotto.m_lottoCell, "lottoCell", 3);
 			});
 			Root("DummyLottoBuyNumberController", typeof(DummyLottoBuyNumberController));
 			Root("DummyLottoEndBetController", typeof(DummyLottoEndBetController));
@@ -72,8 +88,9 @@ public static class SceneTable
 	static bool s_lobbyPrefabs;
 
 	/// <summary>
-	/// The lobby's scene file and theme prefab: one game-mode button a mode, a stake cell with its
-	/// "TextMesh" label, and the turn times with one button each.
+	/// The lobby's scene file and prefabs: one game-mode button a mode, a stake cell with its
+	/// "TextMesh" label, the turn times with one button each, the popups' own colliders, the
+	/// edit-profile pictures and the news pages.
 	/// </summary>
 	static void LobbyPrefabs()
 	{
@@ -124,6 +141,40 @@ public static class SceneTable
 		});
 	}
 
+	static bool s_tablePrefabs;
+
+	/// <summary>
+	/// The table's prefabs: the hint is a button (a tap closes it), and the theme's change-seat
+	/// prefab holds one button a seat, in seat order.
+	/// </summary>
+	static void TablePrefabs()
+	{
+		GameObject seats = (GameObject)FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "table_ButtonChangeSeat");
+		if (seats != null && seats.transform.childCount == 0) {
+			for (int i = 1; i <= 4; i++) {
+				GameObject seat = new GameObject("m_buttonChangeSeat_" + i);
+				seat.AddComponent<FENRARIXButton>();
+				seat.transform.parent = seats.transform;
+			}
+		}
+		if (s_tablePrefabs) {
+			return;
+		}
+		s_tablePrefabs = true;
+		// The match's score dialog closes with a button.
+		Placeholders.Configure<DummyDialogScoreAll>(delegate(DummyDialogScoreAll scores) {
+			if (scores.m_buttonClose.GetComponents<FENRARIXButton>().Length == 0) {
+				scores.m_buttonClose.AddComponent<FENRARIXButton>();
+			}
+		});
+		Placeholders.Configure<DummyHint>(delegate(DummyHint hint) {
+			hint.SHOW_TIME = 3;
+			if (hint.GetComponents<FENRARIXButton>().Length == 0) {
+				hint.gameObject.AddComponent<FENRARIXButton>();
+			}
+		});
+	}
+
 	/// <summary>count on/off buttons in place of the blanks (the code casts them to FENRARIXButtonActive).</summary>
 	static FENRARIXButton[] ActiveButtons(Component owner, FENRARIXButton[] blanks, string name, int count)
 	{
@@ -133,10 +184,24 @@ public static class SceneTable
 		return Placeholders.BlankChildren<FENRARIXButtonActive>(owner, name, count).ToArray();
 	}
 
-	/// <summary>A table row prefab holding two cells (the code reads GetChild(0) and GetChild(1)); a prefab, so not on screen.</summary>
-	static GameObject CellPrefab<T>(GameObject prefab, string name) where T : Component
+	/// <summary>
+	/// The theme's hot-deal prefab: the icon with its price label, the store product it sells and
+	/// the theme popup that offers it (private serialized fields, set as the prefab file would).
+	/// </summary>
+	static void HotDealPrefab()
 	{
-		Placeholders.BlankChildren<T>(prefab.transform, name, 2);
+		GameObject hotDeal = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "hotdeal_1") as GameObject;
+		if (hotDeal != null && hotDeal.GetComponents<DummyHotdealController>().Length == 0) {
+			DummyHotdealController deal = hotDeal.AddComponent<DummyHotdealController>();
+			typeof(DummyHotdealController).GetField("m_purchaseID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(deal, "dummy.hotdeal.99");
+			typeof(DummyHotdealController).GetField("m_purchasePopup", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(deal, "hotdeal_1_popup");
+		}
+	}
+
+	/// <summary>A table row prefab holding count cells (the code reads them by GetChild); a prefab, so not on screen.</summary>
+	static GameObject CellPrefab<T>(GameObject prefab, string name, int count) where T : Component
+	{
+		Placeholders.BlankChildren<T>(prefab.transform, name, count);
 		prefab.SetActive(false);
 		return prefab;
 	}

@@ -115,12 +115,13 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 
 		m_buttonClose.AddEventListener(this, "onClickClose");
 
-		// A positive index from the scene controller overrides both the static default and gold.
-		// It is cast straight to TabSelected, so 1 = gold, 2 = chip and 3 = sticker.
+		// A positive index from the scene controller overrides both the static default and gold,
+		// for this visit only. It is cast straight to TabSelected, so 1 = gold, 2 = chip and 3 = sticker.
 		int i = FENRARIXSceneController.Instance.moveToTabAtIndex;
 		if (i > 0)
 		{
 			onTab = (TabSelected)i;
+			FENRARIXSceneController.Instance.moveToTabAtIndex = 0;
 		}
 		changeTabShop(onTab);
 

@@ -1,7 +1,6 @@
 // Stands in for 2D Toolkit (tk2d): tk2dTextMesh, the text mesh the game's labels use. It keeps
 // its text and colour (nothing is drawn); like the real one it needs a MeshRenderer beside it, so
 // GetComponent<Renderer>() on a text mesh's GameObject finds one (sortingLayerName, sortingOrder).
-using System;
 using UnityEngine;
 
 [RequireComponent(typeof(MeshRenderer))]
@@ -22,5 +21,4 @@ public class tk2dTextMesh : MonoBehaviour
         get { return _color; }
         set { _color = value; }
     }
-
-    ///}
+}

@@ -1,23 +1,23 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The economy's jobs (shop, rewards, inbox, lotto, video ads), run as a new player would.</summary>
-public class EconomyJobTests
+public class EconomyJobTests : System.IDisposable
 {
-	static void Log(string s) { File.AppendAllText("/tmp/economy/explore.txt", s + "\n-----\n"); }
-
-	/// <summary>Popups and input blocking are the game's statics: none left from before, as in a new run.</summary>
+	/// <summary>Popups and input blocking are the game's statics: none left over, as in a new run.</summary>
 	static void Fresh()
 	{
 		FENRARIXPopUpController.GetInstance().closeAll();
 		FENRARIXRaycastController.EnableRaycastAllObject();
 	}
 
+	public EconomyJobTests() { Fresh(); }
+
+	public void Dispose() { Fresh(); }
+
 	/// <summary>A new guest in the lobby, the daily reward (picked and closed) and the news out of the way.</summary>
 	static string Lobby(JobSession session)
 	{
-		Fresh();
 		session.SignUpGuest();
 		return session.Run("click m_cardList_0", "wait 0.5", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "screen");
 	}
@@ -30,6 +30,12 @@ public class EconomyJobTests
 		Fresh();
 		Player.Start();
 		return session.Run("wait 2", "screen");
+	}
+
+	/// <summary>The chips the lobby's chip bar shows.</summary>
+	static int Chips(string screen)
+	{
+		return int.Parse(screen.Split("text m_chipText: ")[1].Split('\n')[0].Replace(",", ""));
 	}
 
 	/// <summary>Taps the shop item of that name.</summary>
@@ -46,18 +52,39 @@ public class EconomyJobTests
 	}
 
 	[Fact]
+	public void E7HotDealIconAndOfferGoToTheStoreAndOncePaidAreGone()
+	{
+		using (JobSession session = new JobSession()) {
+			string lobby = Lobby(session);
+			Assert.Contains("button: m_hotDealButton\ntext m_hotDealTitle: ฿99", lobby);
+			Assert.Contains("popup: hotdeal_1_popup(Clone)\ntext m_title: ฿99", session.Run("click m_hotDealButton", "wait 0.5", "screen"));
+			// unpaid: nothing bought, the deal still offered on the next run
+			session.Run("click m_buttonOK", "wait 1");
+			Assert.Contains("button: m_hotDealButton", Relogin(session));
+			session.Run("click m_hotDealButton", "wait 0.5");
+			pritaza.RemoteIap_v2.completePurchasesForTest = true;
+			try {
+				Assert.DoesNotContain("m_hotDealButton", session.Run("click m_buttonOK", "wait 1", "screen"));
+			} finally {
+				pritaza.RemoteIap_v2.completePurchasesForTest = false;
+			}
+			Assert.DoesNotContain("m_hotDealButton", Relogin(session));
+		}
+	}
+
+	[Fact]
 	public void E9DailyRewardPicksACardAndAddsChipsTimesTheMultiplierOnce()
 	{
 		using (JobSession session = new JobSession()) {
-			Fresh();
 			Assert.Contains("popup: DailyReward(Clone)", session.SignUpGuest());
 			string result = session.Run("click m_cardList_3", "wait 0.5", "click closeButton", "wait 0.5", "screen");
 			Assert.Contains("popup: DailyReward_prize(Clone)", result);
 			int chip = int.Parse(result.Split("text m_textChipResult: ")[1].Split(' ')[0].Replace(",", ""));
-			string lobby = session.Run("click m_buttonClose", "wait 0.5", "screen");
-			Assert.Contains("text m_chipText: " + (50000 + chip).ToString("N0"), lobby);
+			Assert.Equal(50000 + chip, Chips(session.Run("click m_buttonClose", "wait 0.5", "screen")));
 			Assert.Contains("chip=" + (50000 + chip) + " ", session.Server.Command("players"));
-			Assert.DoesNotContain("DailyReward", Relogin(session));
+			string again = Relogin(session);
+			Assert.DoesNotContain("DailyReward", again);
+			Assert.Equal(50000 + chip, Chips(again));
 		}
 	}
 
@@ -70,7 +97,9 @@ public class EconomyJobTests
 			Assert.Contains("scene: ShopScene", gold);
 			Assert.Contains("text m_itemTitle: 160 โกลด์\ntext m_itemPrice: ฿160", gold);
 			Assert.NotNull(Player.Find("BonusBadge"));
+			Assert.Contains("text m_userGoldCollectedTxt: ", gold);
 			string chip = session.Run("click m_buttonBuyChip", "screen");
+			Assert.DoesNotContain("m_userGoldCollectedTxt", chip);
 			Assert.Contains("text m_itemTitle: 1,200,000 ชิป", chip);
 			Assert.Contains("text textSale: โกลด์ 100", chip);
 			Assert.NotNull(Player.Find("SaleBadge"));
@@ -82,18 +111,41 @@ public class EconomyJobTests
 	}
 
 	[Fact]
-	public void E2E4GoldUnpaidGivesNothingAndAStickerPackBoughtIsOwned()
+	public void E2GoldGoesToTheStoreUnpaidGivesNothingAndAPaidOneTakesTheFirstBonus()
 	{
 		using (JobSession session = new JobSession()) {
 			Lobby(session);
 			session.Run("click m_buttonShop", "wait 1");
+			Assert.NotNull(Player.Find("BonusBadge"));
 			Tap(session, "50 โกลด์");
+			// the store never answers: no gold, the first-purchase bonus still offered; input comes back
 			Assert.Contains("gold=30 ", session.Server.Command("players"));
-			// the store never answers; the shop takes input again
-			Assert.Contains("popup: dialog_sticker(Clone)", session.Run("wait 6", "click m_buttonBuySticker") + Tap(session, "สติกเกอร์ชุด 1"));
+			Assert.Contains("text m_itemTitle: 100,000 ชิป", session.Run("wait 6", "click m_buttonBuyChip", "screen"));
+			session.Run("click m_buttonBuyGold");
+			pritaza.RemoteIap_v2.completePurchasesForTest = true;
+			try {
+				Tap(session, "50 โกลด์");
+			} finally {
+				pritaza.RemoteIap_v2.completePurchasesForTest = false;
+			}
+			// paid (by this test's own switch): the pack's first-purchase bonus is taken
+			session.Run("wait 6", "click m_buttonClose", "wait 1", "click m_buttonShop", "wait 1");
+			Assert.Null(Player.Find("BonusBadge"));
+		}
+	}
+
+	[Fact]
+	public void E4AStickerPackBoughtIsOwnedAndCannotBeBoughtAgain()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			session.Run("click m_buttonShop", "wait 1", "click m_buttonBuySticker");
+			Assert.Contains("popup: dialog_sticker(Clone)", Tap(session, "สติกเกอร์ชุด 1"));
 			Assert.Contains("เจ้าต้องการซื้อ สติกเกอร์ชุด 1 ราคา 20 โกลด์", session.Run("click m_buttonGold", "wait 0.5", "screen"));
 			Assert.Contains("text m_title: สำเร็จ", session.Run("click m_buttonOK", "wait 1", "screen"));
-			session.Run("click m_buttonOK", "wait 0.5");
+			string owned = session.Run("click m_buttonOK", "wait 0.5", "screen");
+			Assert.Contains("text m_itemTitle: สติกเกอร์ชุด 1\nbutton", owned);
+			Assert.Contains("text m_itemTitle: สติกเกอร์ชุด 2\ntext m_itemPrice: ดูรายละเอียด", owned);
 			Assert.DoesNotContain("popup:", Tap(session, "สติกเกอร์ชุด 1"));
 			Assert.Contains("gold=10 ", session.Server.Command("players"));
 		}
@@ -104,7 +156,7 @@ public class EconomyJobTests
 	{
 		using (JobSession session = new JobSession()) {
 			string lobby = Lobby(session);
-			int chip = int.Parse(lobby.Split("text m_chipText: ")[1].Split('\n')[0].Replace(",", ""));
+			int chip = Chips(lobby);
 			session.Run("click m_buttonShop", "wait 1", "click m_buttonBuyChip");
 			Assert.Contains("เจ้าต้องการซื้อ 100,000 ชิป ราคา 10 โกลด์", Tap(session, "100,000 ชิป"));
 			Assert.Contains("text m_title: สำเร็จ", session.Run("click m_buttonOK", "wait 1", "screen"));
@@ -114,7 +166,9 @@ public class EconomyJobTests
 			Assert.Contains("popup: dialog_GoldNotEnough(Clone)", session.Run("click m_buttonOK", "wait 1", "screen"));
 			Assert.Contains("text m_itemTitle: 50 โกลด์", session.Run("click m_buttonOK", "wait 1", "screen"));
 			Assert.Contains("gold=20 ", session.Server.Command("players"));
-			Assert.Contains("text m_goldText: 20", session.Run("click m_buttonClose", "wait 1", "screen"));
+			string lobbyAfter = session.Run("click m_buttonClose", "wait 1", "screen");
+			Assert.Contains("text m_goldText: 20", lobbyAfter);
+			Assert.Equal(chip + 100000, Chips(lobbyAfter));
 		}
 	}
 
@@ -129,8 +183,8 @@ public class EconomyJobTests
 			string next = Relogin(session);
 			Assert.Contains("popup: dialog_shopDailyChip_Reward(Clone)", next);
 			Assert.Contains("text m_textDaysLeft: 1/30", next);
-			int chip = int.Parse(next.Split("text m_chipText: ")[1].Split('\n')[0].Replace(",", ""));
-			Assert.Contains("text m_chipText: " + (chip + 10000).ToString("N0"), session.Run("click m_okButton", "screen"));
+			int chip = Chips(next);
+			Assert.Equal(chip + 10000, Chips(session.Run("click m_okButton", "screen")));
 			Assert.Contains("chip=" + (chip + 10000) + " gold=0 ", session.Server.Command("players"));
 			session.Run("click m_buttonShop", "wait 1", "click m_buttonBuyChip");
 			Assert.Contains("text m_title: ชิปรายวัน", Tap(session, "ชิปรายเดือน"));
@@ -142,65 +196,88 @@ public class EconomyJobTests
 	{
 		using (JobSession session = new JobSession()) {
 			string lobby = Lobby(session);
-			Log(lobby);
+			Assert.Contains("text m_textNewInboxs: 2", lobby);
+			int chip = Chips(lobby);
 			string inbox = session.Run("click m_buttonInboxs", "wait 1", "screen");
-			Log(inbox);
+			Assert.Contains("text m_textNumInbox: 2", inbox);
+			Assert.Contains("text m_textTitle: ยินดีต้อนรับ\ntext m_textDescription: ของขวัญสำหรับผู้เล่นใหม่", inbox);
 			foreach (GameObject go in PlayerLoop.AllGameObjects()) {
 				DummyInboxCellTemplate cell = go.GetComponent<DummyInboxCellTemplate>();
 				if (go.activeInHierarchy && cell != null && cell.m_textTitle.text == "ยินดีต้อนรับ") {
-					PlayerLoop.ClickNow(cell.m_buttonOK.gameObject);
+					Assert.True(PlayerLoop.ClickNow(cell.m_buttonOK.gameObject));
 				}
 			}
-			Log(session.Run("wait 1", "screen"));
-			Log(session.Server.Command("players"));
-			Log(session.Run("click m_buttonClose", "wait 1", "screen"));
-			Log(Relogin(session));
+			string left = session.Run("wait 1", "screen");
+			Assert.Contains("text m_textNumInbox: 1", left);
+			Assert.DoesNotContain("ยินดีต้อนรับ", left);
+			string back = session.Run("click m_buttonClose", "wait 1", "screen");
+			Assert.Equal(chip + 5000, Chips(back));
+			Assert.DoesNotContain("m_textNewInboxs", back);
+			Assert.Equal(chip + 5000, Chips(Relogin(session)));
+			Assert.Contains("chip=" + (chip + 5000) + " ", session.Server.Command("players"));
 		}
 	}
 
 	[Fact]
-	public void E12E15LottoBetListedDrawnAndClaimed()
+	public void E12E15LottoBetListedRulesDrawnAndClaimed()
 	{
 		using (JobSession session = new JobSession()) {
-			Lobby(session);
-			Log(session.Run("click m_buttonLotto", "wait 1", "screen"));
-			Log(session.Run("click m_buyNumberText", "type 7", "click m_buyPriceText", "type 1000", "click m_buyButton", "wait 1", "screen"));
-			Log(session.Server.Command("players"));
-			Log(session.Run("click m_showRuleButton", "wait 1", "screen"));
-			Log(session.Run("click m_buttonCancel", "wait 1", "screen"));
-			Log(session.Server.Command("lotto 07"));
-			Log(session.Run("wait 1", "screen"));
-			Log(session.Run("click m_okButton", "wait 1", "screen"));
-			Log(session.Server.Command("players"));
-			Log(session.Run("click m_showLottoHistoryButton", "wait 1", "screen"));
+			string lobby = Lobby(session);
+			int chip = Chips(lobby);
+			string lotto = session.Run("click m_buttonLotto", "wait 1", "screen");
+			Assert.Matches("text m_timeLottoLeft: \\d\\d:\\d\\d:\\d\\d", lotto);
+			Assert.Contains("text m_totalBetLotto: 0 ชิป", lotto);
+			string bet = session.Run("click m_buyNumberText", "type 7", "click m_buyPriceText", "type 1000", "click m_buyButton", "wait 1", "screen");
+			Assert.Contains("text m_totalBetLotto: 1,000 ชิป", bet);
+			Assert.Contains("text m_lottoNumber: 07\ntext m_lottoBetChip: 1,000", bet);
+			Assert.Contains("chip=" + (chip - 1000) + " ", session.Server.Command("players"));
+			Assert.Contains("popup: lotto_rule(Clone)", session.Run("click m_showRuleButton", "wait 0.5", "screen"));
+			session.Run("click m_buttonCancel", "wait 0.5");
+			session.Server.Command("lotto 07");
+			string win = session.Run("wait 1", "screen");
+			Assert.Contains("popup: lotto_reward_win(Clone)", win);
+			Assert.Contains("text m_lottoNumberText: 07\ntext m_lottoWinReceiveChip: 70000", win);
+			Assert.Contains("text m_totalBetLotto: 0 ชิป", win);
+			session.Run("click m_okButton", "wait 1");
+			Assert.Contains("chip=" + (chip + 69000) + " ", session.Server.Command("players"));
+			Assert.Contains("popup: lotto_statistic(Clone)", session.Run("click m_showLottoHistoryButton", "wait 0.5", "screen"));
+			Assert.Equal(chip + 69000, Chips(session.Run("click m_closeButton", "click m_backLobbyButton", "wait 1", "screen")));
 		}
 	}
 
 	[Fact]
-	public void E13LottoBetsOutsideTheBoundsShowTheirPopups()
+	public void E13LottoBetsUnderTheMinimumOverTheMaximumOrOverTheChipsAreRefused()
 	{
 		using (JobSession session = new JobSession()) {
 			Lobby(session);
 			session.Server.Command("gift " + GameState.GetInstance().dummyUser.uid + " 200000000");
-			session.Run("wait 0.5", "click m_buttonOK", "click m_buttonLotto", "wait 1");
-			Log(session.Run("click m_buyNumberText", "type 12", "click m_buyPriceText", "type 50", "click m_buyButton", "wait 1", "screen"));
-			Log(session.Run("click m_buttonCancel", "click m_buyPriceText", "type 160000000", "click m_buyButton", "wait 1", "screen"));
-			Log(session.Run("click m_buttonCancel", "click m_buyPriceText", "type 300000000", "click m_buyButton", "wait 1", "screen"));
-			Log(session.Server.Command("players"));
+			session.Run("wait 0.5", "click m_buttonOK", "click m_buttonLotto", "wait 1", "click m_buyNumberText", "type 12");
+			Assert.Contains("popup: lotto_dialog_warning_below_bet_min(Clone)", session.Run("click m_buyPriceText", "type 50", "click m_buyButton", "wait 0.5", "screen"));
+			Assert.Contains("popup: lotto_dialog_warning_above_bet_max(Clone)", session.Run("click m_buttonCancel", "click m_buyPriceText", "type 160000000", "click m_buyButton", "wait 0.5", "screen"));
+			string over = session.Run("click m_buttonCancel", "click m_buyPriceText", "type 300000000", "click m_buyButton", "wait 0.5", "screen");
+			Assert.Contains("popup: lotto_dialog_warning_noChip(Clone)", over);
+			Assert.Contains("text m_totalBetLotto: 0 ชิป", over);
+			// its link tops up on the shop's chip tab, once: the gold bar still opens the gold tab after
+			Assert.Contains("text m_itemTitle: 100,000 ชิป", session.Run("click m_buttonOK", "wait 1", "screen"));
+			Assert.Contains("text m_itemTitle: 50 โกลด์", session.Run("click m_buttonClose", "wait 1", "click m_buttonTopBarGold", "wait 1", "screen"));
 		}
 	}
 
 	[Fact]
 	public void E10VideoAdFromTheLobbyRewardsChips()
 	{
+		// the ad network made ready by this test's own call
 		pritaza.IVideoAdsController.adReadyForTest = true;
 		pritaza.IVideoAdsController.maxViewsForTest = 3;
 		try {
 			using (JobSession session = new JobSession()) {
-				Log(Lobby(session));
-				Log(session.Run("click m_buttonVideoAds", "wait 1", "screen"));
-				Log(session.Run("click m_buttonOK", "wait 3", "screen"));
-				Log(session.Server.Command("players"));
+				string lobby = Lobby(session);
+				int chip = Chips(lobby);
+				Assert.Contains("popup: dialog_videoAds1(Clone)", session.Run("click m_buttonVideoAds", "wait 0.5", "screen"));
+				string reward = session.Run("click m_buttonOK", "wait 2", "screen");
+				Assert.Contains("text m_message: ได้รับ 1000 ชิป", reward);
+				Assert.Equal(chip + 1000, Chips(reward));
+				Assert.Contains("chip=" + (chip + 1000) + " ", session.Server.Command("players"));
 			}
 		} finally {
 			pritaza.IVideoAdsController.adReadyForTest = false;

@@ -1,41 +1,96 @@
 using System;
 using System.IO;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
+/// <summary>Server notices, the scenes a login can end in, and losing and getting back the connection.</summary>
 public class NoticeJobTests
 {
-	static void Log(string s) { File.AppendAllText("/tmp/notices/explore.txt", s + "\n-----\n"); }
+	/// <summary>The day's reward, the news (once a run) and the reward's result, as the player closes them.</summary>
+	static void CloseStartPopups(JobSession session)
+	{
+		session.Run("click m_cardList_0", "wait 1", "click closeButton", "wait 1", "click m_buttonClose", "wait 1");
+	}
+
+	static int Chip(string screen)
+	{
+		return int.Parse(Regex.Match(screen, "text m_chipText: ([0-9,]+)").Groups[1].Value.Replace(",", ""));
+	}
 
 	[Fact]
-	public void MaintenanceSceneGoesBackToLoginWhenItEnds()
+	public void GmAnnouncementShowsForItsTimeAndGmGiftAddsChipsWithItsPopup()
 	{
 		using (JobSession session = new JobSession()) {
-			session.Server.Command("maintenance on");
-			Log(session.SignUpGuest());
-			session.Server.Command("maintenance off");
-			Log(session.Run("wait 25", "screen"));
-			Log(session.Run("wait 6", "screen"));
+			session.SignUpGuest();
+			CloseStartPopups(session);
+			session.Server.Command("announce ปิดปรับปรุงคืนนี้");
+			Assert.Contains("text m_messageText: ปิดปรับปรุงคืนนี้", session.Run("wait 0.5", "screen"));
+			int chip = Chip(session.Run("wait 6", "screen"));
+			Assert.DoesNotContain("m_messageText", session.Run("screen"));
+
+			session.Server.Command("gift " + GameState.GetInstance().uid + " 1000");
+			string gift = session.Run("wait 0.5", "screen");
+			Assert.Contains("text m_message: จีเอ็มใจดีแจกชิปให้คุณ 1000 ชิป", gift);
+			Assert.Equal(chip + 1000, Chip(gift));
+			Assert.DoesNotContain("popup:", session.Run("click m_buttonOK", "screen"));
 		}
 	}
 
 	[Fact]
-	public void BusyAndLoggedInElsewhereScenesGoBackToLoginOnOk()
+	public void AlertHintAndBatchItemsPopUpAndAKickFromTheTableStaysUpInTheLobby()
+	{
+		using (JobSession session = new JobSession()) {
+			session.SignUpGuest();
+			CloseStartPopups(session);
+			string uid = GameState.GetInstance().uid;
+			int chip = Chip(session.Run("screen"));
+			session.Server.Command("alert " + uid + " ประกาศ อัปเดตใหม่");
+			session.Server.Command("hint " + uid + " ลองกดปุ่มเร็ว");
+			session.Server.Command("batch " + uid + " 500 7 ของขวัญ");
+			string alert = session.Run("wait 0.5", "screen");
+			Assert.Contains("text m_title: ประกาศ\ntext m_message: อัปเดตใหม่", alert);
+			Assert.Contains("text m_title: แจ้งเตือน\ntext m_message: ลองกดปุ่มเร็ว", session.Run("click m_buttonOK", "screen"));
+			string batch = session.Run("click m_buttonOK", "screen");
+			Assert.Contains("text m_title: ได้รับไอเทม\ntext m_message: ของขวัญ", batch);
+			Assert.Equal(chip + 500, Chip(batch));
+			Assert.Contains("text m_goldText: 37", batch);
+
+			session.Run("click m_buttonOK", "click m_buttonQuickJoin", "wait 1");
+			session.Server.Command("kick " + uid);
+			string kicked = session.Run("wait 1", "screen");
+			Assert.Contains("scene: LobbyScene", kicked);
+			Assert.Contains("text m_title: ถูกเตะออก", kicked);
+		}
+	}
+
+	[Fact]
+	public void MaintenanceSceneGoesBackToLoginWhenItsTimeIsUp()
+	{
+		using (JobSession session = new JobSession()) {
+			session.Server.Command("maintenance on");
+			Assert.Contains("scene: MaintenanceScene", session.SignUpGuest());
+			session.Server.Command("maintenance off");
+			Assert.Contains("scene: MaintenanceScene", session.Run("wait 25", "screen"));
+			Assert.Contains("scene: LobbyScene", session.Run("wait 6", "screen"));
+		}
+	}
+
+	[Fact]
+	public void ServerBusyAndLoggedInElsewhereGoBackToLoginOnOk()
 	{
 		using (JobSession session = new JobSession()) {
 			session.Server.Command("busy on");
-			Log(session.SignUpGuest());
+			Assert.Contains("scene: LoginServerBusyScene", session.SignUpGuest());
 			session.Server.Command("busy off");
 			// the same player logs in on another device
 			using (TcpClient other = new TcpClient("127.0.0.1", session.Server.Port)) {
-				StreamWriter writer = new StreamWriter(other.GetStream()) { AutoFlush = true };
-				writer.WriteLine("{\"cmd\":\"SendLogin\",\"args\":[\"" + GameState.GetInstance().uid + "\",3,\"\",\"Other\",\"1\",\"1\"]}");
+				new StreamWriter(other.GetStream()) { AutoFlush = true }.WriteLine(
+					"{\"cmd\":\"SendLogin\",\"args\":[\"" + GameState.GetInstance().uid + "\",3,\"\",\"Other\",\"1\",\"1\"]}");
 				session.Run("wait 0.5");
-				Log(session.Server.Command("players"));
-				Log(session.Run("click buttonOk", "wait 2", "screen"));
+				Assert.Contains("scene: MultipleLoginScene", session.Run("click buttonOk", "wait 1", "screen"));
 			}
-			Log(session.Run("wait 0.5"));
-			Log(session.Run("click buttonOk", "wait 2", "screen"));
+			Assert.Contains("scene: LobbyScene", session.Run("wait 0.5", "click buttonOk", "wait 1", "screen"));
 		}
 	}
 
@@ -44,34 +99,14 @@ public class NoticeJobTests
 	{
 		using (JobSession session = new JobSession()) {
 			session.Server.Command("upgrade on");
-			Log(session.SignUpGuest());
+			Assert.Contains("scene: ForceUpgradeGuestScene", session.SignUpGuest());
 			Environment.SetEnvironmentVariable("DUMMY_FACEBOOK_USER", "fb1001");
 			try {
-				Log(session.Run("click facebookButton", "wait 2", "screen"));
+				Assert.Contains("scene: LobbyScene", session.Run("click facebookButton", "wait 2", "screen"));
 			} finally {
 				Environment.SetEnvironmentVariable("DUMMY_FACEBOOK_USER", null);
 			}
-			Log(session.Server.Command("players"));
-		}
-	}
-
-	[Fact]
-	public void Explore()
-	{
-		using (JobSession session = new JobSession()) {
-			session.SignUpGuest();
-			session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 2", "click m_buttonClose", "wait 2");
-			string uid = GameState.GetInstance().uid;
-			Log(session.Server.Command("gm " + uid + " on"));
-			GameState.GetInstance().Disconnect();
-			Log(session.Run("wait 0.5", "click m_buttonOK", "wait 2", "screen"));
-			Log(session.Run("click m_buttonQuickJoin", "wait 2", "screen"));
-			Log(session.Run("wait 1", "click buttonOpenDialogChat"));
-			Log(session.Run("wait 0.5", "screen"));
-			Log(session.Run("click chatField"));
-			Log(session.Run("type /announce hi all"));
-			Log(session.Run("wait 0.5", "screen"));
-			Log(session.Server.Command("players"));
+			Assert.StartsWith("fb1001 fb1001 chip=50000 gold=30 level=1 online", session.Server.Command("players"));
 		}
 	}
 
@@ -82,9 +117,27 @@ public class NoticeJobTests
 			session.SignUpGuest();
 			int port = session.Server.Port;
 			session.Server.Stop();
-			Log(session.Run("wait 0.5", "screen"));
+			Assert.Contains("text m_title: ขออภัย", session.Run("wait 0.5", "screen"));
 			session.Server.Start(port);
-			Log(session.Run("click m_buttonOK", "wait 2", "screen"));
+			string lobby = session.Run("click m_buttonOK", "wait 2", "screen");
+			Assert.Contains("scene: LobbyScene", lobby);
+			Assert.DoesNotContain("text m_title: ขออภัย", lobby);
+			Assert.Contains("online", session.Server.Command("players"));
+		}
+	}
+
+	[Fact]
+	public void GmChatCommandReachesTheServer()
+	{
+		using (JobSession session = new JobSession()) {
+			session.SignUpGuest();
+			CloseStartPopups(session);
+			session.Server.Command("gm " + GameState.GetInstance().uid + " on");
+			// the GM flag comes with the next login
+			GameState.GetInstance().Disconnect();
+			session.Run("wait 0.5", "click m_buttonOK", "wait 2", "click m_buttonQuickJoin", "wait 1");
+			session.Run("click buttonOpenDialogChat", "click chatField", "type /announce แจกชิป", "wait 0.5");
+			Assert.Contains("text m_messageText: แจกชิป", session.Run("screen"));
 		}
 	}
 }

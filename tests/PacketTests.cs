@@ -40,6 +40,7 @@ public class PacketTests
 	[Fact]
 	public void RequestsGoOutAndRepliesReachRecvInOrder()
 	{
+		PlayerLoop.Reset();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		GameState gs = GameState.GetInstance();
@@ -56,7 +57,7 @@ public class PacketTests
 		writer.Write("{\"cmd\":\"recvDummyInbox\",\"args\":[[{\"id\":9,\"uid\":\"u1\",\"profile_pic_uid\":\"p1\"," +
 			"\"title\":\"ของขวัญ\",\"description\":\"d\",\"bg_type\":1,\"chip\":500,\"created_datetime\":\"2026-01-01\"," +
 			"\"is_see\":true,\"see_datetime\":null,\"is_ok\":false,\"ok_datetime\":null}]]}\n");
-		PumpUntil(() => DummyInboxController.GetInstance().dummyInboxs.Count == 1);
+		PumpUntil(() => DummyInboxController.GetInstance().dummyInboxs.Exists(i => i.id == 9));
 
 		Assert.Equal(3, DummyInboxController.GetInstance().numNewInboxs);
 		DummyInbox inbox = DummyInboxController.GetInstance().dummyInboxs[0];
@@ -78,6 +79,7 @@ public class PacketTests
 	[Fact]
 	public void ServerClosingReachesOnDisconnected()
 	{
+		PlayerLoop.Reset();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		GameState gs = GameState.GetInstance();

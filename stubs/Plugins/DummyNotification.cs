@@ -19,7 +19,6 @@ public static class DummyNotification
 
     private static readonly Dictionary<string, Scheduled> s_scheduled = new Dictionary<string, Scheduled>();
 
-    ///
     public static void AddLocalNotification(string key, int delaySeconds, string text)
     {
         Scheduled reminder = new Scheduled { fireTime = DateTime.Now.AddSeconds(delaySeconds), text = text };

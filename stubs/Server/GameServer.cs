@@ -306,7 +306,7 @@ namespace StandIn
 		/// <summary>
 		/// A console line: announce TEXT, gift UID CHIPS, kick UID, alert UID TITLE TEXT, hint UID TEXT,
 		/// batch UID CHIPS GOLD TEXT, maintenance on|off, busy on|off, upgrade on|off, gm UID on|off,
-		/// load SERVERID USERS, lotto NN, players. Returns what it did.
+		/// load SERVERID USERS, lotto NN, deal CARD…, players. Returns what it did.
 		/// </summary>
 		public string Command(string line)
 		{
@@ -328,6 +328,7 @@ namespace StandIn
 					case "upgrade": m_upgrade = w.Length > 1 && w[1] == "on"; return "upgrade " + (m_upgrade ? "on" : "off");
 					case "load": if (w.Length > 2) m_serverLoad[int.Parse(w[1])] = int.Parse(w[2]); return "load set";
 					case "lotto": DrawLotto(w.Length > 1 ? w[1] : null); return "drawn";
+					case "deal": m_deal = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList(); return "next deal set";
 					case "players": return string.Join("\n", m_players.Values.Select(o => o.Uid + " " + o.Name + " chip=" + o.Chip + " gold=" + o.Gold + " level=" + o.Level + (o.Online ? " online" : "") + (o.Room != null ? " room=" + o.Room.Id : "")));
 				}
 				if (p == null)

@@ -7,7 +7,7 @@ namespace StandIn
 {
 	public class Player
 	{
-		public string Uid, Name, ProfileID = "";
+		public string Uid, Name, ProfileID = "0";
 		public int AccountType, Os, ServerId = 1;
 		public bool IsGuest, IsGM, IsBot;
 		public int Chip, HighestChip, Gold, Level = 1, Xp, LoginCount, PlayCount, DisconnectCount;

@@ -10,6 +10,9 @@ namespace StandIn
 
 		private int m_nextBot = 1, m_nextEndGame = 1;
 
+		/// <summary>The next round's cards in the order dealt (seat by seat, then the head card, then the draws); the rest follow shuffled.</summary>
+		private List<int> m_deal;
+
 		// ---------------- sending
 
 		private void Broadcast(Room room, string cmd, params object[] args)
@@ -288,6 +291,11 @@ namespace StandIn
 			room.NextRoundAt = DateTime.MaxValue;
 			room.Round++;
 			room.Deck = Cards.Shuffled(m_random);
+			if (m_deal != null)
+			{
+				room.Deck = room.Deck.Except(m_deal).Concat(Enumerable.Reverse(m_deal)).ToList();
+				m_deal = null;
+			}
 			int n = room.Count;
 			int numCard = n == 2 ? 11 : n == 3 ? 9 : 7;
 			Dictionary<string, object> hands = new Dictionary<string, object>();

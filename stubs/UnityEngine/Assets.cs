@@ -2,7 +2,6 @@
 // AudioClip and friends as blank objects; Resources.Load / LoadAll, AssetBundle and WWW giving
 // blank placeholders named after the path or asset (see Placeholders.cs). The web is not reached.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,34 +37,22 @@ namespace UnityEngine
 
     public abstract class Texture : Object
     {
-        [SerializeField] protected int m_Width;
-        [SerializeField] protected int m_Height;
     }
 
     public sealed class Texture2D : Texture
     {
-
-        public Texture2D() : this(4, 4) { }
-        public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
+        public Texture2D() { }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Sprite : Object
     {
-        [SerializeField] private Texture2D m_Texture;
-        [SerializeField] private Rect m_Rect;
-        [SerializeField] private Vector2 m_Pivot;
-        [SerializeField] private float m_PixelsPerUnit = 100f;
-
         /// <summary>Unity has no public constructor; the game's code calls one, so the stand-in has it.</summary>
-        public Sprite() { m_Rect = new Rect(0, 0, 4, 4); }
+        public Sprite() { }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             Sprite s = new Sprite();
-            s.m_Texture = texture;
-            s.m_Rect = rect;
-            s.m_Pivot = pivot;
-            s.m_PixelsPerUnit = pixelsPerUnit;
             s.name = (object)texture != null ? texture.name : "";
             return s;
         }
@@ -77,18 +64,13 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
     }
 
-    public sealed class Font : Object
-    {
-        public Font() { }
-    }
-
     // ---- Resources ---------------------------------------------------------------------------
 
     /// <summary>
     /// Resources.Load gives a blank object named after the path's last segment: a blank prefab
     /// GameObject for Object/GameObject, a blank Sprite / AudioClip / Texture2D / ... for those
-    /// types. The same path and type give the same object each time. LoadAll gives the names
-    /// registered with RegisterAll for that path, else AssetArrayLength blanks "name_0"...
+    /// types. The same path and type give the same object each time. LoadAll gives a known sheet's
+    /// sprite names (the card sheet), else AssetArrayLength blanks "name_0"...
     /// </summary>
     public static class Resources
     {
@@ -104,7 +86,6 @@ namespace UnityEngine
             s_sheets["SpriteCollectionData/Table_Card"] = cards.ToArray();
         }
 
-        ///
         private static string Normalize(string path) { return (path ?? "").Trim('/'); }
 
         internal static string LastSegment(string path)
@@ -161,7 +142,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         private bool m_done;
-        public AsyncOperation() { }
         public bool isDone { get { return m_done; } internal set { m_done = value; } }
     }
 
@@ -210,13 +190,12 @@ namespace UnityEngine
             if ((object)o != null) m_assets[key] = o;
             return o;
         }
-
-        ///    }
+    }
 
     /// <summary>
     /// WWW.LoadFromCacheOrDownload gives a request done at once whose assetBundle is a stand-in
     /// bundle named after the url. new WWW(url) does not reach the web: it is done at once with
-    /// empty text and bytes, a null texture and no error.
+    /// empty text and a null texture.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {

@@ -108,11 +108,9 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>
-        /// The enabled 2D colliders on active objects at the point. While the player clicks an
-        /// object (PlayerLoop.Click, press to release), the click's point lands on the colliders
-        /// of that object and of its ancestors (the art behind a button encloses it) and on no
-        /// other: blank objects all stand at the origin, so their bounds say nothing. Any other
-        /// point is tested against the colliders' world bounds.
+        /// The enabled 2D colliders on active objects at the point. During a PlayerLoop.Click the
+        /// click's point hits only the clicked object's and its ancestors' colliders (blanks all
+        /// stand at the origin, so bounds say nothing); any other point is tested against bounds.
         /// </summary>
         public static Collider2D[] OverlapPointAll(Vector2 point)
         {
@@ -176,7 +174,7 @@ namespace UnityEngine
 
     // ---- audio -------------------------------------------------------------------------------
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic, Linear }
 
     /// <summary>An audio source that plays nothing; isPlaying is true from Play until Stop or the clip's length passes.</summary>
     public sealed class AudioSource : Behaviour
@@ -221,16 +219,13 @@ namespace UnityEngine
         public float length { get { return 0f; } }
     }
 
-    /// <summary>An animator with no animations: triggers and parameters are kept, states finish at once.</summary>
+    /// <summary>An animator with no animations: states finish at once.</summary>
     public sealed class Animator : Behaviour
     {
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
     }
 
     // ---- text --------------------------------------------------------------------------------
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> s_gameObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
-        private static int s_order;
 
         private struct PendingDestroy { public Object obj; public float at; }
         private static readonly List<PendingDestroy> s_destroyQueue = new List<PendingDestroy>();
@@ -29,7 +28,6 @@ namespace UnityEngine
         {
             if (mb.m_registered) return;
             mb.m_registered = true;
-            mb.m_order = ++s_order;
             s_behaviours.Add(mb);
         }
 

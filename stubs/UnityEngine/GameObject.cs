@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> m_components = new List<Component>();
@@ -124,8 +123,6 @@ namespace UnityEngine
             foreach (Component c in m_components) if (c.IsAlive && c is T) list.Add((T)(object)c);
             return list.ToArray();
         }
-
-        // ---- messages ------------------------------------------------------------------------
 
         // ---- find ----------------------------------------------------------------------------
 

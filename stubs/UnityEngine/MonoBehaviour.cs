@@ -1,7 +1,7 @@
 // Stands in for the Unity engine (UnityEngine): MonoBehaviour and coroutines — StartCoroutine by
 // IEnumerator or by method name (private methods too), StopCoroutine, and the yield instructions
 // (null / 0 = next frame, WaitForSeconds on the stand-in's Time, WaitForEndOfFrame, WaitUntil,
-// WaitWhile, a nested IEnumerator run as a sub-coroutine, a Coroutine = wait for it to finish).
+// a nested IEnumerator run as a sub-coroutine, a Coroutine = wait for it to finish).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_started;
         [NonSerialized] internal bool m_onEnableCalled;
         [NonSerialized] internal bool m_registered;
-        [NonSerialized] internal int m_order;
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -56,7 +55,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator routine;
         internal string methodName;
         internal object waitingOn;
         internal float resumeAt;
@@ -108,7 +106,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c.owner = owner;
-            c.routine = routine;
             c.methodName = methodName;
             c.stack.Push(routine);
             s_all.Add(c);

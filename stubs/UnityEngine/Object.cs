@@ -1,7 +1,7 @@
 // Stands in for the Unity engine (UnityEngine): the object model — Object (names, Unity's
 // "destroyed == null" semantics, Instantiate as a deep copy of a hierarchy with references into
-// the copy remapped, Destroy at the end of the frame, DontDestroyOnLoad, FindObjectOfType),
-// the serialization attributes, and the exception type.
+// the copy remapped, Destroy at the end of the frame, DontDestroyOnLoad), the serialization
+// attributes, and the exception types.
 #pragma warning disable SYSLIB0050 // FieldAttributes.NotSerialized: how [NonSerialized] shows, as Unity's serializer reads it
 using System;
 using System.Collections;
@@ -10,7 +10,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-
     public class Object
     {
         [NonSerialized] private static int s_nextInstanceId = 1;
@@ -136,8 +135,6 @@ namespace UnityEngine
             }
             go.SetSceneRecursive(SceneManagement.SceneManager.DontDestroyOnLoadScene);
         }
-
-        // ---- Find ----------------------------------------------------------------------------
     }
 
     /// <summary>Marks a non-public field as serialized (Unity saves it with the scene or prefab).</summary>
@@ -156,21 +153,18 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() : base("A Unity Runtime error occurred!") { }
         public UnityException(string message) : base(message) { }
     }
 
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
     }
 
     /// <summary>
     /// The copy behind Instantiate: the GameObject with its children and components; serialized
-    /// fields (public, or [SerializeField]; not [NonSerialized]) are copied as Unity's
-    /// serializer would, and references to objects inside the copied hierarchy point at their
-    /// copies. Non-serialized fields keep what the component's constructor gave them.
+    /// fields are copied as Unity's serializer would, references into the copied hierarchy point
+    /// at the copies, and non-serialized fields keep what the constructor gave them.
     /// </summary>
     internal static class Cloner
     {

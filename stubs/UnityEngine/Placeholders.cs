@@ -1,23 +1,14 @@
 // Stands in for the Unity engine (UnityEngine): blank placeholders for what only scene files and
 // art would hold.
-//
-// - When a component is added (before its Awake), each null serialized field (public or
-//   [SerializeField], declared by the game's own code) is given a blank: a string gets "" (as
-//   Unity's serializer gives), a GameObject field a blank child GameObject named after the field,
-//   a Component/MonoBehaviour field a blank child named after the field carrying that component
-//   (its own fields filled likewise, down to Placeholders.MaxDepth levels), a Sprite / Texture2D /
-//   Material / AudioClip / other asset field a blank asset named after the field, an array or
-//   List of assets Placeholders.AssetArrayLength blanks named "field_0", "field_1"..., an array or
-//   List of GameObjects or components Placeholders.CollectionLength blank children "field_0"...,
-//   any other array or List (int[]...) an empty one, a [Serializable] class a new instance.
-// - Placeholders.Configure<T>(beforeAwake) lets the player say what every T holds, as its prefab
-//   or scene file would (counts, values): run on each T added, after the blanks, before Awake.
-// - A blank GameObject made for a field, asked (GetComponent) for a renderer, collider,
-//   tk2dTextMesh, AudioSource or Animator it lacks, gets one added, as its prefab would have had.
-// - A blank prefab (Resources.Load, AssetBundle.LoadAsset) and every copy of it gets any
-//   concrete component it is asked for; so does the copy Instantiate makes of any blank
-//   GameObject (a blank in a GameObject field that the code instantiates stood for a prefab).
-// - Objects a scene builder or the code made never get components by being asked.
+// - A component added gets, before its Awake, a blank for each null serialized field the game's
+//   code declares: "" for a string; a blank child named after the field for a GameObject or
+//   component field (filled likewise, MaxDepth levels down); a blank asset for an asset field;
+//   AssetArrayLength blank assets or CollectionLength blank children ("field_0"...) for an array
+//   or List of those; an empty array or List otherwise; a new instance of a [Serializable] class.
+// - Configure<T>(beforeAwake) says what every T holds (run after the blanks, before Awake).
+// - GetComponent on a blank GameObject lacking a renderer, collider, text mesh, AudioSource or
+//   Animator adds one; on a blank prefab (Resources.Load, AssetBundle.LoadAsset) or a copy of a
+//   blank, any concrete component. Objects a scene builder or the code made never get one so.
 #pragma warning disable SYSLIB0050 // FieldAttributes.NotSerialized: how [NonSerialized] shows, as Unity's serializer reads it
 using System;
 using System.Collections;

@@ -1,43 +1,9 @@
 // Stands in for the Unity engine (UnityEngine): the player loop, Time and Input.
-//
-// THE PUBLIC ENTRY POINTS A PLAYER PROGRAM CALLS
-//   UnityEngine.PlayerLoop.RunFrame(float deltaTime)
-//       Runs one frame: Time advances by deltaTime; a scene load asked for (SceneManager.LoadScene)
-//       happens; the queued mouse input is applied (OnMouseDown / OnMouseUp / OnMouseUpAsButton /
-//       OnMouseDrag, Input.GetMouseButtonDown/Up); Start on behaviours that have not started
-//       (active and enabled only); Update; coroutines waiting on null / 0 / WaitForSeconds /
-//       WaitUntil / another coroutine; LateUpdate; coroutines waiting on WaitForEndOfFrame;
-//       objects destroyed with Destroy go (OnDisable, OnDestroy). OnGUI is not called.
-//   UnityEngine.PlayerLoop.RunFor(float seconds, float deltaTime = 1/30f)
-//       Runs frames until that much stand-in time has passed.
-//   UnityEngine.PlayerLoop.Click(GameObject go)
-//       Queues a click on go: the next RunFrame presses (Input.mousePosition at go's screen
-//       point, GetMouseButtonDown(0), OnMouseDown), the one after releases (GetMouseButtonUp(0),
-//       OnMouseUpAsButton then OnMouseUp, in Unity's order). Returns false (and queues nothing)
-//       if go is inactive, destroyed, on layer 2 ("Ignore Raycast"), or has colliders that are
-//       all disabled (a disabled collider takes no clicks). Like Unity's SendMessage, the
-//       messages go to every MonoBehaviour on go, private methods too, disabled ones too.
-//   UnityEngine.PlayerLoop.ClickNow(GameObject go, float deltaTime = 1/30f)
-//       Click, then runs the two frames.
-//   UnityEngine.PlayerLoop.Drag(GameObject go, Vector2 screenDelta, int frames = 5)
-//       Queues a press on go, a move by screenDelta over that many frames (OnMouseDrag each
-//       frame), and a release (OnMouseUp; OnMouseUpAsButton only if the move is under a pixel).
-//   UnityEngine.PlayerLoop.AddComponent<T>(GameObject go, Action<T> beforeAwake)
-//       For scene builders: adds T with beforeAwake run after the placeholders are filled and
-//       before Awake/OnEnable, as a scene file's values are set before Awake.
-//   UnityEngine.TouchScreenKeyboard.Type(string text, bool done = true)
-//       Types into the last opened on-screen keyboard (TouchScreenKeyboard.Last).
-//   UnityEngine.SceneManagement.SceneManager.RegisterScene(string name, System.Action createRoots)
-//       The scene table (see SceneManager.cs).
-//   UnityEngine.Placeholders.Configure<T>(Action<T> beforeAwake), Placeholders.BlankChildren(...)
-//       What a prefab or scene file would hold for every T (see Placeholders.cs).
-//   UnityEngine.Debug.LogWriter / ErrorWriter / LogEnabled
-//       Where Debug.Log (stdout) and warnings/errors/exceptions (stderr) go.
-//   UnityEngine.PlayerLoop.ExceptionLogged (event) / PlayerLoop.LoggedExceptions
-//       Exceptions thrown by the game's messages and coroutines are logged and the loop goes on,
-//       as in Unity; these let a caller see them.
-//   UnityEngine.PlayerLoop.Reset()
-//       Destroys every object, clears the scene table's current scene, coroutines and time (tests).
+// The player program drives it: PlayerLoop.RunFrame runs a frame (Time advances, a pending scene
+// load happens, queued mouse input is applied, then Start, Update, coroutines, LateUpdate,
+// end-of-frame coroutines, and destroyed objects go; OnGUI is not called); Click / ClickNow queue
+// a press and a release over two frames; AddComponent sets values before Awake; Reset (tests).
+// Exceptions from the game's messages and coroutines are logged and the loop goes on, as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -61,7 +27,6 @@ namespace UnityEngine
             if (h != null) h(ex);
         }
 
-        ///
         /// <summary>Runs one frame of deltaTime seconds.</summary>
         public static void RunFrame(float deltaTime)
         {
@@ -88,8 +53,6 @@ namespace UnityEngine
 
         public static void RunFrame() { RunFrame(DefaultDeltaTime); }
 
-        ///
-        ///
         /// <summary>Queues a click on go over the next two frames; false if go can't be clicked.</summary>
         public static bool Click(GameObject go)
         {
@@ -107,8 +70,6 @@ namespace UnityEngine
             return true;
         }
 
-        ///
-        ///
         /// <summary>Whether Unity would send go mouse messages: active, not ignored by raycasts, a collider enabled if it has any.</summary>
         public static bool IsClickable(GameObject go)
         {
@@ -173,18 +134,15 @@ namespace UnityEngine
             lock (LoggedExceptions) LoggedExceptions.Clear();
         }
 
-        ///
         /// <summary>Every live GameObject (active or not), in creation order.</summary>
         public static GameObject[] AllGameObjects() { return Engine.AllGameObjects().ToArray(); }
-
-        ///    }
+    }
 
     public static class Time
     {
         private static float s_time;
         private static float s_deltaTime = PlayerLoop.DefaultDeltaTime;
         private static int s_frameCount;
-        private static float s_unscaledTime;
 
         /// <summary>Stand-in time at the start of this frame, in seconds (advances only with frames).</summary>
         public static float time { get { return s_time; } }
@@ -192,38 +150,31 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return s_frameCount; } }
 
-        private static float s_levelLoadTime;
-
         internal static void Advance(float dt)
         {
             if (dt < 0f) dt = 0f;
-            s_unscaledTime += dt;
             s_deltaTime = dt * timeScale;
             s_time += s_deltaTime;
             s_frameCount++;
         }
 
-        internal static void LevelLoaded() { s_levelLoadTime = s_time; }
-
         internal static void Reset()
         {
-            s_time = 0f; s_unscaledTime = 0f; s_frameCount = 0; s_levelLoadTime = 0f;
+            s_time = 0f; s_frameCount = 0;
             s_deltaTime = PlayerLoop.DefaultDeltaTime; timeScale = 1f;
         }
     }
 
     /// <summary>
     /// Mouse state as the player's clicks leave it (see PlayerLoop.Click): mousePosition in screen
-    /// pixels, GetMouseButtonDown(0) in the press frame, GetMouseButton(0) while held,
-    /// GetMouseButtonUp(0) in the release frame. Keys are never pressed; there are no touches.
+    /// pixels, GetMouseButtonDown(0) in the press frame, GetMouseButtonUp(0) in the release frame.
     /// </summary>
     public static class Input
     {
         private sealed class PointerStep
         {
             public GameObject target;
-            public bool down, up, drag, asButton;
-            public Vector2 delta;
+            public bool down, up, asButton;
         }
 
         private static readonly Queue<PointerStep> s_steps = new Queue<PointerStep>();
@@ -283,11 +234,6 @@ namespace UnityEngine
                 s_clickTarget = alive ? go : null;
                 s_pressed = alive && PlayerLoop.IsClickable(go) ? go : null;
                 if ((object)s_pressed != null) PlayerLoop.SendMouse(s_pressed, "OnMouseDown");
-            }
-            else if (step.drag)
-            {
-                s_mousePosition += new Vector3(step.delta.x, step.delta.y, 0f);
-                if ((object)s_pressed != null && s_pressed.IsAlive) PlayerLoop.SendMouse(s_pressed, "OnMouseDrag");
             }
             else if (step.up)
             {

@@ -1,26 +1,16 @@
 // Stands in for the Unity engine (UnityEngine.SceneManagement): loading a scene by name from a
 // table the player program registers. No scene files exist: a scene is its builder.
 //
-//   SceneManager.RegisterScene(string name, System.Action createRoots)
-//       Registers the builder of the scene: it creates the scene's root objects (new GameObject,
-//       AddComponent...), and sets what only the scene file would hold.
-//   SceneManager.LoadScene(string name)            (Unity's API; the game's code calls it)
-//       Asks for the load; it happens at the start of the next PlayerLoop.RunFrame (Unity loads
-//       in the next frame too): every root object not kept by DontDestroyOnLoad is destroyed
-//       (OnDisable, OnDestroy), the active scene becomes name, then the builder runs; the new
-//       objects get Awake/OnEnable as they are made and Start before their first Update. If no
-//       enabled Camera tagged "MainCamera" exists after the builder ran, a default "Main Camera"
-//       (orthographic size 5 at (0, 0, -10)) is added to the scene, as a Unity 2D scene holds one.
-//   SceneManager.LoadSceneNow(string name)
-//       The same at once (for a player or test between frames).
-//   SceneManager.GetActiveScene().name
-//       The loaded scene's name ("" before the first load).
+// LoadScene happens at the start of the next PlayerLoop.RunFrame (LoadSceneNow at once): every
+// root object not kept by DontDestroyOnLoad is destroyed, the active scene becomes name, then the
+// builder runs. If it made no enabled "MainCamera", a default "Main Camera" (orthographic size 5
+// at (0, 0, -10)) is added, as a Unity 2D scene holds one.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene : IEquatable<Scene>
     {
@@ -42,7 +32,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static readonly Dictionary<string, Action> s_table = new Dictionary<string, Action>();
-        private static readonly List<string> s_order = new List<string>();
         private static int s_nextHandle = 2;
         private static Scene s_active = new Scene(1, "");
         private static readonly Scene s_ddol = new Scene(-1, "DontDestroyOnLoad");
@@ -61,11 +50,9 @@ namespace UnityEngine.SceneManagement
         public static void RegisterScene(string name, Action createRoots)
         {
             if (name == null) throw new ArgumentNullException("name");
-            if (!s_table.ContainsKey(name)) s_order.Add(name);
             s_table[name] = createRoots;
         }
 
-        ///
         public static Scene GetActiveScene() { return s_active; }
 
         /// <summary>Loads the scene at the start of the next frame (see the file's top).</summary>
@@ -103,7 +90,6 @@ namespace UnityEngine.SceneManagement
                     if (u != null) u(old);
                 }
                 s_active = new Scene(s_nextHandle++, sceneName);
-                Time.LevelLoaded();
                 Action build = s_table[sceneName];
                 if (build != null)
                 {

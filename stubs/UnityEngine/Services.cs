@@ -1,7 +1,7 @@
 // Stands in for the Unity engine (UnityEngine): the engine services — Debug (to the console),
 // Application (OpenURL printed, not opened), PlayerPrefs (kept in a file: env DUMMY_PLAYERPREFS,
 // default ./playerprefs.json; saved on Save() and on each Set), Screen (fixed size), Handheld
-// (Vibrate printed), SystemInfo.
+// (Vibrate printed).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -201,8 +201,7 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return key != null && Prefs.ContainsKey(key); }
-
-        ///    }
+    }
 
     /// <summary>A fixed 1280x720 landscape screen.</summary>
     public static class Screen

@@ -3,75 +3,20 @@
 // which the player types into with TouchScreenKeyboard.Type), and Social with
 // UnityEngine.SocialPlatforms (a local user that never authenticates).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextClipping { Overflow, Clip }
-
-    public class GUIStyleState
-    {
-        public Texture2D background { get; set; }
-        public Color textColor { get; set; } = Color.black;
-    }
-
-    public class RectOffset
-    {
-        public RectOffset() { }
-    }
-
     public class GUIStyle
     {
-        public GUIStyle() { name = ""; normal = new GUIStyleState(); hover = new GUIStyleState(); active = new GUIStyleState(); focused = new GUIStyleState(); }
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other) { if (other != null) fontSize = other.fontSize; }
 
-        public GUIStyle(GUIStyle other) : this()
-        {
-            if (other == null) return;
-            name = other.name;
-            fontSize = other.fontSize;
-            fontStyle = other.fontStyle;
-            font = other.font;
-            alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            richText = other.richText;
-            clipping = other.clipping;
-            fixedWidth = other.fixedWidth;
-            fixedHeight = other.fixedHeight;
-            stretchWidth = other.stretchWidth;
-            stretchHeight = other.stretchHeight;
-            normal.textColor = other.normal.textColor;
-            normal.background = other.normal.background;
-            padding = other.padding;
-            margin = other.margin;
-            border = other.border;
-        }
-
-        public string name { get; set; }
         public int fontSize { get; set; }
-        public FontStyle fontStyle { get; set; }
-        public Font font { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool wordWrap { get; set; }
-        public bool richText { get; set; }
-        public TextClipping clipping { get; set; }
-        public float fixedWidth { get; set; }
-        public float fixedHeight { get; set; }
-        public bool stretchWidth { get; set; }
-        public bool stretchHeight { get; set; }
-        public GUIStyleState normal { get; set; }
-        public GUIStyleState hover { get; set; }
-        public GUIStyleState active { get; set; }
-        public GUIStyleState focused { get; set; }
-        public RectOffset padding { get; set; } = new RectOffset();
-        public RectOffset margin { get; set; } = new RectOffset();
-        public RectOffset border { get; set; } = new RectOffset();
     }
 
     public sealed class GUISkin : ScriptableObject
     {
-        [NonSerialized] private GUIStyle m_box = new GUIStyle(), m_button = new GUIStyle(), m_label = new GUIStyle(),
-            m_textField = new GUIStyle(), m_textArea = new GUIStyle(), m_toggle = new GUIStyle(), m_window = new GUIStyle();
+        [NonSerialized] private GUIStyle m_textField = new GUIStyle();
 
         public GUIStyle textField { get { return m_textField; } set { m_textField = value; } }
     }
@@ -80,7 +25,6 @@ namespace UnityEngine
     public static class GUI
     {
         private static GUISkin s_skin;
-        private static string s_nextControlName;
 
         public static GUISkin skin
         {
@@ -88,16 +32,16 @@ namespace UnityEngine
             set { s_skin = value; }
         }
 
-        public static void SetNextControlName(string name) { s_nextControlName = name; }
+        public static void SetNextControlName(string name) { }
 
-        public static string TextField(Rect position, string text, GUIStyle style) { s_nextControlName = null; return text; }
+        public static string TextField(Rect position, string text, GUIStyle style) { return text; }
     }
 
     // ---- on-screen keyboard ------------------------------------------------------------------
 
     public enum TouchScreenKeyboardType
     {
-        Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress, NintendoNetworkAccount, Social, Search
+        Default, NumbersAndPunctuation
     }
 
     /// <summary>
@@ -116,10 +60,6 @@ namespace UnityEngine
         public TouchScreenKeyboard(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
         {
             m_text = text ?? "";
-            this.keyboardType = keyboardType;
-            this.secure = secure;
-            this.multiline = multiline;
-            this.textPlaceholder = textPlaceholder ?? "";
             m_active = true;
             s_last = this;
         }
@@ -148,16 +88,11 @@ namespace UnityEngine
             return true;
         }
 
-        ///
         internal static void ResetState() { s_last = null; }
 
         public string text { get { return m_text; } set { m_text = value ?? ""; } }
         public bool active { get { return m_active; } set { m_active = value; if (value) s_last = this; } }
         public bool done { get { return m_done; } }
-        public TouchScreenKeyboardType keyboardType { get; private set; }
-        public bool secure { get; private set; }
-        public bool multiline { get; private set; }
-        public string textPlaceholder { get; private set; }
     }
 
     // ---- Social ------------------------------------------------------------------------------
@@ -182,7 +117,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-
     public interface IUserProfile
     {
         string userName { get; }
