@@ -18,6 +18,7 @@ public static class SceneTable
 	public static void Register()
 	{
 		LobbyPrefabs();
+		StickerPrefab();
 		SceneManager.RegisterScene("LoginScene", delegate {
 			GameObject camera = Root("Main Camera", typeof(Camera), typeof(UILogin));
 			camera.tag = "MainCamera";
@@ -144,8 +145,8 @@ public static class SceneTable
 	static bool s_tablePrefabs;
 
 	/// <summary>
-	/// The table's prefabs: the hint is a button (a tap closes it), and the theme's change-seat
-	/// prefab holds one button a seat, in seat order.
+	/// The table's prefabs: the theme's change-seat prefab holds one button a seat, in seat order;
+	/// the match's score dialog has its close button; the hint is a button (a tap closes it) shown 3 s.
 	/// </summary>
 	static void TablePrefabs()
 	{
@@ -161,7 +162,6 @@ public static class SceneTable
 			return;
 		}
 		s_tablePrefabs = true;
-		// The match's score dialog closes with a button.
 		Placeholders.Configure<DummyDialogScoreAll>(delegate(DummyDialogScoreAll scores) {
 			if (scores.m_buttonClose.GetComponents<FENRARIXButton>().Length == 0) {
 				scores.m_buttonClose.AddComponent<FENRARIXButton>();
@@ -182,6 +182,23 @@ public static class SceneTable
 			UnityEngine.Object.DestroyImmediate(blank.gameObject);
 		}
 		return Placeholders.BlankChildren<FENRARIXButtonActive>(owner, name, count).ToArray();
+	}
+
+	static bool s_stickerPrefab;
+
+	/// <summary>The sticker dialog's prefab: its grid of sticker buttons (the code names them 1, 2...).</summary>
+	static void StickerPrefab()
+	{
+		if (s_stickerPrefab) {
+			return;
+		}
+		s_stickerPrefab = true;
+		Placeholders.Configure<DummyDialogSticker>(delegate(DummyDialogSticker dialog) {
+			foreach (GameObject blank in dialog.m_stickerList) {
+				UnityEngine.Object.DestroyImmediate(blank);
+			}
+			dialog.m_stickerList = Placeholders.BlankChildren<FENRARIXButton>(dialog, "m_stickerList", 8).ConvertAll(GameObjectOf).ToArray();
+		});
 	}
 
 	/// <summary>

@@ -15,11 +15,22 @@ public class EconomyJobTests : System.IDisposable
 
 	public void Dispose() { Fresh(); }
 
-	/// <summary>A new guest in the lobby, the daily reward (picked and closed) and the news out of the way.</summary>
+	/// <summary>
+	/// A new guest in the lobby, its first popups dealt with as they come: the daily reward (the
+	/// first card picked, its prize closed) and the news. Gives every screen seen, the last one last.
+	/// </summary>
 	static string Lobby(JobSession session)
 	{
-		session.SignUpGuest();
-		return session.Run("click m_cardList_0", "wait 0.5", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "screen");
+		string screen = session.SignUpGuest(), seen = screen;
+		bool prize = false;
+		for (int i = 0; i < 300 && !(prize && i >= 30 && !screen.Contains("popup:")); i++) {
+			string button = screen.Contains("popup: DailyReward(Clone)") ? "m_cardList_0" : screen.Contains("popup: Dialog_news(Clone)") ? "closeButton"
+				: screen.Contains("popup: DailyReward_prize(Clone)") ? "m_buttonClose" : "";
+			prize |= button == "m_buttonClose";
+			screen = session.Run("click " + button, "wait 0.1", "screen");
+			seen += "\n" + screen;
+		}
+		return seen;
 	}
 
 	/// <summary>Quits and starts again: the saved guest logs straight in.</summary>
@@ -29,13 +40,17 @@ public class EconomyJobTests : System.IDisposable
 		session.Run("wait 0.5");
 		Fresh();
 		Player.Start();
-		return session.Run("wait 2", "screen");
+		for (int i = 0; i < 100 && !session.Run("screen").StartsWith("scene: LobbyScene"); i++) {
+			session.Run("wait 0.1");
+		}
+		return session.Run("wait 1", "screen");
 	}
 
 	/// <summary>The chips the lobby's chip bar shows.</summary>
 	static int Chips(string screen)
 	{
-		return int.Parse(screen.Split("text m_chipText: ")[1].Split('\n')[0].Replace(",", ""));
+		string[] texts = screen.Split("text m_chipText: ");
+		return int.Parse(texts[texts.Length - 1].Split('\n')[0].Replace(",", ""));
 	}
 
 	/// <summary>Taps the shop item of that name.</summary>
@@ -49,6 +64,18 @@ public class EconomyJobTests : System.IDisposable
 			}
 		}
 		return "no item " + name;
+	}
+
+	/// <summary>Accepts the inbox message of that title.</summary>
+	static string Accept(JobSession session, string title)
+	{
+		foreach (GameObject go in PlayerLoop.AllGameObjects()) {
+			DummyInboxCellTemplate cell = go.GetComponent<DummyInboxCellTemplate>();
+			if (go.activeInHierarchy && cell != null && cell.m_textTitle.text == title) {
+				Assert.True(PlayerLoop.ClickNow(cell.m_buttonOK.gameObject));
+			}
+		}
+		return session.Run("wait 1", "screen");
 	}
 
 	[Fact]
@@ -76,11 +103,13 @@ public class EconomyJobTests : System.IDisposable
 	public void E9DailyRewardPicksACardAndAddsChipsTimesTheMultiplierOnce()
 	{
 		using (JobSession session = new JobSession()) {
-			Assert.Contains("popup: DailyReward(Clone)", session.SignUpGuest());
-			string result = session.Run("click m_cardList_3", "wait 0.5", "click closeButton", "wait 0.5", "screen");
-			Assert.Contains("popup: DailyReward_prize(Clone)", result);
-			int chip = int.Parse(result.Split("text m_textChipResult: ")[1].Split(' ')[0].Replace(",", ""));
-			Assert.Equal(50000 + chip, Chips(session.Run("click m_buttonClose", "wait 0.5", "screen")));
+			string seen = Lobby(session);
+			Assert.Contains("popup: DailyReward(Clone)", seen);
+			Assert.Contains("popup: DailyReward_prize(Clone)", seen);
+			// level 1: the multiplier is 1, so the prize is the card's chips
+			int chip = int.Parse(seen.Split("text m_textChipResult: ")[1].Split(' ')[0].Replace(",", ""));
+			Assert.Contains("text m_textChip: " + chip.ToString("N0") + "\n", seen);
+			Assert.Equal(50000 + chip, Chips(seen));
 			Assert.Contains("chip=" + (50000 + chip) + " ", session.Server.Command("players"));
 			string again = Relogin(session);
 			Assert.DoesNotContain("DailyReward", again);
@@ -201,13 +230,7 @@ public class EconomyJobTests : System.IDisposable
 			string inbox = session.Run("click m_buttonInboxs", "wait 1", "screen");
 			Assert.Contains("text m_textNumInbox: 2", inbox);
 			Assert.Contains("text m_textTitle: ยินดีต้อนรับ\ntext m_textDescription: ของขวัญสำหรับผู้เล่นใหม่", inbox);
-			foreach (GameObject go in PlayerLoop.AllGameObjects()) {
-				DummyInboxCellTemplate cell = go.GetComponent<DummyInboxCellTemplate>();
-				if (go.activeInHierarchy && cell != null && cell.m_textTitle.text == "ยินดีต้อนรับ") {
-					Assert.True(PlayerLoop.ClickNow(cell.m_buttonOK.gameObject));
-				}
-			}
-			string left = session.Run("wait 1", "screen");
+			string left = Accept(session, "ยินดีต้อนรับ");
 			Assert.Contains("text m_textNumInbox: 1", left);
 			Assert.DoesNotContain("ยินดีต้อนรับ", left);
 			string back = session.Run("click m_buttonClose", "wait 1", "screen");
@@ -282,6 +305,26 @@ public class EconomyJobTests : System.IDisposable
 		} finally {
 			pritaza.IVideoAdsController.adReadyForTest = false;
 			pritaza.IVideoAdsController.maxViewsForTest = 0;
+		}
+	}
+
+	[Fact]
+	public void C22AStickerFromTheInboxGiftIsSentAtTheTable()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			session.Run("click m_buttonInboxs", "wait 1");
+			Accept(session, "ของขวัญ");
+			session.Run("click m_buttonClose", "wait 1", "click m_buttonQuickJoin", "wait 1", "click m_buttonStartGame", "wait 1");
+			string stickers = session.Run("click m_buttonSticker", "wait 0.5", "screen");
+			Assert.Contains("popup: dialog_console_sticker(Clone)\ntext m_textStickerName: สติกเกอร์ชุด 1", stickers);
+			Assert.Contains("button: 8", stickers);
+			// the sticker comes back from the server to the player's seat and shows for its time
+			GameObject bubble = DummyTableScene.GetInstance().m_playerSlots[0].GetComponent<fenrarix.dummy.scene.table.DummyPlayerSlot>().m_stickerBubble;
+			session.Run("click 3", "wait 1");
+			Assert.True(bubble.activeSelf);
+			session.Run("wait 2.5");
+			Assert.False(bubble.activeSelf);
 		}
 	}
 }

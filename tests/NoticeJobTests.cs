@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading;
+using fenrarix.card;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Server notices, the scenes a login can end in, and losing and getting back the connection.</summary>
@@ -11,6 +15,16 @@ public class NoticeJobTests
 	static void CloseStartPopups(JobSession session)
 	{
 		session.Run("click m_cardList_0", "wait 1", "click closeButton", "wait 1", "click m_buttonClose", "wait 1");
+	}
+
+	static void ClickCards(string place, params int[] values)
+	{
+		foreach (int value in values) {
+			Assert.True(PlayerLoop.ClickNow(PlayerLoop.AllGameObjects().First(go => go.activeInHierarchy && go.transform.parent != null
+				&& go.transform.parent.name == place && go.GetComponents<FENRARIXCardDisplay>().Length > 0
+				&& go.GetComponents<FENRARIXCardDisplay>()[0].card.mValue == value)));
+			Player.Wait(0.1f);
+		}
 	}
 
 	static int Chip(string screen)
@@ -123,6 +137,40 @@ public class NoticeJobTests
 			Assert.Contains("scene: LobbyScene", lobby);
 			Assert.DoesNotContain("text m_title: ขออภัย", lobby);
 			Assert.Contains("online", session.Server.Command("players"));
+		}
+	}
+
+	[Fact]
+	public void PlayerWhoLosesTheConnectionIsTakenBackToHisMatchThenToldHowItEnded()
+	{
+		using (JobSession session = new JobSession()) {
+			session.SignUpGuest();
+			CloseStartPopups(session);
+			// the player is dealt 4♣ 5♣ 7♣ 7♦ 7♥ 7♠ K♠, the head card is 3♣
+			int[] mine = { 13, 17, 25, 26, 27, 28, 52 };
+			session.Server.Command("deal " + string.Join(" ", mine.Concat(Enumerable.Range(1, 52).Except(mine).Where(c => c != 9).Take(21)).Append(9)));
+			session.Run("click m_buttonQuickJoin", "wait 1", "click m_buttonStartGame", "wait 2");
+			GameState.GetInstance().Disconnect();
+			session.Run("wait 0.5");
+			Assert.DoesNotContain("room=", session.Server.Command("players"));
+			string back = session.Run("click m_buttonOK", "wait 2", "screen");
+			Assert.Contains("scene: TableScene", back);
+			Assert.Contains("text m_textName: Somchai\ntext m_textLevel: 1\ntext m_textScore: 0", back);
+			Assert.Contains("text m_textNumCardLeft: 23", back);
+
+			// 3♣ 4♣ 5♣ and the four sevens melded; away again, the bot in his seat goes out with K♠
+			ClickCards("pkGuideOnTableTingCard", 9);
+			ClickCards("pkConsoleMyCard", 13, 17);
+			session.Run("click m_buttonGerd", "wait 0.5");
+			ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
+			session.Run("click m_buttonLong", "wait 0.5");
+			GameState.GetInstance().Disconnect();
+			session.Run("wait 0.5");
+			Thread.Sleep(2000);
+			string notice = session.Run("click m_buttonOK", "wait 2", "screen");
+			Assert.Contains("popup: dialog_reconnect_gameEnd(Clone)\ntext m_message: +30000 ชิป", notice);
+			Assert.Equal(Chip(notice) + 30000, Chip(session.Run("click m_buttonOK", "wait 0.5", "screen")));
+			Assert.Contains("chip=" + (Chip(notice) + 30000), session.Server.Command("players"));
 		}
 	}
 

@@ -1,0 +1,253 @@
+using System.Collections.Generic;
+using System.Linq;
+using fenrarix.card;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The table's jobs (C1–C24), each reached as a new player would: the lobby's quick join, then the
+/// table with three bots. Cards are picked by clicking their objects; the next deal is fixed on the
+/// stand-in server when a test needs known cards.
+/// </summary>
+public class TableJobTests
+{
+	// The player: K♠ 7♦ 4♣ 7♥ 5♣ 7♠ 6♣; the bots: no three of a kind; head card 3♣.
+	static readonly int[] s_mine = { 52, 26, 13, 27, 17, 28, 21 };
+	static readonly int[] s_bots = { 1, 2, 6, 7, 29, 30, 33, 34, 37, 38, 41, 42, 45, 46, 49, 50, 10, 11, 14, 15, 18 };
+	const int HEAD = 9;
+
+	/// <summary>Quick join, or play with the game-mode filter (1 = one round, 2 = 250P, 3 = 500P).</summary>
+	static string ToTable(JobSession session, int mode = 0)
+	{
+		session.SignUpGuest();
+		// The lobby's first-run popups: the daily reward card, the news, the prize.
+		session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5");
+		if (mode > 0) {
+			return session.Run("click m_listFilterGameMode_" + (mode - 1), "click m_buttonStartGame", "wait 3", "screen");
+		}
+		return session.Run("click m_buttonQuickJoin", "wait 3", "screen");
+	}
+
+	static IEnumerable<FENRARIXCardDisplay> Cards(string place)
+	{
+		return PlayerLoop.AllGameObjects().Where(go => go.activeInHierarchy && go.transform.parent != null && go.transform.parent.name == place
+			&& go.GetComponents<FENRARIXCardDisplay>().Length > 0).Select(go => go.GetComponents<FENRARIXCardDisplay>()[0]);
+	}
+
+	static List<int> Hand()
+	{
+		return Cards("pkConsoleMyCard").Select(c => c.card.mValue).OrderBy(v => v).ToList();
+	}
+
+	static void Click(string place, params int[] values)
+	{
+		foreach (int value in values) {
+			Assert.True(PlayerLoop.ClickNow(Cards(place).First(c => c.card.mValue == value).gameObject), "card " + value);
+			Player.Wait(0.1f);
+		}
+	}
+
+	/// <summary>The hand as shown, left to right.</summary>
+	static List<int> Order()
+	{
+		return Cards("pkConsoleMyCard").OrderBy(c => int.Parse(c.gameObject.name)).Select(c => c.card.mValue).ToList();
+	}
+
+	static int Chips(JobSession session)
+	{
+		return int.Parse(System.Text.RegularExpressions.Regex.Match(session.Server.Command("players"), "chip=(\\d+)").Groups[1].Value);
+	}
+
+	/// <summary>The hint image shown, or null.</summary>
+	static string Hint()
+	{
+		DummyHint hint = DummyTableScene.GetInstance().m_dummyHint;
+		string shown = hint.gameObject.activeSelf ? hint.m_imageText.sprite.name : null;
+		hint.hide();
+		return shown;
+	}
+
+	[Fact]
+	public void HostIsSeatedChangesSeatStartsAndPlaysTheRoundOutWithEveryMoveAndItsChecks()
+	{
+		using (JobSession session = new JobSession()) {
+			// C1: seated as host with three bots, the waiting dialog full, Start offered
+			string table = ToTable(session);
+			Assert.True(table.Contains("scene: TableScene"), table);
+			Assert.Contains("text m_textName: Somchai", table);
+			Assert.Contains("text m_numPlayer: 4/4", table);
+			Assert.Contains("button: m_buttonStartGame", table);
+			// C6: the host's countdown to start
+			Assert.Contains("text m_TimeCount: ", table);
+
+			int chips = Chips(session);
+			// C2: to seat 2, in a bot's place (a new bot takes seat 1)
+			string moved = session.Run("click m_buttonChangeSeat_2", "wait 1", "screen");
+			Assert.True(moved.IndexOf("m_textName: บอท") < moved.IndexOf("m_textName: Somchai"), moved);
+			Assert.Contains("button: m_buttonStartGame", moved);
+
+			session.Server.Command("deal " + string.Join(" ", s_bots.Take(7).Concat(s_mine).Concat(s_bots.Skip(7)).Append(HEAD)));
+			string started = session.Run("click m_buttonStartGame", "wait 2", "screen");
+			// C4 and C7: the cards are dealt, the player's turn comes with its timer and the deck to draw from
+			Assert.DoesNotContain("button: m_buttonStartGame", started);
+			Assert.Contains("text m_textNumCardLeft: 23", started);
+			Assert.Contains("button: m_buttonDeckCardJua", started);
+			Assert.Equal(s_mine.OrderBy(v => v).ToList(), Hand());
+			// C15: the hand as dealt (the deal's last card first), then sorted
+			Assert.Equal(s_mine.Reverse().ToList(), Order());
+			session.Run("click m_sortCardOnHandButton");
+			Assert.NotEqual(s_mine.Reverse().ToList(), Order());
+
+			// C9 checks: a pickup meld of two cards, then one without its start card, are refused
+			Click("pkGuideOnTableTingCard", HEAD);
+			Assert.Equal(s_mine.Append(HEAD).OrderBy(v => v).ToList(), Hand());
+			Click("pkConsoleMyCard", 13);
+			session.Run("click m_buttonGerd");
+			Assert.Equal("m_listImageText_4", Hint());
+			Click("pkConsoleMyCard", HEAD, 17, 21);
+			session.Run("click m_buttonGerd");
+			Assert.Equal("m_listImageText_5", Hint());
+			// C9: the pickup and the first meld 3♣ 4♣ 5♣
+			Click("pkConsoleMyCard", 21, HEAD);
+			session.Run("click m_buttonGerd", "wait 0.5");
+			Assert.Equal(new List<int> { 21, 26, 27, 28, 52 }, Hand());
+			Assert.Equal(new List<int> { 9, 13, 17 }, Cards("groupGerdCard").Select(c => c.card.mValue).OrderBy(v => v).ToList());
+			// C10: a further meld 7♦ 7♥ 7♠
+			Click("pkConsoleMyCard", 26, 27, 28);
+			session.Run("click m_buttonLong", "wait 0.5");
+			Assert.Equal(new List<int> { 21, 52 }, Hand());
+			Assert.Equal(6, Cards("groupGerdCard").Count());
+			// C12 check: a discard with two cards selected is refused
+			Click("pkConsoleMyCard", 21, 52);
+			session.Run("click m_buttonTing");
+			Assert.Equal("m_listImageText_3", Hint());
+			// C11: 6♣ laid off onto 3♣ 4♣ 5♣, picked in the layoff console
+			Click("pkConsoleMyCard", 52);
+			session.Run("click m_buttonFaak", "wait 0.2");
+			Click("consoleFaak", 13);
+			session.Run("wait 0.5");
+			Assert.Equal(new List<int> { 52 }, Hand());
+			Assert.Equal(7, Cards("groupGerdCard").Count());
+			// C12: the last card out (pid) ends the round; C16: its effects played and acknowledged; C17: the round's scores
+			Click("pkConsoleMyCard", 52);
+			string scores = session.Run("click m_buttonPid", "wait 8", "screen");
+			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: +135P\ntext m_textGerdLongFaakScore: 35P\ntext m_textOnHandScore: 0P\ntext m_textSpecialScore: +100P", scores);
+			// C18: one round is the match: its scores, then back to the lobby with the chips won
+			string all = session.Run("wait 16", "screen");
+			Assert.Contains("text m_textName: Somchai\ntext m_textScore_1: +135", all);
+			string lobby = session.Run("click m_buttonClose", "wait 5", "screen");
+			Assert.Contains("scene: LobbyScene", lobby);
+			Assert.Equal(chips + 30000, Chips(session));
+			Assert.Contains("text m_chipText: " + (chips + 30000).ToString("N0"), lobby);
+		}
+	}
+
+	[Fact]
+	public void TurnsPassWithDrawAndDiscardWhileEmoticonAndChatShowAtTheSendersSeat()
+	{
+		using (JobSession session = new JobSession()) {
+			ToTable(session);
+			session.Run("click m_buttonStartGame", "wait 2");
+			// C8: a draw from the deck
+			session.Run("click m_buttonDeckCardJua", "wait 0.5");
+			List<int> hand = Hand();
+			Assert.Equal(8, hand.Count);
+			Assert.Contains("text m_textNumCardLeft: 22", session.Run("screen"));
+			// C12: the discard, and C7: the turn passes on, each bot drawing and discarding in turn
+			Click("pkConsoleMyCard", hand[0]);
+			session.Run("click m_buttonTing", "wait 0.3");
+			Assert.Equal(7, Hand().Count);
+			Assert.Contains(hand[0], Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
+			// C21: an emoticon, seen at the sender's seat
+			session.Run("click m_buttonEmotion", "wait 0.5", "click 2", "wait 1");
+			fenrarix.dummy.scene.table.DummyPlayerSlot mine = DummyTableScene.GetInstance().m_playerSlots[0].GetComponent<fenrarix.dummy.scene.table.DummyPlayerSlot>();
+			Assert.True(mine.m_emoticonBubble.activeSelf);
+			Assert.Equal("m_emoticonSprites_2", mine.m_emoticon.sprite.name);
+			session.Run("click m_buttonClose", "wait 0.5");
+			// C23: the settings at the table, closed with a tap outside
+			Assert.Contains("popup: Setting(Clone)\nbutton: logoutButton\nbutton: soundBGMButton", session.Run("click m_settingButton", "wait 0.5", "screen"));
+			Assert.DoesNotContain("popup: Setting", session.Run("click m_serverName", "wait 0.5", "screen"));
+			// C20: table chat, seen at the sender's seat
+			string chat = session.Run("click buttonOpenDialogChat", "wait 0.3", "click chatField", "type hello", "wait 1", "screen");
+			Assert.Matches("m_textName: Somchai\n(text m_text(Level|Score): .*\n)*text m_textChat: hello", chat);
+			string back = session.Run("wait 80", "screen");
+			Assert.Contains("text m_textNumCardLeft: 19", back);
+		}
+	}
+
+	[Fact]
+	public void GuestAtAnotherHostsTableReadiesUnreadiesWithTheKickCountdownAndLeaves()
+	{
+		using (JobSession session = new JobSession()) {
+			session.SignUpGuest();
+			// Another player, on his own connection, opens a table first and is its host.
+			using (System.Net.Sockets.TcpClient other = new System.Net.Sockets.TcpClient("127.0.0.1", session.Server.Port)) {
+				System.IO.StreamWriter writer = new System.IO.StreamWriter(other.GetStream()) { AutoFlush = true, NewLine = "\n" };
+				writer.WriteLine("{\"cmd\":\"SendLogin\",\"args\":[\"other\",2,\"\",\"Malee\",\"1\",\"1\"]}");
+				writer.WriteLine("{\"cmd\":\"SendDummyQuickJoin\",\"args\":[]}");
+				session.Run("wait 1");
+				// C1 and C6: seated at his table with Ready offered, and the countdown to get ready
+				string table = session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "click m_buttonQuickJoin", "wait 3", "screen");
+				Assert.Contains("text m_textName: Malee", table);
+				Assert.Contains("button: m_buttonReady", table);
+				Assert.DoesNotContain("button: m_buttonStartGame", table);
+				Assert.Contains("text m_TimeCount: ", table);
+				// C3: ready, then unready
+				string ready = session.Run("click m_buttonReady", "wait 1", "screen");
+				Assert.Contains("button: m_buttonNotReady", ready);
+				Assert.DoesNotContain("button: m_buttonReady", ready);
+				Assert.DoesNotContain("text m_TimeCount: ", ready);
+				string unready = session.Run("click m_buttonNotReady", "wait 1", "screen");
+				Assert.Contains("button: m_buttonReady", unready);
+				Assert.Contains("text m_TimeCount: ", unready);
+				// C5: back to the lobby; the seat is given up
+				string lobby = session.Run("click m_buttonBackToLobby", "wait 2", "screen");
+				Assert.Contains("scene: LobbyScene", lobby);
+				Assert.DoesNotContain("room=", session.Server.Command("players").Split('\n').First(l => l.Contains("Somchai")));
+			}
+		}
+	}
+
+	[Fact]
+	public void DarkKnockIsPlannedCancelledThenConfirmedAndTheNextRoundStartsByItself()
+	{
+		using (JobSession session = new JobSession()) {
+			Assert.Contains("text m_endGamePoint: 250P", ToTable(session, 2));
+			// the player holds 4♣ 5♣ 6♣ 7♦ 7♥ 7♠ K♠ and draws 7♣
+			session.Server.Command("deal " + string.Join(" ", s_mine.Concat(s_bots).Append(HEAD).Append(25)));
+			session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
+			DummyConsoleDarkKnock console = DummyTableScene.GetInstance().m_consoleDarkKnock;
+			List<int> all = s_mine.Append(25).OrderBy(v => v).ToList();
+			Assert.Equal(all, Hand());
+			// C13: planned (two melds and the last card), then cancelled: every card back in hand
+			Plan(session);
+			Assert.Empty(Hand());
+			PlayerLoop.ClickNow(console.m_buttonCancel.gameObject);
+			session.Run("wait 0.3");
+			Assert.Equal(all, Hand());
+			Assert.False(console.gameObject.activeSelf);
+			// planned again and confirmed: the round ends with the dark knock's score
+			Plan(session);
+			PlayerLoop.ClickNow(console.m_buttonConfirm.gameObject);
+			string scores = session.Run("wait 8", "screen");
+			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: +135P\ntext m_textGerdLongFaakScore: 35P\ntext m_textOnHandScore: 0P\ntext m_textSpecialScore: +100P", scores);
+			// C17: a 250-point match goes on: the scores close and the next round is dealt by itself
+			string next = session.Run("wait 16", "wait 2", "screen");
+			Assert.Contains("text m_textNumCardLeft: 23", next);
+			Assert.Contains("text m_textName: Somchai\ntext m_textLevel: 1\ntext m_textScore: 135", next);
+			Assert.Equal(7, Hand().Count);
+		}
+	}
+
+	static void Plan(JobSession session)
+	{
+		Click("pkConsoleMyCard", 13);
+		session.Run("click m_buttonDarkKnock");
+		Click("pkConsoleMyCard", 17, 21);
+		session.Run("click m_buttonGerd");
+		Click("pkConsoleMyCard", 25, 26, 27, 28);
+		session.Run("click m_buttonGerd");
+		Click("pkConsoleMyCard", 52);
+		session.Run("click m_buttonPid", "wait 0.2");
+	}
+}
