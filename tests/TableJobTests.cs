@@ -239,6 +239,37 @@ public class TableJobTests
 		}
 	}
 
+	[Fact]
+	public void Probe()
+	{
+		string o = "";
+		using (JobSession session = new JobSession()) {
+			session.Server.Command("turntime 2");
+			ToTable(session);
+			session.Server.Command("deal " + string.Join(" ", s_mine.Concat(s_bots).Append(HEAD).Append(25)));
+			o += session.Run("click m_buttonStartGame", "wait 2", "screen") + "\n----\n";
+			o += session.Run("wait 5", "screen") + "\n----\n" + string.Join(",", Hand()) + " pile " + string.Join(",", Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue)) + "\n";
+			o += session.Run("wait 40", "screen") + "\n----\n" + string.Join(",", Hand()) + " pile " + string.Join(",", Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue)) + "\n";
+		}
+		using (JobSession session = new JobSession()) {
+			ToTable(session);
+			session.Server.Command("deal " + string.Join(" ", s_mine.Concat(s_bots).Append(HEAD).Append(25)));
+			session.Server.Command("deck 4");
+			o += "=====C14\n" + session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5", "screen") + "\n----\n";
+			Click("pkConsoleMyCard", 25);
+			o += session.Run("click m_buttonTing", "wait 50", "screen") + "\n----\n";
+			o += session.Run("click m_buttonEnd", "wait 8", "screen") + "\n----\n";
+		}
+		using (JobSession session = new JobSession()) {
+			ToTable(session);
+			string uid = session.Server.Command("players").Split(' ')[0];
+			o += "=====C24\n" + session.Server.Command("xp " + uid + " 90") + session.Server.Command("turntime 1") + session.Server.Command("deck 0");
+			o += session.Run("click m_buttonStartGame", "wait 40", "screen") + "\n----\n" + session.Server.Command("players");
+			o += session.Run("wait 8", "screen") + "\n----\n" + session.Server.Command("players");
+		}
+		System.IO.File.WriteAllText("/tmp/table2-probe.txt", o);
+	}
+
 	static void Plan(JobSession session)
 	{
 		Click("pkConsoleMyCard", 13);

@@ -53,6 +53,8 @@ namespace StandIn
 		private string m_bundles;
 		private bool m_maintenance, m_busy, m_upgrade;
 		private int m_nextRoom = 1, m_nextInbox = 1;
+		// Test knobs: the ready countdown, a new quick-join table's turn time, the next deal's deck size (-1: all).
+		private int m_kickSeconds = KICK_SECONDS, m_turnTime = 20, m_deckLeft = -1;
 
 		public int Port { get; private set; }
 
@@ -306,7 +308,8 @@ namespace StandIn
 		/// <summary>
 		/// A console line: announce TEXT, gift UID CHIPS, kick UID, alert UID TITLE TEXT, hint UID TEXT,
 		/// batch UID CHIPS GOLD TEXT, maintenance on|off, busy on|off, upgrade on|off, gm UID on|off,
-		/// load SERVERID USERS, lotto NN, deal CARD…, players. Returns what it did.
+		/// load SERVERID USERS, lotto NN, deal CARD…, deck N, kicktime SECONDS, turntime SECONDS, xp UID XP, players.
+		/// Returns what it did.
 		/// </summary>
 		public string Command(string line)
 		{
@@ -329,6 +332,9 @@ namespace StandIn
 					case "load": if (w.Length > 2) m_serverLoad[int.Parse(w[1])] = int.Parse(w[2]); return "load set";
 					case "lotto": DrawLotto(w.Length > 1 ? w[1] : null); return "drawn";
 					case "deal": m_deal = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList(); return "next deal set";
+					case "deck": m_deckLeft = int.Parse(w[1]); return "next deck " + m_deckLeft;
+					case "kicktime": m_kickSeconds = int.Parse(w[1]); return "kick after " + m_kickSeconds;
+					case "turntime": m_turnTime = int.Parse(w[1]); return "turn time " + m_turnTime;
 					case "players": return string.Join("\n", m_players.Values.Select(o => o.Uid + " " + o.Name + " chip=" + o.Chip + " gold=" + o.Gold + " level=" + o.Level + (o.Online ? " online" : "") + (o.Room != null ? " room=" + o.Room.Id : "")));
 				}
 				if (p == null)
@@ -360,6 +366,7 @@ namespace StandIn
 						p.Gold += bgold;
 						p.Conn?.Send("recvBatchItem", bchip, bgold, "ได้รับไอเทม", w5.Length > 4 ? w5[4] : "");
 						return "batch sent";
+					case "xp": p.Xp = int.Parse(w[2]); return "xp " + p.Xp;
 					case "gm": p.IsGM = w.Length > 2 && w[2] == "on"; return "gm " + (p.IsGM ? "on" : "off");
 				}
 				return "unknown command " + w[0];

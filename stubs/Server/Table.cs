@@ -105,7 +105,7 @@ namespace StandIn
 					p.Conn.Send("recvAlert", "ชิปไม่พอ", "เจ้าต้องมีชิปขั้นต่ำ " + Math.Max(rate, 100) * 30 + " ถึงจะเข้าเล่นได้");
 					return;
 				}
-				room = NewRoom(p, 4, mode == 0 ? 1 : mode, "easy", turnTime == 0 ? 20 : turnTime, rate, null, false, "");
+				room = NewRoom(p, 4, mode == 0 ? 1 : mode, "easy", turnTime == 0 ? m_turnTime : turnTime, rate, null, false, "");
 			}
 			Enter(p, room);
 		}
@@ -237,9 +237,9 @@ namespace StandIn
 				}
 				if (due && s.KickAt == DateTime.MaxValue)
 				{
-					s.KickAt = DateTime.Now.AddSeconds(KICK_SECONDS);
+					s.KickAt = DateTime.Now.AddSeconds(m_kickSeconds);
 					s.KickAsHost = i == room.Host;
-					s.P.Conn.Send("recvStartWaitReadyTimeout", KICK_SECONDS);
+					s.P.Conn.Send("recvStartWaitReadyTimeout", m_kickSeconds);
 				}
 			}
 		}
@@ -307,6 +307,11 @@ namespace StandIn
 				hands[i.ToString()] = s.Hand.ToList();
 			}
 			room.Head = Take(room.Deck, 1)[0];
+			if (m_deckLeft >= 0)
+			{
+				room.Deck.RemoveRange(0, Math.Max(0, room.Deck.Count - m_deckLeft));
+				m_deckLeft = -1;
+			}
 			room.Pile = new List<int> { room.Head };
 			room.Melds.Clear();
 			room.Owner.Clear();
