@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using ZalsaVia.Button;
 using ZalsaVia.PopUp;
+using fenrarix.card;
 
 /// <summary>
 /// The start: what Unity would do. It registers the scene table, loads "LoginScene", runs the
@@ -79,17 +80,30 @@ public static class Player
 	}
 
 	/// <summary>
-	/// The active object of that name; the last made wins, as the newest popup is on top.
+	/// The active object of that name, or "ANCESTOR/NAME" for one inside an object of that name
+	/// (cards are named by their place in their list); the last made wins, as the newest popup is
+	/// on top.
 	/// </summary>
 	public static GameObject Find(string name)
 	{
+		string[] path = name.Split('/');
 		GameObject found = null;
 		foreach (GameObject go in PlayerLoop.AllGameObjects()) {
-			if (go.name == name && go.activeInHierarchy) {
+			if (go.name == path[path.Length - 1] && go.activeInHierarchy && (path.Length == 1 || Inside(go, path[0]))) {
 				found = go;
 			}
 		}
 		return found;
+	}
+
+	static bool Inside(GameObject go, string ancestor)
+	{
+		for (Transform t = go.transform.parent; t != null; t = t.parent) {
+			if (t.name == ancestor) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static string Screen()
@@ -106,6 +120,12 @@ public static class Player
 			foreach (tk2dTextMesh text in go.GetComponents<tk2dTextMesh>()) {
 				if (text.text != string.Empty) {
 					screen.Append("text " + go.name + ": " + text.text + "\n");
+				}
+			}
+			foreach (FENRARIXCardDisplay card in go.GetComponents<FENRARIXCardDisplay>()) {
+				// What the card shows: its face's sprite, or the back's.
+				if (card.m_renderer != null && card.m_renderer.sprite != null) {
+					screen.Append("card " + go.transform.parent.name + "/" + go.name + ": " + card.m_renderer.sprite.name + (card.bSelected ? " (selected)" : "") + "\n");
 				}
 			}
 			if (go.GetComponents<FENRARIXButton>().Length > 0) {

@@ -23,6 +23,10 @@ using UnityEngine;
 // array in it is a List<int>, or a List<Hashtable> when it holds objects, except "cardOnHand", a card list);
 // a record (DummyUser, DummyRoom, DummyPlayer, …) as an object keyed by its constructor parameter names and
 // settable property names.
+// Two messages have no recvY of their own and go to the data they set: {"cmd":"setSpecialCampaignData","args":
+// [isOpen, isRegistered, year, month, day, hour, minute]} (the campaign's end) to FENRARIXSpecialCampaignData, and
+// {"cmd":"setAdsControllerData","args":[buyGold, removeBanner, removeInterstitial, isRemoveBanner, isRemoveInterstitial]}
+// to FENRARIXAdsController.setAdsControllerData.
 
 /// <summary>
 /// The connection to one server. Replies are read on a background thread and queued; ProcessEvents hands
@@ -320,6 +324,8 @@ internal class Packet
 			case "recvRemoveBanner": o.recvRemoveBanner(B(a[0])); break;
 			case "recvRemoveInterstitial": o.recvRemoveInterstitial(B(a[0])); break;
 			case "recvResponseMonthlyChip": o.recvResponseMonthlyChip(I(a[0]), I(a[1])); break;
+			case "setSpecialCampaignData": { FENRARIXSpecialCampaignData d = FENRARIXSpecialCampaignData.GetInstance(); d.isOpenSpecialCampaign = B(a[0]); d.isUserRegisterSpecialCampaign = B(a[1]); d.setSpecialCampaignExpireDate(I(a[2]), I(a[3]), I(a[4]), I(a[5]), I(a[6])); } break;
+			case "setAdsControllerData": FENRARIXAdsController.GetInstance().setAdsControllerData(I(a[0]), I(a[1]), I(a[2]), B(a[3]), B(a[4])); break;
 			default: Debug.Log("Packet: unknown reply " + message.ToJson()); break;
 		}
 	}

@@ -240,34 +240,53 @@ public class TableJobTests
 	}
 
 	[Fact]
-	public void Probe()
+	public void HostWhoDoesNotStartInTimeIsStoodUpToTheLobby()
 	{
-		string o = "";
 		using (JobSession session = new JobSession()) {
+			// C6's end: the countdown to start (here 2 s) runs out and the server stands the host up
+			session.Server.Command("kicktime 2");
+			Assert.Contains("text m_TimeCount: ", ToTable(session));
+			Assert.Contains("scene: LobbyScene", session.Run("wait 60", "screen"));
+			Assert.DoesNotContain("room=", session.Server.Command("players"));
+		}
+	}
+
+	[Fact]
+	public void TurnTimeRunsOutLockingTheDeckAndTheServerPlaysTheMove()
+	{
+		using (JobSession session = new JobSession()) {
+			// C7: a 2 s turn; the timer runs out on the player's turn and the deck no longer answers
 			session.Server.Command("turntime 2");
 			ToTable(session);
 			session.Server.Command("deal " + string.Join(" ", s_mine.Concat(s_bots).Append(HEAD).Append(25)));
-			o += session.Run("click m_buttonStartGame", "wait 2", "screen") + "\n----\n";
-			o += session.Run("wait 5", "screen") + "\n----\n" + string.Join(",", Hand()) + " pile " + string.Join(",", Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue)) + "\n";
-			o += session.Run("wait 40", "screen") + "\n----\n" + string.Join(",", Hand()) + " pile " + string.Join(",", Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue)) + "\n";
+			Assert.Contains("text m_TimeCount: 0", session.Run("click m_buttonStartGame", "wait 3", "click m_buttonDeckCardJua", "wait 0.5", "screen"));
+			Assert.Equal(7, Hand().Count);
+			// the server draws 7♣ for him and discards it
+			session.Run("wait 60");
+			Assert.Equal(s_mine.OrderBy(v => v).ToList(), Hand());
+			Assert.Contains(25, Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
 		}
+	}
+
+	[Fact]
+	public void LastTurnIsEndedAndTheRoundsXpLevelsThePlayerUpWithRewardChips()
+	{
 		using (JobSession session = new JobSession()) {
 			ToTable(session);
-			session.Server.Command("deal " + string.Join(" ", s_mine.Concat(s_bots).Append(HEAD).Append(25)));
+			session.Server.Command("xp " + session.Server.Command("players").Split(' ')[0] + " 90");
 			session.Server.Command("deck 4");
-			o += "=====C14\n" + session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5", "screen") + "\n----\n";
-			Click("pkConsoleMyCard", 25);
-			o += session.Run("click m_buttonTing", "wait 50", "screen") + "\n----\n";
-			o += session.Run("click m_buttonEnd", "wait 8", "screen") + "\n----\n";
+			session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
+			Click("pkConsoleMyCard", Hand()[0]);
+			// C14: the bots draw the last three cards; the player's last turn offers End, which ends the round
+			string last = session.Run("click m_buttonTing", "wait 60", "screen");
+			Assert.Contains("button: m_buttonEnd", last);
+			Assert.DoesNotContain("m_textTotalScore", last);
+			string scores = session.Run("click m_buttonEnd", "wait 8", "screen");
+			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: ", scores);
+			// C24: the round's XP (10 or 20) passes 100: level 2, shown with its 1,000 reward chips
+			Assert.Contains("text m_textRewardChip: 1000\ntext m_textLevel: 2", scores);
+			Assert.Contains(" level=2 ", session.Server.Command("players"));
 		}
-		using (JobSession session = new JobSession()) {
-			ToTable(session);
-			string uid = session.Server.Command("players").Split(' ')[0];
-			o += "=====C24\n" + session.Server.Command("xp " + uid + " 90") + session.Server.Command("turntime 1") + session.Server.Command("deck 0");
-			o += session.Run("click m_buttonStartGame", "wait 40", "screen") + "\n----\n" + session.Server.Command("players");
-			o += session.Run("wait 8", "screen") + "\n----\n" + session.Server.Command("players");
-		}
-		System.IO.File.WriteAllText("/tmp/table2-probe.txt", o);
 	}
 
 	static void Plan(JobSession session)

@@ -364,6 +364,7 @@ namespace StandIn
 						int bgold = int.Parse(w5[3]);
 						p.AddChip(bchip);
 						p.Gold += bgold;
+						p.GoldBought += bgold;
 						p.Conn?.Send("recvBatchItem", bchip, bgold, "ได้รับไอเทม", w5.Length > 4 ? w5[4] : "");
 						return "batch sent";
 					case "xp": p.Xp = int.Parse(w[2]); return "xp " + p.Xp;

@@ -24,6 +24,7 @@ namespace StandIn
 		public int LottoWin;
 		public bool CampaignRegistered, HotDealBought;
 		public int CampaignPoint, CampaignPlays;
+		public int GoldBought;
 		public int EndGameId, EndGameChip;
 
 		public Client Conn;
