@@ -75,7 +75,7 @@ public static class Player
 	{
 		for (float t = 0; t < seconds; t += PlayerLoop.DefaultDeltaTime) {
 			PlayerLoop.RunFrame(PlayerLoop.DefaultDeltaTime);
-			Thread.Sleep(2);
+			Thread.Sleep(5);
 		}
 	}
 

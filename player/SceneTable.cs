@@ -23,7 +23,11 @@ public static class SceneTable
 			GameObject camera = Root("Main Camera", typeof(Camera), typeof(UILogin));
 			camera.tag = "MainCamera";
 			Root("DummyLottoManager", typeof(DummyLottoManager));
-			Root("FENRARIXRateController", typeof(FENRARIXRateController));
+			PlayerLoop.AddComponent<FENRARIXRateController>(new GameObject("FENRARIXRateController"), delegate(FENRARIXRateController rate) {
+				// The stars a rating needs to open the store page, and the app's id there.
+				typeof(FENRARIXRateController).GetField("m_allowRateAtStar", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rate, 4);
+				typeof(FENRARIXRateController).GetField("m_GoogleStoreID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rate, "com.fenrarix.dummy");
+			});
 			// The build's setting: how many players a server (channel) holds.
 			Game.MAX_NUM_USER_IN_CHANNEL = 200;
 		});
@@ -46,7 +50,11 @@ public static class SceneTable
 			Root("DummyChipBar", typeof(DummyChipBar));
 			Root("DummyGoldBar", typeof(DummyGoldBar));
 			Root("DummyXPBar", typeof(DummyXPBar));
-			Root("FENRARIXSpecialCampaignController", typeof(FENRARIXSpecialCampaignController));
+			PlayerLoop.AddComponent<FENRARIXSpecialCampaignController>(new GameObject("FENRARIXSpecialCampaignController"), delegate(FENRARIXSpecialCampaignController campaign) {
+				// The register button and the player's points each sit in the part the panel shows by turns.
+				campaign.m_buttonRegister.transform.parent = campaign.m_registerGameObject.transform;
+				campaign.m_textUserPoint.transform.parent = campaign.m_userPointGameObject.transform;
+			});
 		});
 		Scene("ServerSelectScene", typeof(DummyServerScene));
 		SceneManager.RegisterScene("TableScene", delegate {

@@ -1672,10 +1672,7 @@ internal class GameState : MonoBehaviour
     public void recvLobbyUpdateNumPlayingRoom(int numPlayingPublicRoom, int numPlayingPrivateRoom)
     {
         DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
-        if (component != null)
-        {
-            component.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
-        }
+        component.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
     }
 
     public void recvBatchItem(int batch_chip, int batch_gold, string title, string message)

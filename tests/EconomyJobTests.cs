@@ -327,4 +327,83 @@ public class EconomyJobTests : System.IDisposable
 			Assert.False(bubble.activeSelf);
 		}
 	}
+
+	[Fact]
+	public void E16E17SpecialCampaignRegistersShowsItsRulesPointsAndTopRank()
+	{
+		using (JobSession session = new JobSession()) {
+			Assert.Contains("button: m_buttonRegister", Lobby(session));
+			Assert.Contains("popup: special_event_register_popup(Clone)", session.Run("click m_buttonRegister", "wait 0.5", "screen"));
+			string registered = session.Run("click m_buttonAcceptAndRegister", "wait 1", "screen");
+			Assert.DoesNotContain("m_buttonRegister", registered);
+			Assert.Contains("text m_textUserPoint: 0", registered);
+			// the server keeps the registration: the next run shows the points and the top rank
+			string next = Relogin(session);
+			Assert.DoesNotContain("m_buttonRegister", next);
+			Assert.Matches("text m_textDayLeft: [67]\n", next);
+			string top = session.Run("click m_buttonShowMore", "wait 1", "screen");
+			Assert.Contains("popup: special_event_main_popup(Clone)", top);
+			Assert.Contains("text m_rankPoint: 0", top);
+			Assert.Contains("popup: special_event_rule_popup(Clone)", session.Run("click m_buttonShowRule", "wait 0.5", "screen"));
+		}
+	}
+
+	[Fact]
+	public void E8RemoveAdsProgressShowsTheGoldBoughtAndRemovesTheBannerAtItsStep()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			string shop = session.Run("click m_buttonShop", "wait 1", "screen");
+			Assert.Contains("text m_goldBannerRemoveTxt: 300", shop);
+			Assert.Contains("text m_goldInterstitialRemoveTxt: 1000", shop);
+			Assert.Null(Player.Find("m_iconBannerRemoveSuccessGameObject"));
+			// 400 gold bought: the banner step is passed, the gold still counts toward the next
+			session.Server.Command("batch " + GameState.GetInstance().dummyUser.uid + " 0 400");
+			Relogin(session);
+			Assert.Contains("text m_userGoldCollectedTxt: 400", session.Run("click m_buttonShop", "wait 1", "screen"));
+			Assert.NotNull(Player.Find("m_iconBannerRemoveSuccessGameObject"));
+		}
+	}
+
+	/// <summary>Picks the cards in the player's hand of those values.</summary>
+	static void Pick(JobSession session, params int[] values)
+	{
+		foreach (int value in values) {
+			Assert.True(PlayerLoop.ClickNow(System.Linq.Enumerable.First(PlayerLoop.AllGameObjects(), go => go.activeInHierarchy && go.transform.parent != null
+				&& go.transform.parent.name == "pkConsoleMyCard" && go.GetComponents<fenrarix.card.FENRARIXCardDisplay>().Length > 0 && go.GetComponents<fenrarix.card.FENRARIXCardDisplay>()[0].card.mValue == value)));
+			session.Run("wait 0.1");
+		}
+	}
+
+	[Fact]
+	public void G5TheFifthWinPromptsTheRatingWhoseTopStarsOpenTheStore()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			// four chip wins before this one, as the game counts them
+			typeof(fenrarix.dummy.util.DummyRateData).GetField("m_numGameGetChip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(fenrarix.dummy.util.DummyRateData.Instance, 4);
+			// one round won by a dark knock: dealt 4♣ 5♣ 6♣ 7♦ 7♥ 7♠ K♠ (the bots nothing), 7♣ drawn
+			session.Server.Command("deal 52 26 13 27 17 28 21 1 2 6 7 29 30 33 34 37 38 41 42 45 46 49 50 10 11 14 15 18 9 25");
+			session.Run("click m_buttonQuickJoin", "wait 3", "click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
+			Pick(session, 13);
+			session.Run("click m_buttonDarkKnock");
+			Pick(session, 17, 21);
+			session.Run("click m_buttonGerd");
+			Pick(session, 25, 26, 27, 28);
+			session.Run("click m_buttonGerd");
+			Pick(session, 52);
+			session.Run("click m_buttonPid", "wait 0.2");
+			PlayerLoop.ClickNow(DummyTableScene.GetInstance().m_consoleDarkKnock.m_buttonConfirm.gameObject);
+			string lobby = session.Run("wait 8", "wait 16", "click m_buttonClose", "wait 5", "screen");
+			Assert.Contains("scene: LobbyScene", lobby);
+			Assert.Contains("popup: dialog_ratingApp(Clone)", lobby);
+			// stars up to the one chosen are lit; four or more open the store page
+			session.Run("click m_buttonStar2");
+			Assert.False(Player.Find("m_buttonStar3").GetComponent<ZalsaVia.Button.FENRARIXButtonActive>().IsActive());
+			session.Run("click m_buttonStar5");
+			Assert.True(Player.Find("m_buttonStar3").GetComponent<ZalsaVia.Button.FENRARIXButtonActive>().IsActive());
+			Assert.DoesNotContain("dialog_ratingApp", session.Run("click m_buttonRate", "wait 0.5", "screen"));
+			Assert.Contains("market://details?id=com.fenrarix.dummy", Application.OpenedURLs);
+		}
+	}
 }

@@ -246,7 +246,7 @@ public class TableJobTests
 			// C6's end: the countdown to start (here 2 s) runs out and the server stands the host up
 			session.Server.Command("kicktime 2");
 			Assert.Contains("text m_TimeCount: ", ToTable(session));
-			Assert.Contains("scene: LobbyScene", session.Run("wait 60", "screen"));
+			Assert.Contains("scene: LobbyScene", Until(session, "scene: LobbyScene"));
 			Assert.DoesNotContain("room=", session.Server.Command("players"));
 		}
 	}
@@ -262,7 +262,9 @@ public class TableJobTests
 			Assert.Contains("text m_TimeCount: 0", session.Run("click m_buttonStartGame", "wait 3", "click m_buttonDeckCardJua", "wait 0.5", "screen"));
 			Assert.Equal(7, Hand().Count);
 			// the server draws 7♣ for him and discards it
-			session.Run("wait 60");
+			for (int t = 0; t < 150 && !Cards("pkGuideOnTableTingCard").Any(c => c.card.mValue == 25); t++) {
+				session.Run("wait 0.5");
+			}
 			Assert.Equal(s_mine.OrderBy(v => v).ToList(), Hand());
 			Assert.Contains(25, Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
 		}
@@ -278,15 +280,27 @@ public class TableJobTests
 			session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
 			Click("pkConsoleMyCard", Hand()[0]);
 			// C14: the bots draw the last three cards; the player's last turn offers End, which ends the round
-			string last = session.Run("click m_buttonTing", "wait 60", "screen");
+			session.Run("click m_buttonTing");
+			string last = Until(session, "button: m_buttonEnd");
 			Assert.Contains("button: m_buttonEnd", last);
 			Assert.DoesNotContain("m_textTotalScore", last);
-			string scores = session.Run("click m_buttonEnd", "wait 8", "screen");
+			session.Run("click m_buttonEnd");
+			string scores = Until(session, "text m_textRewardChip: ");
 			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: ", scores);
 			// C24: the round's XP (10 or 20) passes 100: level 2, shown with its 1,000 reward chips
 			Assert.Contains("text m_textRewardChip: 1000\ntext m_textLevel: 2", scores);
 			Assert.Contains(" level=2 ", session.Server.Command("players"));
 		}
+	}
+
+	/// <summary>The screen once it shows text (the server keeps real time, the player's frames run ahead).</summary>
+	static string Until(JobSession session, string text)
+	{
+		string screen = session.Run("screen");
+		for (int t = 0; t < 150 && !screen.Contains(text); t++) {
+			screen = session.Run("wait 0.5", "screen");
+		}
+		return screen;
 	}
 
 	static void Plan(JobSession session)
