@@ -140,7 +140,7 @@ public static class SceneTable
 			string bundle = DummyResources.NEWS_BUNDLE.AssetBundleName;
 			for (int i = 1; FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(bundle, "news_" + i); i++) {
 				GameObject page = (GameObject)FENRARIXDownloadAssetBundleController.GetInstance().Load(bundle, "news_" + i);
-				if (page.transform.FindChild("news") == null) {
+				if (page.transform.Find("news") == null) {
 					GameObject news = new GameObject("news");
 					news.AddComponent<tk2dTextMesh>().text = page.name;
 					news.AddComponent<DummyNews>();

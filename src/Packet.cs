@@ -23,10 +23,11 @@ using UnityEngine;
 // array in it is a List<int>, or a List<Hashtable> when it holds objects, except "cardOnHand", a card list);
 // a record (DummyUser, DummyRoom, DummyPlayer, …) as an object keyed by its constructor parameter names and
 // settable property names.
-// Two messages have no recvY of their own and go to the data they set: {"cmd":"setSpecialCampaignData","args":
-// [isOpen, isRegistered, year, month, day, hour, minute]} (the campaign's end) to FENRARIXSpecialCampaignData, and
+// Three messages have no recvY of their own and go to the data they set: {"cmd":"setSpecialCampaignData","args":
+// [isOpen, isRegistered, year, month, day, hour, minute]} (the campaign's end) to FENRARIXSpecialCampaignData,
 // {"cmd":"setAdsControllerData","args":[buyGold, removeBanner, removeInterstitial, isRemoveBanner, isRemoveInterstitial]}
-// to FENRARIXAdsController.setAdsControllerData.
+// to FENRARIXAdsController.setAdsControllerData, and {"cmd":"setLottoHistory","args":[[[number, date], …]]} (the
+// past draws, newest first) to DummyLottoManager's history.
 
 /// <summary>
 /// The connection to one server. Replies are read on a background thread and queued; ProcessEvents hands
@@ -326,6 +327,7 @@ internal class Packet
 			case "recvResponseMonthlyChip": o.recvResponseMonthlyChip(I(a[0]), I(a[1])); break;
 			case "setSpecialCampaignData": { FENRARIXSpecialCampaignData d = FENRARIXSpecialCampaignData.GetInstance(); d.isOpenSpecialCampaign = B(a[0]); d.isUserRegisterSpecialCampaign = B(a[1]); d.setSpecialCampaignExpireDate(I(a[2]), I(a[3]), I(a[4]), I(a[5]), I(a[6])); } break;
 			case "setAdsControllerData": FENRARIXAdsController.GetInstance().setAdsControllerData(I(a[0]), I(a[1]), I(a[2]), B(a[3]), B(a[4])); break;
+			case "setLottoHistory": DummyLottoManager.Instance.getLottoHistory().Clear(); foreach (JsonData h in a[0]) DummyLottoManager.Instance.addLottoHistory(new DummyLottoObject(S(h[0]), S(h[1]))); break;
 			default: Debug.Log("Packet: unknown reply " + message.ToJson()); break;
 		}
 	}

@@ -263,8 +263,11 @@ public class EconomyJobTests : System.IDisposable
 			Assert.Contains("text m_totalBetLotto: 0 ชิป", win);
 			session.Run("click m_okButton", "wait 1");
 			Assert.Contains("chip=" + (chip + 69000) + " ", session.Server.Command("players"));
-			Assert.Contains("popup: lotto_statistic(Clone)", session.Run("click m_showLottoHistoryButton", "wait 0.5", "screen"));
-			Assert.Equal(chip + 69000, Chips(session.Run("click m_closeButton", "click m_backLobbyButton", "wait 1", "screen")));
+			Assert.Equal(chip + 69000, Chips(session.Run("click m_backLobbyButton", "wait 1", "screen")));
+			Relogin(session);
+			string history = session.Run("click m_buttonLotto", "wait 1", "click m_showLottoHistoryButton", "wait 0.5", "screen");
+			Assert.Contains("popup: lotto_statistic(Clone)", history);
+			Assert.Contains("text m_textNumber: 07", history);
 		}
 	}
 

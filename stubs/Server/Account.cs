@@ -9,6 +9,7 @@ namespace StandIn
 	{
 		private DateTime m_lottoDraw, m_lottoClose;
 		private bool m_lottoOpen;
+		private readonly List<string[]> m_lottoHistory = new List<string[]>();
 
 		// ---------------- master server and login
 
@@ -87,6 +88,7 @@ namespace StandIn
 			DateTime end = DateTime.Today.AddDays(7);
 			c.Send("setSpecialCampaignData", true, p.CampaignRegistered, end.Year, end.Month, end.Day, 0, 0);
 			c.Send("setAdsControllerData", p.GoldBought, 300, 1000, p.GoldBought >= 300, p.GoldBought >= 1000);
+			c.Send("setLottoHistory", m_lottoHistory);
 			c.Send("recvLoggedIn", p.Record(), Inventory(p), Plain("exchangeRates"));
 			p.LastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			SendLottoTime(p);
@@ -340,6 +342,7 @@ namespace StandIn
 		{
 			number ??= m_random.Next(100).ToString("00");
 			string date = DateTime.Now.ToString("dd/MM/yyyy");
+			m_lottoHistory.Insert(0, new[] { number, date });
 			foreach (Player p in m_players.Values.Where(o => o.LottoBets.Count > 0))
 			{
 				int win = p.LottoBets.GetValueOrDefault(number) * 70;
