@@ -175,6 +175,25 @@ public class NoticeJobTests
 	}
 
 	[Fact]
+	public void PlayerAwayWhenNoPlayerIsLeftForTheNextRoundIsToldTheMatchEndedWithoutHim()
+	{
+		using (JobSession session = new JobSession()) {
+			session.SignUpGuest();
+			CloseStartPopups(session);
+			// a 250-point match would go on to a next round; the deck of one card ends the first one soon
+			session.Server.Command("deck 1");
+			session.Run("click m_listFilterGameMode_1", "click m_buttonStartGame", "wait 3", "click m_buttonStartGame", "wait 2");
+			GameState.GetInstance().Disconnect();
+			session.Run("wait 0.5");
+			Thread.Sleep(6000);
+			string notice = session.Run("click m_buttonOK", "wait 2", "screen");
+			Assert.Contains("scene: LobbyScene", notice);
+			Assert.Contains("popup: dialog_reconnect_noPlayer(Clone)", notice);
+			Assert.DoesNotContain("popup:", session.Run("click m_buttonOK", "wait 0.5", "screen"));
+		}
+	}
+
+	[Fact]
 	public void GmChatCommandReachesTheServer()
 	{
 		using (JobSession session = new JobSession()) {

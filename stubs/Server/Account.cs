@@ -114,6 +114,8 @@ namespace StandIn
 			}
 			if (p.EndGameId > 0)
 				c.Send("recvDialogReconnectEndGame", p.EndGameId, p.EndGameChip);
+			if (p.MokaId > 0)
+				c.Send("recvDialogReconnectMoka", p.MokaId);
 			Reconnect(p);
 			Log("login " + uid + " (" + p.Name + ") on server " + p.ServerId);
 		}

@@ -284,7 +284,7 @@ namespace StandIn
 				case "SendDummyEnd": Move(p, (r, s) => { if (r.LastTurn) EndRound(r, 0); }); break;
 				case "SendAniDone": AniDone(p); break;
 				case "SendDummyRequestGameTurnData": TurnData(p); break;
-				case "SendOkDialogReconnectMoka": break;
+				case "SendOkDialogReconnectMoka": p.MokaId = 0; break;
 				case "SendOkDialogReconnectEndGame": p.AddChip(p.EndGameChip); p.EndGameChip = 0; p.EndGameId = 0; break;
 				case "SendChat": Relay(p, "recvChat", s => new object[] { 1, p.Name, Args.S(a, 0), s }); break;
 				case "SendSticker": Relay(p, "recvSticker", s => new object[] { p.Uid, p.Name, s, Args.I(a, 0) }); break;

@@ -25,7 +25,7 @@ namespace StandIn
 		public bool CampaignRegistered, HotDealBought;
 		public int CampaignPoint, CampaignPlays;
 		public int GoldBought;
-		public int EndGameId, EndGameChip;
+		public int EndGameId, EndGameChip, MokaId;
 
 		public Client Conn;
 		public Room Room;

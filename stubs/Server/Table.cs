@@ -604,6 +604,8 @@ namespace StandIn
 			}
 			if (over)
 				EndMatch(room);
+			else if (!room.Humans().Any())
+				EndWithNoPlayer(room);
 			else
 			{
 				room.BetweenRounds = true;
@@ -647,6 +649,25 @@ namespace StandIn
 					s.P.AddChip(gain[i]);
 					s.P.Room = null;
 				}
+			}
+			room.Playing = false;
+			m_rooms.Remove(room.Id);
+			ToLobby(room, "recvLobbyRoomDelete", room.Id);
+			PushPlaying(room);
+		}
+
+		/// <summary>
+		/// No player is left at the table for the next round: the match ends with no result, and each
+		/// who left it is told at his next login (or now, away from any table).
+		/// </summary>
+		private void EndWithNoPlayer(Room room)
+		{
+			foreach (int i in room.Taken().Where(k => room.Seats[k].Away))
+			{
+				Player p = room.Seats[i].P;
+				p.MokaId = m_nextEndGame++;
+				if (p.Online && p.Room == null)
+					p.Conn.Send("recvDialogReconnectMoka", p.MokaId);
 			}
 			room.Playing = false;
 			m_rooms.Remove(room.Id);
