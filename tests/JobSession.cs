@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using fenrarix.card;
+using Xunit;
 
 /// <summary>
 /// A job run as a player would: the stand-in server started in the test, the player pointed at it
@@ -36,6 +40,22 @@ public sealed class JobSession : IDisposable
 	public string SignUpGuest(string name = "Somchai")
 	{
 		return Run("click m_ButtonGuest", "wait 0.5", "click inputNameButton", "type " + name, "click okButton", "wait 2", "screen");
+	}
+
+	/// <summary>The cards shown in the list of that name (the hand is "pkConsoleMyCard").</summary>
+	public static IEnumerable<FENRARIXCardDisplay> Cards(string place)
+	{
+		return PlayerLoop.AllGameObjects().Where(go => go.activeInHierarchy && go.transform.parent != null && go.transform.parent.name == place
+			&& go.GetComponents<FENRARIXCardDisplay>().Length > 0).Select(go => go.GetComponents<FENRARIXCardDisplay>()[0]);
+	}
+
+	/// <summary>Clicks the cards of those values in that list, one after another.</summary>
+	public static void ClickCards(string place, params int[] values)
+	{
+		foreach (int value in values) {
+			Assert.True(PlayerLoop.ClickNow(Cards(place).First(c => c.card.mValue == value).gameObject), "card " + value);
+			Player.Wait(0.1f);
+		}
 	}
 
 	public void Dispose()

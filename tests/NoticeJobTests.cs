@@ -17,16 +17,6 @@ public class NoticeJobTests
 		session.Run("click m_cardList_0", "wait 1", "click closeButton", "wait 1", "click m_buttonClose", "wait 1");
 	}
 
-	static void ClickCards(string place, params int[] values)
-	{
-		foreach (int value in values) {
-			Assert.True(PlayerLoop.ClickNow(PlayerLoop.AllGameObjects().First(go => go.activeInHierarchy && go.transform.parent != null
-				&& go.transform.parent.name == place && go.GetComponents<FENRARIXCardDisplay>().Length > 0
-				&& go.GetComponents<FENRARIXCardDisplay>()[0].card.mValue == value)));
-			Player.Wait(0.1f);
-		}
-	}
-
 	static int Chip(string screen)
 	{
 		return int.Parse(Regex.Match(screen, "text m_chipText: ([0-9,]+)").Groups[1].Value.Replace(",", ""));
@@ -159,10 +149,10 @@ public class NoticeJobTests
 			Assert.Contains("text m_textNumCardLeft: 23", back);
 
 			// 3♣ 4♣ 5♣ and the four sevens melded; away again, the bot in his seat goes out with K♠
-			ClickCards("pkGuideOnTableTingCard", 9);
-			ClickCards("pkConsoleMyCard", 13, 17);
+			JobSession.ClickCards("pkGuideOnTableTingCard", 9);
+			JobSession.ClickCards("pkConsoleMyCard", 13, 17);
 			session.Run("click m_buttonGerd", "wait 0.5");
-			ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
+			JobSession.ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
 			session.Run("click m_buttonLong", "wait 0.5");
 			GameState.GetInstance().Disconnect();
 			session.Run("wait 0.5");

@@ -28,29 +28,16 @@ public class TableJobTests
 		return session.Run("click m_buttonQuickJoin", "wait 3", "screen");
 	}
 
-	static IEnumerable<FENRARIXCardDisplay> Cards(string place)
-	{
-		return PlayerLoop.AllGameObjects().Where(go => go.activeInHierarchy && go.transform.parent != null && go.transform.parent.name == place
-			&& go.GetComponents<FENRARIXCardDisplay>().Length > 0).Select(go => go.GetComponents<FENRARIXCardDisplay>()[0]);
-	}
-
 	static List<int> Hand()
 	{
-		return Cards("pkConsoleMyCard").Select(c => c.card.mValue).OrderBy(v => v).ToList();
+		return JobSession.Cards("pkConsoleMyCard").Select(c => c.card.mValue).OrderBy(v => v).ToList();
 	}
 
-	static void Click(string place, params int[] values)
-	{
-		foreach (int value in values) {
-			Assert.True(PlayerLoop.ClickNow(Cards(place).First(c => c.card.mValue == value).gameObject), "card " + value);
-			Player.Wait(0.1f);
-		}
-	}
 
 	/// <summary>The hand as shown, left to right.</summary>
 	static List<int> Order()
 	{
-		return Cards("pkConsoleMyCard").OrderBy(c => int.Parse(c.gameObject.name)).Select(c => c.card.mValue).ToList();
+		return JobSession.Cards("pkConsoleMyCard").OrderBy(c => int.Parse(c.gameObject.name)).Select(c => c.card.mValue).ToList();
 	}
 
 	static int Chips(JobSession session)
@@ -99,37 +86,37 @@ public class TableJobTests
 			Assert.NotEqual(s_mine.Reverse().ToList(), Order());
 
 			// C9 checks: a pickup meld of two cards, then one without its start card, are refused
-			Click("pkGuideOnTableTingCard", HEAD);
+			JobSession.ClickCards("pkGuideOnTableTingCard", HEAD);
 			Assert.Equal(s_mine.Append(HEAD).OrderBy(v => v).ToList(), Hand());
-			Click("pkConsoleMyCard", 13);
+			JobSession.ClickCards("pkConsoleMyCard", 13);
 			session.Run("click m_buttonGerd");
 			Assert.Equal("m_listImageText_4", Hint());
-			Click("pkConsoleMyCard", HEAD, 17, 21);
+			JobSession.ClickCards("pkConsoleMyCard", HEAD, 17, 21);
 			session.Run("click m_buttonGerd");
 			Assert.Equal("m_listImageText_5", Hint());
 			// C9: the pickup and the first meld 3♣ 4♣ 5♣
-			Click("pkConsoleMyCard", 21, HEAD);
+			JobSession.ClickCards("pkConsoleMyCard", 21, HEAD);
 			session.Run("click m_buttonGerd", "wait 0.5");
 			Assert.Equal(new List<int> { 21, 26, 27, 28, 52 }, Hand());
-			Assert.Equal(new List<int> { 9, 13, 17 }, Cards("groupGerdCard").Select(c => c.card.mValue).OrderBy(v => v).ToList());
+			Assert.Equal(new List<int> { 9, 13, 17 }, JobSession.Cards("groupGerdCard").Select(c => c.card.mValue).OrderBy(v => v).ToList());
 			// C10: a further meld 7♦ 7♥ 7♠
-			Click("pkConsoleMyCard", 26, 27, 28);
+			JobSession.ClickCards("pkConsoleMyCard", 26, 27, 28);
 			session.Run("click m_buttonLong", "wait 0.5");
 			Assert.Equal(new List<int> { 21, 52 }, Hand());
-			Assert.Equal(6, Cards("groupGerdCard").Count());
+			Assert.Equal(6, JobSession.Cards("groupGerdCard").Count());
 			// C12 check: a discard with two cards selected is refused
-			Click("pkConsoleMyCard", 21, 52);
+			JobSession.ClickCards("pkConsoleMyCard", 21, 52);
 			session.Run("click m_buttonTing");
 			Assert.Equal("m_listImageText_3", Hint());
 			// C11: 6♣ laid off onto 3♣ 4♣ 5♣, picked in the layoff console
-			Click("pkConsoleMyCard", 52);
+			JobSession.ClickCards("pkConsoleMyCard", 52);
 			session.Run("click m_buttonFaak", "wait 0.2");
-			Click("consoleFaak", 13);
+			JobSession.ClickCards("consoleFaak", 13);
 			session.Run("wait 0.5");
 			Assert.Equal(new List<int> { 52 }, Hand());
-			Assert.Equal(7, Cards("groupGerdCard").Count());
+			Assert.Equal(7, JobSession.Cards("groupGerdCard").Count());
 			// C12: the last card out (pid) ends the round; C16: its effects played and acknowledged; C17: the round's scores
-			Click("pkConsoleMyCard", 52);
+			JobSession.ClickCards("pkConsoleMyCard", 52);
 			string scores = session.Run("click m_buttonPid", "wait 8", "screen");
 			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: +135P\ntext m_textGerdLongFaakScore: 35P\ntext m_textOnHandScore: 0P\ntext m_textSpecialScore: +100P", scores);
 			// C18: one round is the match: its scores, then back to the lobby with the chips won
@@ -154,10 +141,10 @@ public class TableJobTests
 			Assert.Equal(8, hand.Count);
 			Assert.Contains("text m_textNumCardLeft: 22", session.Run("screen"));
 			// C12: the discard, and C7: the turn passes on, each bot drawing and discarding in turn
-			Click("pkConsoleMyCard", hand[0]);
+			JobSession.ClickCards("pkConsoleMyCard", hand[0]);
 			session.Run("click m_buttonTing", "wait 0.3");
 			Assert.Equal(7, Hand().Count);
-			Assert.Contains(hand[0], Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
+			Assert.Contains(hand[0], JobSession.Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
 			// C21: an emoticon, seen at the sender's seat
 			session.Run("click m_buttonEmotion", "wait 0.5", "click 2", "wait 1");
 			fenrarix.dummy.scene.table.DummyPlayerSlot mine = DummyTableScene.GetInstance().m_playerSlots[0].GetComponent<fenrarix.dummy.scene.table.DummyPlayerSlot>();
@@ -262,11 +249,11 @@ public class TableJobTests
 			Assert.Contains("text m_TimeCount: 0", session.Run("click m_buttonStartGame", "wait 3", "click m_buttonDeckCardJua", "wait 0.5", "screen"));
 			Assert.Equal(7, Hand().Count);
 			// the server draws 7♣ for him and discards it
-			for (int t = 0; t < 150 && !Cards("pkGuideOnTableTingCard").Any(c => c.card.mValue == 25); t++) {
+			for (int t = 0; t < 150 && !JobSession.Cards("pkGuideOnTableTingCard").Any(c => c.card.mValue == 25); t++) {
 				session.Run("wait 0.5");
 			}
 			Assert.Equal(s_mine.OrderBy(v => v).ToList(), Hand());
-			Assert.Contains(25, Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
+			Assert.Contains(25, JobSession.Cards("pkGuideOnTableTingCard").Select(c => c.card.mValue));
 		}
 	}
 
@@ -278,7 +265,7 @@ public class TableJobTests
 			session.Server.Command("xp " + session.Server.Command("players").Split(' ')[0] + " 90");
 			session.Server.Command("deck 4");
 			session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
-			Click("pkConsoleMyCard", Hand()[0]);
+			JobSession.ClickCards("pkConsoleMyCard", Hand()[0]);
 			// C14: the bots draw the last three cards; the player's last turn offers End, which ends the round
 			session.Run("click m_buttonTing");
 			string last = Until(session, "button: m_buttonEnd");
@@ -305,13 +292,13 @@ public class TableJobTests
 
 	static void Plan(JobSession session)
 	{
-		Click("pkConsoleMyCard", 13);
+		JobSession.ClickCards("pkConsoleMyCard", 13);
 		session.Run("click m_buttonDarkKnock");
-		Click("pkConsoleMyCard", 17, 21);
+		JobSession.ClickCards("pkConsoleMyCard", 17, 21);
 		session.Run("click m_buttonGerd");
-		Click("pkConsoleMyCard", 25, 26, 27, 28);
+		JobSession.ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
 		session.Run("click m_buttonGerd");
-		Click("pkConsoleMyCard", 52);
+		JobSession.ClickCards("pkConsoleMyCard", 52);
 		session.Run("click m_buttonPid", "wait 0.2");
 	}
 }
