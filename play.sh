@@ -15,4 +15,5 @@ server=$!
 trap 'kill $server; rm -f "$console"' EXIT
 echo "server log: dummy-server.log; server console: echo 'announce TEXT' > $console"
 sleep 1
-DUMMY_MASTER_SERVER=127.0.0.1:$port dotnet player/bin/Debug/net10.0/Dummy.Player.dll
+# The player runs as a phone in Thailand (UTC+7): the lotto's countdowns read the device's local time.
+TZ=Asia/Bangkok DUMMY_MASTER_SERVER=127.0.0.1:$port dotnet player/bin/Debug/net10.0/Dummy.Player.dll

@@ -10,7 +10,7 @@ using fenrarix.card;
 
 /// <summary>
 /// The start: what Unity would do. It registers the scene table, loads "LoginScene", runs the
-/// frames, and takes the player's typed lines: screen, click NAME, type TEXT, wait SECONDS, quit.
+/// frames, and takes the player's typed lines: screen, click NAME, drag NAME DX DY, type TEXT, wait SECONDS, quit.
 /// </summary>
 public static class Player
 {
@@ -51,6 +51,15 @@ public static class Player
 				}
 				Wait(0.2f);
 				return "clicked " + argument;
+			case "drag":
+				// NAME DX DY: pressed on it, moved by DX, DY (the scene's units) over 4 frames, released.
+				string[] drag = argument.Split(' ');
+				GameObject dragged = drag.Length == 3 ? Find(drag[0]) : null;
+				if (dragged == null || !PlayerLoop.Drag(dragged, new Vector2(float.Parse(drag[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(drag[2], System.Globalization.CultureInfo.InvariantCulture)), 4)) {
+					return "nothing to drag: " + argument;
+				}
+				Wait(0.2f);
+				return "dragged " + argument;
 			case "type":
 				// Typed with the keyboard open for a frame, as the scene filters what is typed, then Done.
 				if (!TouchScreenKeyboard.Type(argument, false)) {
@@ -64,7 +73,7 @@ public static class Player
 				Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
 				return "waited " + argument;
 			default:
-				return "commands: screen, click NAME, type TEXT, wait SECONDS, quit";
+				return "commands: screen, click NAME, drag NAME DX DY, type TEXT, wait SECONDS, quit";
 		}
 	}
 

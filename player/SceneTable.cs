@@ -20,6 +20,11 @@ public static class SceneTable
 		LobbyPrefabs();
 		StickerPrefab();
 		SceneManager.RegisterScene("LoginScene", delegate {
+			// The build's settings: how many players a server (channel) holds, the client's and the protocol's version
+			// (set before the rate controller wakes, which reads the version).
+			Game.MAX_NUM_USER_IN_CHANNEL = 200;
+			Game.GAME_CLIENT_VERSION = "1.0.0";
+			Game.PROTOCAL_VERSION = "1";
 			GameObject camera = Root("Main Camera", typeof(Camera), typeof(UILogin));
 			camera.tag = "MainCamera";
 			Root("DummyLottoManager", typeof(DummyLottoManager));
@@ -28,8 +33,6 @@ public static class SceneTable
 				typeof(FENRARIXRateController).GetField("m_allowRateAtStar", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rate, 4);
 				typeof(FENRARIXRateController).GetField("m_GoogleStoreID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rate, "com.fenrarix.dummy");
 			});
-			// The build's setting: how many players a server (channel) holds.
-			Game.MAX_NUM_USER_IN_CHANNEL = 200;
 		});
 		Scene("FacebookLoginScene", typeof(DummyFacebookLoginScene));
 		SceneManager.RegisterScene("GuestLoginScene", delegate {
@@ -98,8 +101,8 @@ public static class SceneTable
 
 	/// <summary>
 	/// The lobby's scene file and prefabs: one game-mode button a mode, a stake cell with its
-	/// "TextMesh" label, the turn times with one button each, the popups' own colliders, the
-	/// edit-profile pictures and the news pages.
+	/// "TextMesh" label, the stake picker's size, the turn times with one button each, the popups'
+	/// own colliders, the edit-profile pictures and the news pages.
 	/// </summary>
 	static void LobbyPrefabs()
 	{
@@ -112,6 +115,14 @@ public static class SceneTable
 			GameObject label = new GameObject("TextMesh");
 			label.AddComponent<tk2dTextMesh>();
 			label.transform.parent = lobby.m_kRoomCell.transform;
+		});
+		// Its stake picker (m_tableView) scrolls sideways, a window of 5 cells of 100 units: the middle one is the stake.
+		Placeholders.Configure<ZalsaVia.View.FENRARIXTableView>(delegate(ZalsaVia.View.FENRARIXTableView picker) {
+			if (picker.transform.parent != null && picker.transform.parent.GetComponents<DummyDialogLobby>().Length > 0) {
+				picker.isVertical = false;
+				picker.m_scrollViewWidth = 500;
+				picker.m_scrollViewHeight = 100;
+			}
 		});
 		Placeholders.Configure<DummyLobbyTurnTime>(delegate(DummyLobbyTurnTime turnTime) {
 			turnTime.m_listFilterTurnTime = new int[] { 10, 20, 30 };
@@ -135,7 +146,9 @@ public static class SceneTable
 				});
 			}
 		});
-		// Each page of the news bundle holds its "news" (DummyNews), here with the page's name as its text.
+		// Each page of the news bundle holds its "news" (DummyNews), here with the page's name as its text, and
+		// what a tap on it opens: news_1 a web page, news_2 the shop on its chip tab ("scene,tab": 1 gold, 2 chip,
+		// 3 sticker), the others nothing.
 		Placeholders.Configure<DummyNewsPopup>(delegate(DummyNewsPopup popup) {
 			string bundle = DummyResources.NEWS_BUNDLE.AssetBundleName;
 			for (int i = 1; FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(bundle, "news_" + i); i++) {
@@ -143,7 +156,9 @@ public static class SceneTable
 				if (page.transform.Find("news") == null) {
 					GameObject news = new GameObject("news");
 					news.AddComponent<tk2dTextMesh>().text = page.name;
-					news.AddComponent<DummyNews>();
+					DummyNews item = news.AddComponent<DummyNews>();
+					item.newsType = i == 1 ? NewsType.OPENONWEB : i == 2 ? NewsType.OPENONSCENE : NewsType.NONE;
+					item.defaultSceneNameOrWebURL = i == 1 ? "https://dummy-game.studio.example/news/1" : i == 2 ? "ShopScene,2" : "";
 					news.transform.parent = page.transform;
 				}
 			}
@@ -180,6 +195,12 @@ public static class SceneTable
 			if (hint.GetComponents<FENRARIXButton>().Length == 0) {
 				hint.gameObject.AddComponent<FENRARIXButton>();
 			}
+		});
+		// A seat's level-up banner is a prefab (not on screen until made); its chat text sits in its bubble.
+		Placeholders.Configure<DummyPlayerSlot>(delegate(DummyPlayerSlot slot) {
+			UnityEngine.Object.DestroyImmediate(slot.m_levelUpPrefab.gameObject);
+			slot.m_levelUpPrefab = (DummyDialogLevelUp)Placeholders.BlankAsset(typeof(DummyDialogLevelUp), "m_levelUpPrefab");
+			slot.m_textChat.transform.parent = slot.m_chatBubble.transform;
 		});
 	}
 

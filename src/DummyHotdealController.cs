@@ -124,9 +124,11 @@ public class DummyHotdealController : MonoBehaviour
 	{
 		
 		FENRARIXPopUpController.GetInstance().close(simpleDialogPopup);
-		// Raycasts are turned off for every object while the purchase runs.
+		// Raycasts are turned off for every object while the purchase runs, and back on as the
+		// shop's are (on GameState, which outlives this object once the deal is bought).
 		FENRARIXRaycastController.DisableRaycastAllObjectExcept(null);
 		pritaza.RemoteIap_v2.instance.Purchase(m_purchaseID);
+		GameState.GetInstance().StartCoroutine(DummyShopScene.avoidDuplicatePurchase());
 	}
 
 

@@ -500,7 +500,7 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 	/// This waits five seconds, then re-enables input only if no popup is open, so a popup raised
 	/// during the purchase keeps its modal lock.
 	/// </summary>
-	IEnumerator avoidDuplicatePurchase()
+	internal static IEnumerator avoidDuplicatePurchase()
 	{
 	
 		for (int i = 0; i < 5; i++)

@@ -24,8 +24,9 @@ public class FENRARIXSpecialCampaignData
 	public FENRARIXSpecialCampaignData()
 	{
 		this.m_isUserRegisterSpecialCampaign = false;
-		// The play count and the top-rank list stay null until assigned.
+		// The top-rank list stays null until assigned; a player not registered has no points or plays.
 		this.m_userSpecialCampaignPoint = "0";
+		this.m_userSpecialCampaignCoupon = "0";
 	}
 
 	public static FENRARIXSpecialCampaignData GetInstance()

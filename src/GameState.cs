@@ -965,6 +965,11 @@ internal class GameState : MonoBehaviour
         this.m_dummyUser.isVideoAdsAvailable = userdata.isVideoAdsAvailable;
         this.m_dummyUser.monthlyDaysLeft = userdata.monthlyDaysLeft;
         this.m_dummyUser.profileID = FENRARIXGameAccountController.Instance.gameAccountProfilePicID();
+        // Login carries no picture: a new guest sends the one picked at sign-up.
+        if (userdata.loginCount == 1 && DummyGuestAccount.Instance.isGuestUser())
+        {
+            this.requestChangeUsernameAndProfile(userdata.name);
+        }
         // Runs after the fields above are copied, so the video-ads setup sees this login's values
         // such as isVideoAdsAvailable.
         FENRARIXVideoAdsController.InitVideoAds(this.m_dummyUser);

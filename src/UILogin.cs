@@ -41,11 +41,15 @@ public class UILogin : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Waits for the previous connection to close before opening the next; a failure is shown by
-	/// GameState's disconnect dialog.
+	/// Closes a connection left open (after a logout, say) quietly, as recvUserServerID does, and
+	/// waits for it to close before opening the next; a failure is shown by GameState's disconnect dialog.
 	/// </summary>
 	private IEnumerator connect (Packet.Config config) {
 		GameState gameState = GameState.GetInstance();
+		if (gameState.isGameStateConnected()) {
+			gameState.m_notShowDisconnectedPopup = true;
+			gameState.Disconnect();
+		}
 		while (gameState.isGameStateConnected()) {
 			yield return null;
 		}

@@ -85,9 +85,10 @@ public class EconomyJobTests : System.IDisposable
 			string lobby = Lobby(session);
 			Assert.Contains("button: m_hotDealButton\ntext m_hotDealTitle: ฿99", lobby);
 			Assert.Contains("popup: hotdeal_1_popup(Clone)\ntext m_title: ฿99", session.Run("click m_hotDealButton", "wait 0.5", "screen"));
-			// unpaid: nothing bought, the deal still offered on the next run
-			session.Run("click m_buttonOK", "wait 1");
-			Assert.Contains("button: m_hotDealButton", Relogin(session));
+			// unpaid: nothing bought, and the lobby takes clicks again (the inbox opens), the deal still offered
+			session.Run("click m_buttonOK", "wait 6");
+			Assert.Contains("text m_textNumInbox: 2", session.Run("click m_buttonInboxs", "wait 1", "screen"));
+			Assert.Contains("button: m_hotDealButton", session.Run("click m_buttonClose", "wait 1", "screen"));
 			session.Run("click m_hotDealButton", "wait 0.5");
 			pritaza.RemoteIap_v2.completePurchasesForTest = true;
 			try {
@@ -340,6 +341,11 @@ public class EconomyJobTests : System.IDisposable
 			string registered = session.Run("click m_buttonAcceptAndRegister", "wait 1", "screen");
 			Assert.DoesNotContain("m_buttonRegister", registered);
 			Assert.Contains("text m_textUserPoint: 0", registered);
+			// "show more" at once: the ranking and the player's coupons
+			string first = session.Run("click m_buttonShowMore", "wait 1", "screen");
+			Assert.Contains("text m_rankPoint: 0", first);
+			Assert.Contains("text m_textCoupon: 0", first);
+			session.Run("click m_buttonClose", "wait 0.5");
 			// the server keeps the registration: the next run shows the points and the top rank
 			string next = Relogin(session);
 			Assert.DoesNotContain("m_buttonRegister", next);
@@ -352,7 +358,7 @@ public class EconomyJobTests : System.IDisposable
 	}
 
 	[Fact]
-	public void E8RemoveAdsProgressShowsTheGoldBoughtAndRemovesTheBannerAtItsStep()
+	public void E8RemoveAdsProgressShowsTheGoldBoughtAndEachStepReachedIsToldOnceAndHolds()
 	{
 		using (JobSession session = new JobSession()) {
 			Lobby(session);
@@ -360,11 +366,23 @@ public class EconomyJobTests : System.IDisposable
 			Assert.Contains("text m_goldBannerRemoveTxt: 300", shop);
 			Assert.Contains("text m_goldInterstitialRemoveTxt: 1000", shop);
 			Assert.Null(Player.Find("m_iconBannerRemoveSuccessGameObject"));
-			// 400 gold bought: the banner step is passed, the gold still counts toward the next
-			session.Server.Command("batch " + GameState.GetInstance().dummyUser.uid + " 0 400");
-			Relogin(session);
-			Assert.Contains("text m_userGoldCollectedTxt: 400", session.Run("click m_buttonShop", "wait 1", "screen"));
+			// 350 gold bought: after the batch's own alert, the banner's removal is told; the gold still counts toward the next
+			string uid = GameState.GetInstance().dummyUser.uid.ToString();
+			session.Server.Command("batch " + uid + " 0 350");
+			Assert.Contains("popup: dialog_ShopRemoveAdsBanner(Clone)", session.Run("wait 0.5", "click m_buttonOK", "wait 0.5", "screen"));
+			Assert.Contains("text m_userGoldCollectedTxt: 350", session.Run("click m_buttonOK", "wait 0.5", "screen"));
 			Assert.NotNull(Player.Find("m_iconBannerRemoveSuccessGameObject"));
+			// 1050: the interstitial's removal is told, the banner's not again
+			session.Server.Command("batch " + uid + " 0 700");
+			string interstitial = session.Run("wait 0.5", "click m_buttonOK", "wait 0.5", "screen");
+			Assert.Contains("popup: dialog_ShopRemoveAdsInterstitial(Clone)", interstitial);
+			Assert.DoesNotContain("dialog_ShopRemoveAdsBanner", interstitial);
+			// the next login: both stay removed, with no popup again
+			session.Run("click m_buttonOK");
+			Assert.DoesNotContain("dialog_ShopRemoveAds", Relogin(session));
+			session.Run("click m_buttonShop", "wait 1");
+			Assert.NotNull(Player.Find("m_iconBannerRemoveSuccessGameObject"));
+			Assert.NotNull(Player.Find("m_iconInterstitialRemoveSuccessGameObject"));
 		}
 	}
 

@@ -19,6 +19,8 @@ public sealed class JobSession : IDisposable
 	{
 		Server.Log = delegate(string line) { };
 		Server.Start(0);
+		// The lotto's bets stay open whatever the hour the tests run at.
+		Server.Command("lottotime " + DateTime.Now.AddHours(3).ToString(@"HH\:mm"));
 		Environment.SetEnvironmentVariable("DUMMY_MASTER_SERVER", "127.0.0.1:" + Server.Port);
 		Environment.SetEnvironmentVariable("DUMMY_PLAYERPREFS", m_prefs);
 		Debug.LogEnabled = false;

@@ -112,12 +112,16 @@ public class LobbyJobTests
 	{
 		using (JobSession session = new JobSession()) {
 			Lobby(session);
-			string table = session.Run("click m_listFilterGameMode_2", "click m_listFilterTurnTimeButton_2", "click m_buttonStartGame", "wait 2", "screen");
+			string log = string.Empty;
+			session.Server.Log = delegate(string line) { log += line + "\n"; };
+			// the stake picker dragged a cell to the right: the stake below the default (1000 for 50,000 chips)
+			string table = session.Run("click m_listFilterGameMode_2", "click m_listFilterTurnTimeButton_2", "drag m_tableView 100 0", "click m_buttonStartGame", "wait 2", "screen");
 			Assert.Contains("scene: TableScene", table);
 			Assert.Contains("text m_endGamePoint: 500P", table);
 			Assert.Contains("text m_turnTime: 30 วินาที", table);
-			Assert.Contains("text m_ExchangeRate: 50P = 1000 ชิป", table);
+			Assert.Contains("text m_ExchangeRate: 50P = 500 ชิป", table);
 			Assert.Matches("Lob chip=.* room=", session.Server.Command("players"));
+			Assert.Matches("join \\S+ \\(Lob\\) room \\S+ at stake 500\n", log);
 		}
 	}
 
@@ -143,7 +147,7 @@ public class LobbyJobTests
 	}
 
 	[Fact]
-	public void A5_G3_SettingsContactOpensItsAddressAndLogoutGoesToFacebookLogin()
+	public void A5_G3_SettingsContactOpensItsAddressAndLogoutGoesToFacebookLoginToLogInAgain()
 	{
 		using (JobSession session = new JobSession()) {
 			Lobby(session);
@@ -151,6 +155,8 @@ public class LobbyJobTests
 			session.Run("click buttonSetting", "click contactButton");
 			Assert.Equal(new[] { "https://www.facebook.com/messages/000000000000000" }, Application.OpenedURLs);
 			Assert.Contains("scene: FacebookLoginScene", session.Run("click logoutButton", "wait 1", "screen"));
+			// in the same run, the saved guest logs in again
+			Assert.Contains("scene: LobbyScene", session.Run("click m_ButtonGuest", "wait 2", "screen"));
 		}
 	}
 
@@ -193,7 +199,10 @@ public class LobbyJobTests
 			// the last seat's profile button: a bot's seat
 			string profile = session.Run("click m_buttonQuickJoin", "wait 2", "click m_buttonProfile", "wait 0.5", "screen");
 			Assert.Contains("popup: Dialog_profileInfo(Clone)", profile);
-			Assert.Contains("text m_textName: บอท", profile);
+			Assert.Equal("บอท3", Player.Find("Dialog_profileInfo(Clone)/m_textName").GetComponent<tk2dTextMesh>().text);
+			Assert.Equal("4", Player.Find("Dialog_profileInfo(Clone)/m_textLevel").GetComponent<tk2dTextMesh>().text);
+			Assert.DoesNotContain("m_editProfileButton", profile);
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 		}
 	}
 
@@ -210,6 +219,24 @@ public class LobbyJobTests
 			Assert.Contains("หน้า 1", session.Run("click buttonLeftPage", "screen"));
 			Assert.Contains("scene: TutorialScene", session.Run("click buttonGoTutorialScene", "wait 0.5", "screen"));
 			Assert.Contains("scene: LobbyScene", session.Run("click buttonClose", "wait 1", "screen"));
+		}
+	}
+
+	[Fact]
+	public void G4_EachChapterEndsOnItsLastPage()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			session.Run("click buttonTutorial", "wait 0.5");
+			for (int chapter = 1; chapter <= 6; chapter++) {
+				session.Run("click buttonChapter" + chapter, "wait 0.5");
+				// the pages are named p01...p09: a chapter ends by its ninth page
+				for (int page = 1; page < 9 && Player.Find("buttonRightPage") != null; page++) {
+					session.Run("click buttonRightPage");
+				}
+				Assert.True(Player.Find("buttonRightPage") == null, "chapter " + chapter + " goes on");
+				session.Run("click buttonGoTutorialScene", "wait 0.5");
+			}
 		}
 	}
 
@@ -232,6 +259,20 @@ public class LobbyJobTests
 			Assert.Contains("scene: LobbyScene", lobby);
 			Assert.DoesNotContain("Dialog_news", lobby);
 			Assert.Contains("text news: news_1", session.Run("click m_buttonNews", "screen"));
+		}
+	}
+
+	[Fact]
+	public void G1_ANewsItemOpensItsWebPageOrTheShopOnItsTab()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			Application.OpenedURLs.Clear();
+			session.Run("click m_buttonNews", "click newsButton");
+			Assert.Equal(new[] { "https://dummy-game.studio.example/news/1" }, Application.OpenedURLs);
+			string shop = session.Run("click rightButton", "click newsButton", "wait 1", "screen");
+			Assert.Contains("scene: ShopScene", shop);
+			Assert.Contains("text m_itemTitle: 1,200,000 ชิป", shop);
 		}
 	}
 }

@@ -196,6 +196,17 @@ public class TableJobTests
 	}
 
 	[Fact]
+	public void A4_TheAvatarPickedAtSignUpIsTheSeatsPicture()
+	{
+		using (JobSession session = new JobSession()) {
+			session.Run("click m_ButtonGuest", "wait 0.5", "click inputNameButton", "type Pim", "click profileButton5", "click okButton", "wait 2");
+			session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "click m_buttonQuickJoin", "wait 3");
+			// the seat's picture is the one the server's recvDummySit brings
+			Assert.Equal("m_profilePic_5", Player.Find("PlayerSlot_0/m_picProfile").GetComponent<SpriteRenderer>().sprite.name);
+		}
+	}
+
+	[Fact]
 	public void DarkKnockIsPlannedCancelledThenConfirmedAndTheNextRoundStartsByItself()
 	{
 		using (JobSession session = new JobSession()) {
@@ -261,7 +272,14 @@ public class TableJobTests
 	public void LastTurnIsEndedAndTheRoundsXpLevelsThePlayerUpWithRewardChips()
 	{
 		using (JobSession session = new JobSession()) {
-			ToTable(session);
+			// a Facebook account (C24's Share is its own), then the lobby's first-run popups and quick join
+			System.Environment.SetEnvironmentVariable("DUMMY_FACEBOOK_USER", "fb24");
+			try {
+				session.Run("click m_ButtonFacebook", "wait 2");
+			} finally {
+				System.Environment.SetEnvironmentVariable("DUMMY_FACEBOOK_USER", null);
+			}
+			session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "click m_buttonQuickJoin", "wait 3");
 			session.Server.Command("xp " + session.Server.Command("players").Split(' ')[0] + " 90");
 			session.Server.Command("deck 4");
 			session.Run("click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
@@ -273,10 +291,18 @@ public class TableJobTests
 			Assert.DoesNotContain("m_textTotalScore", last);
 			session.Run("click m_buttonEnd");
 			string scores = Until(session, "text m_textRewardChip: ");
-			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: ", scores);
+			Assert.Contains("text m_textPlayerName: fb24\ntext m_textTotalScore: ", scores);
 			// C24: the round's XP (10 or 20) passes 100: level 2, shown with its 1,000 reward chips
 			Assert.Contains("text m_textRewardChip: 1000\ntext m_textLevel: 2", scores);
 			Assert.Contains(" level=2 ", session.Server.Command("players"));
+			// and Shared from the banner while the round's scores are up: the link, then the share's tracking
+			List<string> log = new List<string>();
+			System.Action<string, LogType> record = delegate(string text, LogType type) { log.Add(text); };
+			Debug.MessageLogged += record;
+			session.Run("click m_levelUpPrefab(Clone)/m_buttonShare");
+			Debug.MessageLogged -= record;
+			Assert.Contains(log, line => line.StartsWith("[Facebook] share"));
+			Assert.Contains(log, line => line.Contains("php/shareaction.php?ShareGenerateKey="));
 		}
 	}
 

@@ -8,6 +8,7 @@ namespace StandIn
 	public partial class GameServer
 	{
 		private DateTime m_lottoDraw, m_lottoClose;
+		private TimeSpan m_lottoTime = TimeSpan.FromHours(16);
 		private bool m_lottoOpen;
 		private readonly List<string[]> m_lottoHistory = new List<string[]>();
 
@@ -97,8 +98,8 @@ namespace StandIn
 				p.RewardOffer = 1 + p.Level / 10;
 				c.Send("recvDummyDailyReward", p.RewardOffer);
 			}
-			c.Send("recvRemoveBanner", false);
-			c.Send("recvRemoveInterstitial", false);
+			c.Send("recvRemoveBanner", p.GoldBought >= 300);
+			c.Send("recvRemoveInterstitial", p.GoldBought >= 1000);
 			if (p.MonthlyDaysLeft > 0 && p.MonthlyDay != Today)
 			{
 				// The client adds receiveChip itself when its popup closes.
@@ -293,12 +294,12 @@ namespace StandIn
 			p.Conn.Send("recvResponseTopRankSpecialCampaign", top);
 		}
 
-		// ---------------- lotto: a two-digit number, drawn daily at 16:00; bets close an hour before
+		// ---------------- lotto: a two-digit number, drawn daily at 16:00 (console: lottotime HH:MM); bets close an hour before
 
 		private void StartLotto()
 		{
 			DateTime now = DateTime.Now;
-			m_lottoDraw = now.Date.AddHours(16);
+			m_lottoDraw = now.Date.Add(m_lottoTime);
 			if (m_lottoDraw <= now)
 				m_lottoDraw = m_lottoDraw.AddDays(1);
 			m_lottoClose = m_lottoDraw.AddHours(-1);

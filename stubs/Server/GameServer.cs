@@ -298,7 +298,8 @@ namespace StandIn
 				case "SendRequestPlayVideoAdsFinish": VideoAds(p); break;
 				case "SendRequestDummyInbox": InboxList(p); break;
 				case "SendDummyAcceptInbox": AcceptInbox(p, Args.I(a, 0)); break;
-				case "SendRegisterSpecialCampaign": p.CampaignRegistered = true; c.Send("recvResponseRegisterSpecialCampaign"); break;
+				// A registration is confirmed with the player's points: the lobby asks for them only as it opens.
+				case "SendRegisterSpecialCampaign": p.CampaignRegistered = true; c.Send("recvResponseRegisterSpecialCampaign"); goto case "SendRequestUserSpecialCampaignPoint";
 				case "SendRequestUserSpecialCampaignPoint": c.Send("recvResponseSpecialCampaignPoint", p.CampaignPoint.ToString(), p.CampaignPlays.ToString()); break;
 				case "SendRequestTopRankSpecialCampaignPoint": TopRank(p); break;
 				default: Log("unknown request " + cmd); break;
@@ -308,7 +309,7 @@ namespace StandIn
 		/// <summary>
 		/// A console line: announce TEXT, gift UID CHIPS, kick UID, alert UID TITLE TEXT, hint UID TEXT,
 		/// batch UID CHIPS GOLD TEXT, maintenance on|off, busy on|off, upgrade on|off, gm UID on|off,
-		/// load SERVERID USERS, lotto NN, deal CARD…, deck N, kicktime SECONDS, turntime SECONDS, xp UID XP, players.
+		/// load SERVERID USERS, lotto NN, lottotime HH:MM, deal CARD…, deck N, kicktime SECONDS, turntime SECONDS, xp UID XP, players.
 		/// Returns what it did.
 		/// </summary>
 		public string Command(string line)
@@ -331,6 +332,7 @@ namespace StandIn
 					case "upgrade": m_upgrade = w.Length > 1 && w[1] == "on"; return "upgrade " + (m_upgrade ? "on" : "off");
 					case "load": if (w.Length > 2) m_serverLoad[int.Parse(w[1])] = int.Parse(w[2]); return "load set";
 					case "lotto": DrawLotto(w.Length > 1 ? w[1] : null); return "drawn";
+					case "lottotime": m_lottoTime = TimeSpan.Parse(w[1]); StartLotto(); return "lotto drawn daily at " + m_lottoTime;
 					case "deal": m_deal = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList(); return "next deal set";
 					case "deck": m_deckLeft = int.Parse(w[1]); return "next deck " + m_deckLeft;
 					case "kicktime": m_kickSeconds = int.Parse(w[1]); return "kick after " + m_kickSeconds;
@@ -366,6 +368,9 @@ namespace StandIn
 						p.Gold += bgold;
 						p.GoldBought += bgold;
 						p.Conn?.Send("recvBatchItem", bchip, bgold, "ได้รับไอเทม", w5.Length > 4 ? w5[4] : "");
+						// Each ad removal reached is told; the client shows its popup the first time only.
+						p.Conn?.Send("recvRemoveBanner", p.GoldBought >= 300);
+						p.Conn?.Send("recvRemoveInterstitial", p.GoldBought >= 1000);
 						return "batch sent";
 					case "xp": p.Xp = int.Parse(w[2]); return "xp " + p.Xp;
 					case "gm": p.IsGM = w.Length > 2 && w[2] == "on"; return "gm " + (p.IsGM ? "on" : "off");

@@ -140,6 +140,7 @@ namespace StandIn
 				room.Host = i;
 			p.Room = room;
 			p.InLobby = false;
+			Log("join " + p.Uid + " (" + p.Name + ") room " + room.Id + " at stake " + room.Rate);
 			p.Conn.Send("recvDummyJoin", room.Record());
 			p.Conn.Send("recvDummySit", SitArgs(room, i));
 			foreach (int k in room.Taken().Where(k => k != i))

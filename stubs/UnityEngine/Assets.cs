@@ -70,7 +70,8 @@ namespace UnityEngine
     /// Resources.Load gives a blank object named after the path's last segment: a blank prefab
     /// GameObject for Object/GameObject, a blank Sprite / AudioClip / Texture2D / ... for those
     /// types. The same path and type give the same object each time. LoadAll gives a known sheet's
-    /// sprite names (the card sheet), else AssetArrayLength blanks "name_0"...
+    /// sprite names (the card sheet), else AssetArrayLength blanks "name_0"... A known sheet or folder
+    /// (the tutorial's pages) holds only its names: Load gives null for any other, as for a missing asset.
     /// </summary>
     public static class Resources
     {
@@ -84,6 +85,12 @@ namespace UnityEngine
             foreach (string suit in new[] { "club", "diamond", "heart", "spade" })
                 for (int n = 1; n <= 13; n++) cards.Add(suit + "_" + n);
             s_sheets["SpriteCollectionData/Table_Card"] = cards.ToArray();
+            // The tutorial's pages (blank, as the art is missing), "tutorial_<chapter>_p0<page>": chapters 1 to 6 have this many.
+            int[] pages = { 9, 8, 5, 7, 4, 6 };
+            List<string> tutorial = new List<string>();
+            for (int c = 1; c <= pages.Length; c++)
+                for (int p = 1; p <= pages[c - 1]; p++) tutorial.Add("tutorial_" + c + "_p0" + p);
+            s_sheets["Textures/tutorial"] = tutorial.ToArray();
         }
 
         private static string Normalize(string path) { return (path ?? "").Trim('/'); }
@@ -102,6 +109,9 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null) return null;
+            string[] names;
+            int slash = Normalize(path).LastIndexOf('/');
+            if (slash >= 0 && s_sheets.TryGetValue(Normalize(path).Substring(0, slash), out names) && Array.IndexOf(names, LastSegment(path)) < 0) return null;
             Type type = systemTypeInstance ?? typeof(Object);
             string key = Normalize(path) + "|" + type.FullName;
             Object o;
@@ -194,8 +204,8 @@ namespace UnityEngine
 
     /// <summary>
     /// WWW.LoadFromCacheOrDownload gives a request done at once whose assetBundle is a stand-in
-    /// bundle named after the url. new WWW(url) does not reach the web: it is done at once with
-    /// empty text and a null texture.
+    /// bundle named after the url. new WWW(url) does not reach the web: it prints the url and is
+    /// done at once with empty text and a null texture.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -203,7 +213,7 @@ namespace UnityEngine
         private AssetBundle m_bundle;
         private readonly bool m_isBundle;
 
-        public WWW(string url) { m_url = url; }
+        public WWW(string url) { m_url = url; Debug.Log("[Web] GET (not reached): " + url); }
 
         private WWW(string url, bool bundle) { m_url = url; m_isBundle = bundle; }
 

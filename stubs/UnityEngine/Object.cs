@@ -1,7 +1,7 @@
 // Stands in for the Unity engine (UnityEngine): the object model — Object (names, Unity's
 // "destroyed == null" semantics, Instantiate as a deep copy of a hierarchy with references into
-// the copy remapped, Destroy at the end of the frame, DontDestroyOnLoad), the serialization
-// attributes, and the exception types.
+// the copy remapped, FindObjectsOfType, Destroy at the end of the frame, DontDestroyOnLoad), the
+// serialization attributes, and the exception types.
 #pragma warning disable SYSLIB0050 // FieldAttributes.NotSerialized: how [NonSerialized] shows, as Unity's serializer reads it
 using System;
 using System.Collections;
@@ -80,6 +80,14 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, true, position, rotation);
+        }
+
+        /// <summary>The live objects of type T on active GameObjects (GameObject gives the active GameObjects).</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Object o in Engine.FindObjects(typeof(T), false)) list.Add((T)o);
+            return list.ToArray();
         }
 
         // ---- Destroy -------------------------------------------------------------------------

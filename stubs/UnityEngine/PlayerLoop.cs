@@ -2,7 +2,8 @@
 // The player program drives it: PlayerLoop.RunFrame runs a frame (Time advances, a pending scene
 // load happens, queued mouse input is applied, then Start, Update, coroutines, LateUpdate,
 // end-of-frame coroutines, and destroyed objects go; OnGUI is not called); Click / ClickNow queue
-// a press and a release over two frames; AddComponent sets values before Awake; Reset (tests).
+// a press and a release over two frames, Drag a press, moves and a release, one a frame;
+// AddComponent sets values before Awake; Reset (tests).
 // Exceptions from the game's messages and coroutines are logged and the loop goes on, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -58,6 +59,17 @@ namespace UnityEngine
         {
             if (!IsClickable(go)) return false;
             Input.QueueClick(go);
+            return true;
+        }
+
+        /// <summary>
+        /// Queues a drag of go over the next moves + 2 frames: a press on it, moves by (by.x, by.y) world
+        /// units in all, a release; false if go can't be clicked.
+        /// </summary>
+        public static bool Drag(GameObject go, Vector2 by, int moves)
+        {
+            if (!IsClickable(go)) return false;
+            Input.QueueDrag(go, by, moves);
             return true;
         }
 
@@ -166,8 +178,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Mouse state as the player's clicks leave it (see PlayerLoop.Click): mousePosition in screen
-    /// pixels, GetMouseButtonDown(0) in the press frame, GetMouseButtonUp(0) in the release frame.
+    /// Mouse state as the player's clicks and drags leave it (see PlayerLoop.Click, Drag): mousePosition
+    /// in screen pixels, GetMouseButtonDown(0) in the press frame, GetMouseButtonUp(0) in the release frame.
     /// </summary>
     public static class Input
     {
@@ -175,6 +187,7 @@ namespace UnityEngine
         {
             public GameObject target;
             public bool down, up, asButton;
+            public Vector3 move;
         }
 
         private static readonly Queue<PointerStep> s_steps = new Queue<PointerStep>();
@@ -202,6 +215,15 @@ namespace UnityEngine
         {
             s_steps.Enqueue(new PointerStep { target = go, down = true });
             s_steps.Enqueue(new PointerStep { target = go, up = true, asButton = true });
+        }
+
+        internal static void QueueDrag(GameObject go, Vector2 by, int moves)
+        {
+            Camera cam = Camera.main;
+            Vector3 screenBy = (object)cam != null ? cam.WorldToScreenPoint(by) - cam.WorldToScreenPoint(Vector3.zero) : (Vector3)by;
+            s_steps.Enqueue(new PointerStep { target = go, down = true });
+            for (int i = 0; i < moves; i++) s_steps.Enqueue(new PointerStep { target = go, move = screenBy / moves });
+            s_steps.Enqueue(new PointerStep { target = go, up = true });
         }
 
         private static Vector3 ScreenPointOf(GameObject go)
@@ -246,6 +268,11 @@ namespace UnityEngine
                     if (step.asButton && PlayerLoop.IsClickable(pressed)) PlayerLoop.SendMouse(pressed, "OnMouseUpAsButton");
                     PlayerLoop.SendMouse(pressed, "OnMouseUp");
                 }
+            }
+            else
+            {
+                s_mousePosition += step.move;
+                if ((object)s_pressed != null && s_pressed.IsAlive) PlayerLoop.SendMouse(s_pressed, "OnMouseDrag");
             }
         }
 

@@ -81,12 +81,14 @@ namespace ZalsaVia.View{
 		}
 
 		/// <summary>
-		/// A cell of the previous load with that name, or null when there is none left.
+		/// A cell of the previous load with that name, active again (its coroutines can start), or
+		/// null when there is none left.
 		/// </summary>
 		public GameObject DequeueReusableCellWithName (string cellName) {
 			GameObject cell = m_reusableCells.Find (c => c.name == cellName);
 			if (cell != null) {
 				m_reusableCells.Remove (cell);
+				cell.SetActive (true);
 			}
 			return cell;
 		}

@@ -379,12 +379,16 @@ namespace fenrarix.dummy.scene.table
 		}
 
 		/// <summary>
-		/// Tapping another player's seat asks the server for that player's profile.
+		/// Tapping another player's seat asks the server for that player's profile; the dialog
+		/// takes the name and picture from the seat, as DummyMenuBar does for one's own.
 		/// </summary>
 		private void onClickProfile(FENRARIXButton sender)
 		{
 			if (m_user != null && !GameState.GetInstance().isMe(m_user.uid))
 			{
+				DummyDialogUserProfile.tempUserProfileName = m_user.name;
+				DummyDialogUserProfile.tempGuestProfileID = m_profilePic;
+				DummyDialogUserProfile.tempGameAccountTypeID = m_accountTypeID;
 				GameState.GetInstance().requestDummyUserProfileData(m_user.uid);
 			}
 		}
