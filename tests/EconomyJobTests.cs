@@ -396,14 +396,7 @@ public class EconomyJobTests : System.IDisposable
 			// one round won by a dark knock: dealt 4♣ 5♣ 6♣ 7♦ 7♥ 7♠ K♠ (the bots nothing), 7♣ drawn
 			session.Server.Command("deal 52 26 13 27 17 28 21 1 2 6 7 29 30 33 34 37 38 41 42 45 46 49 50 10 11 14 15 18 9 25");
 			session.Run("click m_buttonQuickJoin", "wait 3", "click m_buttonStartGame", "wait 2", "click m_buttonDeckCardJua", "wait 0.5");
-			JobSession.ClickCards("pkConsoleMyCard", 13);
-			session.Run("click m_buttonDarkKnock");
-			JobSession.ClickCards("pkConsoleMyCard", 17, 21);
-			session.Run("click m_buttonGerd");
-			JobSession.ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
-			session.Run("click m_buttonGerd");
-			JobSession.ClickCards("pkConsoleMyCard", 52);
-			session.Run("click m_buttonPid", "wait 0.2");
+			session.PlanDarkKnock();
 			PlayerLoop.ClickNow(DummyTableScene.GetInstance().m_consoleDarkKnock.m_buttonConfirm.gameObject);
 			string lobby = session.Run("wait 8", "wait 16", "click m_buttonClose", "wait 5", "screen");
 			Assert.Contains("scene: LobbyScene", lobby);

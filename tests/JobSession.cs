@@ -60,6 +60,22 @@ public sealed class JobSession : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Plans a dark knock with 4♣ 5♣ 6♣ 7♦ 7♥ 7♠ K♠ and 7♣ drawn: 4♣ 5♣ 6♣ melded, then the four
+	/// sevens, K♠ the last card; the dark knock's console then waits for Confirm or Cancel.
+	/// </summary>
+	public void PlanDarkKnock()
+	{
+		ClickCards("pkConsoleMyCard", 13);
+		Run("click m_buttonDarkKnock");
+		ClickCards("pkConsoleMyCard", 17, 21);
+		Run("click m_buttonGerd");
+		ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
+		Run("click m_buttonGerd");
+		ClickCards("pkConsoleMyCard", 52);
+		Run("click m_buttonPid", "wait 0.2");
+	}
+
 	public void Dispose()
 	{
 		// The app closes: the popup queue and the input block it set are the game's statics, and go with it.

@@ -218,14 +218,14 @@ public class TableJobTests
 			List<int> all = s_mine.Append(25).OrderBy(v => v).ToList();
 			Assert.Equal(all, Hand());
 			// C13: planned (two melds and the last card), then cancelled: every card back in hand
-			Plan(session);
+			session.PlanDarkKnock();
 			Assert.Empty(Hand());
 			PlayerLoop.ClickNow(console.m_buttonCancel.gameObject);
 			session.Run("wait 0.3");
 			Assert.Equal(all, Hand());
 			Assert.False(console.gameObject.activeSelf);
 			// planned again and confirmed: the round ends with the dark knock's score
-			Plan(session);
+			session.PlanDarkKnock();
 			PlayerLoop.ClickNow(console.m_buttonConfirm.gameObject);
 			string scores = session.Run("wait 8", "screen");
 			Assert.Contains("text m_textPlayerName: Somchai\ntext m_textTotalScore: +135P\ntext m_textGerdLongFaakScore: 35P\ntext m_textOnHandScore: 0P\ntext m_textSpecialScore: +100P", scores);
@@ -314,17 +314,5 @@ public class TableJobTests
 			screen = session.Run("wait 0.5", "screen");
 		}
 		return screen;
-	}
-
-	static void Plan(JobSession session)
-	{
-		JobSession.ClickCards("pkConsoleMyCard", 13);
-		session.Run("click m_buttonDarkKnock");
-		JobSession.ClickCards("pkConsoleMyCard", 17, 21);
-		session.Run("click m_buttonGerd");
-		JobSession.ClickCards("pkConsoleMyCard", 25, 26, 27, 28);
-		session.Run("click m_buttonGerd");
-		JobSession.ClickCards("pkConsoleMyCard", 52);
-		session.Run("click m_buttonPid", "wait 0.2");
 	}
 }
