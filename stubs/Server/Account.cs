@@ -86,7 +86,7 @@ namespace StandIn
 			c.Send("recvItemShop", Plain("saleItems"), Plain("inventoryItems"), Plain("golds"));
 			c.Send("recvDummyNewInbox", p.Inbox.Count(m => !m.Seen));
 			// The special campaign ends a week from today; ads go at 300 and 1000 gold bought.
-			DateTime end = DateTime.Today.AddDays(7);
+			DateTime end = DateTime.UtcNow.AddHours(7).Date.AddDays(7);
 			c.Send("setSpecialCampaignData", true, p.CampaignRegistered, end.Year, end.Month, end.Day, 0, 0);
 			c.Send("setAdsControllerData", p.GoldBought, 300, 1000, p.GoldBought >= 300, p.GoldBought >= 1000);
 			c.Send("setLottoHistory", m_lottoHistory);
