@@ -33,7 +33,6 @@ public class TableJobTests
 		return JobSession.Cards("pkConsoleMyCard").Select(c => c.card.mValue).OrderBy(v => v).ToList();
 	}
 
-
 	/// <summary>The hand as shown, left to right.</summary>
 	static List<int> Order()
 	{

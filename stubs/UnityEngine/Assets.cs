@@ -109,11 +109,12 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null) return null;
+            string normalized = Normalize(path);
             string[] names;
-            int slash = Normalize(path).LastIndexOf('/');
-            if (slash >= 0 && s_sheets.TryGetValue(Normalize(path).Substring(0, slash), out names) && Array.IndexOf(names, LastSegment(path)) < 0) return null;
+            int slash = normalized.LastIndexOf('/');
+            if (slash >= 0 && s_sheets.TryGetValue(normalized.Substring(0, slash), out names) && Array.IndexOf(names, LastSegment(path)) < 0) return null;
             Type type = systemTypeInstance ?? typeof(Object);
-            string key = Normalize(path) + "|" + type.FullName;
+            string key = normalized + "|" + type.FullName;
             Object o;
             if (s_cache.TryGetValue(key, out o) && o != null) return o;
             o = Placeholders.BlankAsset(type, LastSegment(path));
