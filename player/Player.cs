@@ -10,7 +10,7 @@ using fenrarix.card;
 
 /// <summary>
 /// The start: what Unity would do. It registers the scene table, loads "LoginScene", runs the
-/// frames, and takes the player's typed lines: screen, click NAME, drag NAME DX DY, type TEXT, wait SECONDS, quit.
+/// frames, and takes the player's typed lines: screen, click NAME, drag NAME DX DY, type TEXT, cancel TEXT, wait SECONDS, quit.
 /// </summary>
 public static class Player
 {
@@ -69,11 +69,20 @@ public static class Player
 				TouchScreenKeyboard.Type(TouchScreenKeyboard.Last.text, true);
 				Wait(0.1f);
 				return "typed " + argument;
+			case "cancel":
+				// TEXT typed with the keyboard open for a frame, then its back key.
+				if (!TouchScreenKeyboard.Type(argument, false)) {
+					return "no keyboard open";
+				}
+				Wait(0.1f);
+				TouchScreenKeyboard.Cancel();
+				Wait(0.1f);
+				return "cancelled " + argument;
 			case "wait":
 				Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
 				return "waited " + argument;
 			default:
-				return "commands: screen, click NAME, drag NAME DX DY, type TEXT, wait SECONDS, quit";
+				return "commands: screen, click NAME, drag NAME DX DY, type TEXT, cancel TEXT, wait SECONDS, quit";
 		}
 	}
 

@@ -102,7 +102,6 @@ public class DummyChatDisplay : MonoBehaviour
 		if (cell == null) cell = CreateNewCell ();
 
 		DummyChat chat = m_ChatList [indexPath.row];
-		// God messages leave the text as it was, so a reused cell keeps the previous row's text.
 		if( chat.type == TypeChat.Me )
 		{
 			cell.GetComponent<tk2dTextMesh>().text = chat.fromUser + " : " + chat.message;
@@ -113,6 +112,7 @@ public class DummyChatDisplay : MonoBehaviour
 		}
 		else if( chat.type == TypeChat.God )
 		{
+			cell.GetComponent<tk2dTextMesh>().text = chat.message;
 		}
 		
 		cell.GetComponent<tk2dTextMesh>().GetComponent<Renderer>().sortingLayerName = "Default";

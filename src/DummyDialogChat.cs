@@ -76,10 +76,12 @@ public class DummyDialogChat : ZalsaVia.PopUp.FENRARIXPopUp {
                 this.touchScreenKeyboard.text = this.touchScreenKeyboard.text.Substring(0, this.m_maxChars);
             }
 
-            // When the keyboard is done, its text is sent and the keyboard is cleared, so it is
-            // sent only once.
+            // When the keyboard is done, its text is sent unless it was cancelled, and the keyboard
+            // is cleared, so it is sent only once.
             if (this.touchScreenKeyboard.done) {
-                sendChat(this.touchScreenKeyboard.text);
+                if (!this.touchScreenKeyboard.wasCanceled) {
+                    sendChat(this.touchScreenKeyboard.text);
+                }
                 hideTouchScreenKeyboard();
             }
         }
@@ -163,8 +165,7 @@ public class DummyDialogChat : ZalsaVia.PopUp.FENRARIXPopUp {
 
         DummyChat chatObj = m_ChatList[indexPath.row];
 
-        // God messages leave the cell text unchanged, so a recycled cell may still show its old
-        // text.
+        // Every type sets the cell text, as a recycled cell still holds its old text.
         if (chatObj.type == TypeChat.User) {
             cell.GetComponent<tk2dTextMesh>().text = chatObj.fromUser + " : " + chatObj.message;
         }
@@ -172,6 +173,7 @@ public class DummyDialogChat : ZalsaVia.PopUp.FENRARIXPopUp {
             cell.GetComponent<tk2dTextMesh>().text = "System : " + chatObj.message;
         }
         else if (chatObj.type == TypeChat.God) {
+            cell.GetComponent<tk2dTextMesh>().text = chatObj.message;
         }
 
         // The sorting layer and order are set on every use, because cells may be recycled.

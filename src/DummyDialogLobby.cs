@@ -181,18 +181,25 @@ public class DummyDialogLobby : MonoBehaviour {
     private void initButtonEvent()
     {
 		// Must run first, because the next line and the turn-time listeners read
-		// m_dummyLobbyTurnTime.
+		// m_dummyLobbyTurnTime. A theme without it has no turn-time buttons, and the turn time
+		// stays 0.
 		dynamicTurnTime();
-		currentTurnTime = m_dummyLobbyTurnTime.m_listFilterTurnTime[0];
+		if (m_dummyLobbyTurnTime != null)
+		{
+			currentTurnTime = m_dummyLobbyTurnTime.m_listFilterTurnTime[0];
+		}
 
         foreach (FENRARIXButton button in m_listFilterGameMode)
         {
             button.AddEventListener(this, "onChangeFilterGameMode");
         }
 
-        foreach (FENRARIXButton button in m_dummyLobbyTurnTime.m_listFilterTurnTimeButton)
+        if (m_dummyLobbyTurnTime != null)
         {
-            button.AddEventListener(this, "onChangeFilterTurnTime");
+            foreach (FENRARIXButton button in m_dummyLobbyTurnTime.m_listFilterTurnTimeButton)
+            {
+                button.AddEventListener(this, "onChangeFilterTurnTime");
+            }
         }
 
         foreach (GameObject objExchangeRate in m_listExchangeRate)

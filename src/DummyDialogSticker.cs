@@ -288,7 +288,11 @@ public class DummyDialogSticker : FENRARIXPopUp
 	
 	void Update()
 	{
-		slideMenu();
+		// With no sticker set in the shop list there is no row to slide.
+		if( m_lastMenu != null )
+		{
+			slideMenu();
+		}
 	}
 	
 	private void slideMenu()

@@ -73,8 +73,8 @@ public class DummyEditProfilePopup : FENRARIXPopUp
 
 				m_userProfileName.text = touchScreenKeyboard.text;
 
-				// Empty input keeps the previous name, so a name can never be set to blank.
-				if(m_userProfileName.text.Length == 0)
+				// Empty or all-space input keeps the previous name, so a name can never be set to blank.
+				if(m_userProfileName.text.Replace(" ",string.Empty).Length == 0)
 				{
 					m_userProfileName.text = keepText;
 				}

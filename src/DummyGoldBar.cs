@@ -7,6 +7,8 @@ using ZalsaVia.Button;
 public class DummyGoldBar : MonoBehaviour, IDGTObserver {
 	public tk2dTextMesh m_goldText;
 	public FENRARIXButton m_buttonTopBarGold;
+	// The user outlives the bar, which stops observing it when destroyed.
+	private DummyUser m_user;
 	
 	/// <summary>
 	/// Subscribes to the user so gold changes redraw the text; it starts at "0".
@@ -15,6 +17,7 @@ public class DummyGoldBar : MonoBehaviour, IDGTObserver {
 		m_goldText.text = "0";
 		DummyUser user = GameState.GetInstance().dummyUser;
 		user.addObserver(this);
+		m_user = user;
 		setTextGold (user.gold);
 		// The button is optional and is switched on when present.
 		if (m_buttonTopBarGold) {
@@ -32,6 +35,9 @@ public class DummyGoldBar : MonoBehaviour, IDGTObserver {
 	void Start () {
 	}
 	void Update () {
+	}
+	void OnDestroy () {
+		m_user.removeObserver(this);
 	}
 	public void setTextGold (int gold) {
 		m_goldText.text = DummyHelper.getTextMoney (gold);

@@ -32,8 +32,12 @@ public class DummyMiniLoading : MonoBehaviour
 
 		Vector3 myVector3  = new Vector3(0, 0, 0);
 
-		// Each show plays a new animation, and hide destroys only the most recent one. Calling
-		// hide before any show leaves popup null.
+		// Each show plays a new animation in place of the one still up, so hide leaves none behind.
+		// Calling hide before any show leaves popup null.
+		if(popup != null)
+		{
+			popup.DestoryGameObject();
+		}
 		miniloadingAnimationObject = FENRARIXAnimateController.GetInstance().playAnimator("Prefabs/Animations/mini_loading");
 		
 		miniloadingAnimationObject.transform.localPosition = myVector3;

@@ -100,7 +100,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 	public FENRARIXButtonActive									m_buttonPid;
 	public FENRARIXButton										m_buttonEnd;
 	public FENRARIXButtonActiveDisable							m_buttonDeckCardJua;
-	private List<FENRARIXButton>									m_listButtonChangeSeat;
+	private List<FENRARIXButton>									m_listButtonChangeSeat = new List<FENRARIXButton>();
 	
 	public tk2dTextMesh										m_textNumCardLeft;
 	public bool												m_isEndGame						= false;
@@ -894,7 +894,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 					break;
 			}
 
-			StartCoroutine(ZalsaVia.animate.FENRARIXAnimateController.GetInstance().playAnimatorAtPositionAutoDestroy("Prefabs/Animations/Action_TookFakSpeto", aniPositionWasFaakedSpeto, new FENRARIXSelector(this, "onAnimationFinish")));
+			StartCoroutine(ZalsaVia.animate.FENRARIXAnimateController.GetInstance().playAnimatorAtPositionAutoDestroy("Prefabs/Animations/Action_TookFakSpeto", aniPositionWasFaakedSpeto, new FENRARIXSelector(this, "onAnimationFinishNeedSendAniDone")));
 			
 			FENRARIXSoundManager.GetInstance().playSoundEffectByFileName(DummySound.SFX_WAS_FAAKED_SPETO, SoundType.EFFECT);
 		}
@@ -3164,7 +3164,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
             var newObj = Instantiate(prefabObj) as GameObject;
         }
 
-        // The change-seat list is created only when the theme bundle contains this asset; its
+        // The change-seat list is filled only when the theme bundle contains this asset; its
         // children, in order, are seats 1 to 4.
         if (FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "table_ButtonChangeSeat"))
         {

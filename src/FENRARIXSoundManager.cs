@@ -50,6 +50,8 @@ public class FENRARIXSoundManager : MonoBehaviour {
 		if ( sType == SoundType.BGM ) {
 			if ( soundBGM == null ) {
 				soundBGM = createSound (effectToPlay, sType, true);
+				// Listed so isAlreadyPlay finds the track that plays; the mute toggle skips it by type.
+				soundObjectList.Add (soundBGM);
 				soundBGM.play ();
 			}else if ( ! isAlreadyPlay (effectToPlay) ) {
 				soundBGM.setAudioClip (effectToPlay);

@@ -1397,7 +1397,8 @@ internal class GameState : MonoBehaviour
 
     public void recvLobbyRoomUpdateNumPlayer(string roomID, int currentNumPlayer, int maxNumPlayer)
     {
-        DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        GameObject gameObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
         if (component != null)
         {
             component.recvLobbyRoomUpdateNumPlayer(roomID, currentNumPlayer, maxNumPlayer);
@@ -1406,7 +1407,8 @@ internal class GameState : MonoBehaviour
 
     public void recvLobbyRoomDelete(string roomID)
     {
-        DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        GameObject gameObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
         if (component != null)
         {
             component.recvLobbyRoomDelete(roomID);
@@ -1415,7 +1417,8 @@ internal class GameState : MonoBehaviour
 
     public void recvLobbyRoomUpdateStatus(string roomID, bool isPlaying)
     {
-        DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        GameObject gameObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
         if (component != null)
         {
             component.recvLobbyRoomUpdateStatus(roomID, isPlaying);
@@ -1432,7 +1435,8 @@ internal class GameState : MonoBehaviour
         }
         else
         {
-            DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+            GameObject gameObject = GameObject.Find("DummyLobbyScene");
+            DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
             if (component != null)
             {
                 component.recvLobbyRoomAdd(room);
@@ -1619,12 +1623,20 @@ internal class GameState : MonoBehaviour
 
     public void recvStartWaitReadyTimeout(int time)
     {
-        DummyTableScene.GetInstance().startKickTimer(time);
+        DummyTableScene instance = DummyTableScene.GetInstance();
+        if (instance != null)
+        {
+            instance.startKickTimer(time);
+        }
     }
 
     public void recvStopWaitReadyTimeout()
     {
-        DummyTableScene.GetInstance().stopKickTimer();
+        DummyTableScene instance = DummyTableScene.GetInstance();
+        if (instance != null)
+        {
+            instance.stopKickTimer();
+        }
     }
 
     public void recvUpdateFirstPurchaseGold(int goldID)
@@ -1676,7 +1688,13 @@ internal class GameState : MonoBehaviour
 
     public void recvLobbyUpdateNumPlayingRoom(int numPlayingPublicRoom, int numPlayingPrivateRoom)
     {
-        DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        GameObject gameObject = GameObject.Find("DummyLobbyScene");
+        if (gameObject == null)
+        {
+            return;
+        }
+
+        DummyLobbyScene component = gameObject.GetComponent<DummyLobbyScene>();
         component.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
     }
 

@@ -187,11 +187,17 @@ public class EconomyJobTests : System.IDisposable
 		using (JobSession session = new JobSession()) {
 			string lobby = Lobby(session);
 			int chip = Chips(lobby);
+			tk2dTextMesh[] bars = { Player.Find("m_chipText").GetComponent<tk2dTextMesh>(), Player.Find("m_goldText").GetComponent<tk2dTextMesh>(), Player.Find("m_xpText").GetComponent<tk2dTextMesh>() };
 			session.Run("click m_buttonShop", "wait 1", "click m_buttonBuyChip");
+			foreach (tk2dTextMesh bar in bars) {
+				bar.text = string.Empty;
+			}
 			Assert.Contains("เจ้าต้องการซื้อ 100,000 ชิป ราคา 10 โกลด์", Tap(session, "100,000 ชิป"));
 			Assert.Contains("text m_title: สำเร็จ", session.Run("click m_buttonOK", "wait 1", "screen"));
 			session.Run("click m_buttonOK", "wait 0.5");
 			Assert.Contains("chip=" + (chip + 100000) + " gold=20 ", session.Server.Command("players"));
+			// the lobby's chip, gold and XP bars went with the lobby: the purchase redraws none of them
+			Assert.All(bars, bar => Assert.Equal(string.Empty, bar.text));
 			Tap(session, "1,200,000 ชิป");
 			Assert.Contains("popup: dialog_GoldNotEnough(Clone)", session.Run("click m_buttonOK", "wait 1", "screen"));
 			Assert.Contains("text m_itemTitle: 50 โกลด์", session.Run("click m_buttonOK", "wait 1", "screen"));

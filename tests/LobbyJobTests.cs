@@ -126,6 +126,21 @@ public class LobbyJobTests
 	}
 
 	[Fact]
+	public void B5_PlayWithAThemeThatHasNoTurnTimesNorChangeSeatButtons()
+	{
+		using (JobSession session = new JobSession()) {
+			Lobby(session);
+			session.Run("click m_buttonShop", "wait 1");
+			// the theme's list again, without the turn-time picker and the change-seat buttons; then back to the lobby
+			FENRARIXDownloadAssetBundleController bundles = FENRARIXDownloadAssetBundleController.GetInstance();
+			bundles.StartCoroutine(bundles.LoadAssetBundles("[{\"name\":\"theme\",\"url\":\"http://127.0.0.1/bundles/theme\",\"version\":1,\"assets\":[\"lobby_bg\",\"table_bg\",\"ProfilePic\"]}]"));
+			string table = session.Run("click m_buttonClose", "wait 1", "click m_buttonStartGame", "wait 3", "screen");
+			Assert.Contains("scene: TableScene", table);
+			Assert.Contains("button: m_buttonStartGame", table);
+		}
+	}
+
+	[Fact]
 	public void B8_TooFewChipsGetTheDaysTopUpOnceWithItsPopup()
 	{
 		using (JobSession session = new JobSession()) {

@@ -59,4 +59,20 @@ public class RulesTests
 		seat.hideHostSign();
 		Assert.False(seat.m_hostSign.activeSelf);
 	}
+
+	[Fact]
+	public void MeldsOnTheTableKeepTheirRowsLevelAsAFourthRowIsAdded()
+	{
+		PlayerLoop.Reset();
+		DummyGerdCardListDisplayArea area = new GameObject("area").AddComponent<DummyGerdCardListDisplayArea>();
+		for (int i = 0; i < 12; i++) {
+			fenrarix.dummy.card.DummyCardList meld = new fenrarix.dummy.card.DummyCardList();
+			meld.addCardByValue(i * 4 + 1);
+			area.addCardList(meld);
+		}
+		// row r: 115 - 58r, lifted 20r to fit the fourth row
+		for (int i = 0; i < 12; i++) {
+			Assert.Equal(115f - 38f * (i / 3), area.transform.GetChild(i).localPosition.y, 3);
+		}
+	}
 }

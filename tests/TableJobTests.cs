@@ -156,6 +156,16 @@ public class TableJobTests
 			// C20: table chat, seen at the sender's seat
 			string chat = session.Run("click buttonOpenDialogChat", "wait 0.3", "click chatField", "type hello", "wait 1", "screen");
 			Assert.Matches("m_textName: Somchai\n(text m_text(Level|Score): .*\n)*text m_textChat: hello", chat);
+			// a GM's line shows in the open chat dialog and in the table's strip; a keyboard cancelled sends nothing
+			GameState.GetInstance().recvChat(3, "GM", "server notice", 0);
+			Assert.Contains("text ChatCellExpandTemplate: server notice", session.Run("click chatField", "cancel bye", "wait 1", "screen"));
+			string strip = session.Run("click buttonClose", "wait 0.5", "screen");
+			Assert.Contains("text ChatCellTemplate: server notice", strip);
+			Assert.DoesNotContain("bye", strip);
+			// C22: with no sticker set in the shop list, the sticker dialog shows none
+			fenrarix.dummy.shop.DummyItemShop.GetInstance().setInventoryItems(new List<fenrarix.dummy.shop.DummyInventoryItem>());
+			session.Run("click m_buttonSticker", "wait 0.5", "click m_buttonClose", "wait 0.5");
+			Assert.Empty(PlayerLoop.LoggedExceptions);
 			string back = session.Run("wait 80", "screen");
 			Assert.Contains("text m_textNumCardLeft: 19", back);
 		}
@@ -166,14 +176,17 @@ public class TableJobTests
 	{
 		using (JobSession session = new JobSession()) {
 			session.SignUpGuest();
+			session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "click m_buttonShop", "wait 1");
 			// Another player, on his own connection, opens a table first and is its host.
 			using (System.Net.Sockets.TcpClient other = new System.Net.Sockets.TcpClient("127.0.0.1", session.Server.Port)) {
 				System.IO.StreamWriter writer = new System.IO.StreamWriter(other.GetStream()) { AutoFlush = true, NewLine = "\n" };
 				writer.WriteLine("{\"cmd\":\"SendLogin\",\"args\":[\"other\",2,\"\",\"Malee\",\"1\",\"1\"]}");
 				writer.WriteLine("{\"cmd\":\"SendDummyQuickJoin\",\"args\":[]}");
 				session.Run("wait 1");
+				// the lobby's news of his table reaches the player in the shop, and is left there
+				Assert.Empty(PlayerLoop.LoggedExceptions);
 				// C1 and C6: seated at his table with Ready offered, and the countdown to get ready
-				string table = session.Run("click m_cardList_0", "wait 2", "click closeButton", "wait 0.5", "click m_buttonClose", "wait 0.5", "click m_buttonQuickJoin", "wait 3", "screen");
+				string table = session.Run("click m_buttonClose", "wait 1", "click m_buttonQuickJoin", "wait 3", "screen");
 				Assert.Contains("text m_textName: Malee", table);
 				Assert.Contains("button: m_buttonReady", table);
 				Assert.DoesNotContain("button: m_buttonStartGame", table);
@@ -245,6 +258,8 @@ public class TableJobTests
 			Assert.Contains("text m_TimeCount: ", ToTable(session));
 			Assert.Contains("scene: LobbyScene", Until(session, "scene: LobbyScene"));
 			Assert.DoesNotContain("room=", session.Server.Command("players"));
+			// the countdown's stop arriving after the table is gone
+			GameState.GetInstance().recvStopWaitReadyTimeout();
 		}
 	}
 

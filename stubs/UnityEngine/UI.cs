@@ -56,6 +56,7 @@ namespace UnityEngine
         private string m_text;
         private bool m_active;
         private bool m_done;
+        private bool m_wasCanceled;
 
         public TouchScreenKeyboard(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
         {
@@ -88,11 +89,22 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The player closes the last opened keyboard with its back key: done, and cancelled.</summary>
+        public static bool Cancel()
+        {
+            TouchScreenKeyboard k = s_last;
+            if (k == null) return false;
+            k.m_done = k.m_wasCanceled = true;
+            k.m_active = false;
+            return true;
+        }
+
         internal static void ResetState() { s_last = null; }
 
         public string text { get { return m_text; } set { m_text = value ?? ""; } }
         public bool active { get { return m_active; } set { m_active = value; if (value) s_last = this; } }
         public bool done { get { return m_done; } }
+        public bool wasCanceled { get { return m_wasCanceled; } }
     }
 
     // ---- Social ------------------------------------------------------------------------------

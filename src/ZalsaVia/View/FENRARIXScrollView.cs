@@ -138,6 +138,8 @@ namespace ZalsaVia.View{
 		public virtual void OnMouseBegan (Vector3 mousePosition)
 		{
 			m_origin = mousePosition;
+			// A new touch is no drag until a move leaves the box.
+			m_isDrag = false;
 			EndMoveInertia ();
 		}
 		

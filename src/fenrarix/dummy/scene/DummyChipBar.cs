@@ -9,6 +9,8 @@ namespace fenrarix.dummy.scene {
 		public FENRARIXButton m_buttonTopBarChip;
 
 		public tk2dTextMesh m_chipText;
+		// The user outlives the bar, which stops observing it when destroyed.
+		private DummyUser m_user;
 		/// <summary>
 		/// Subscribes to the user so chip changes redraw the text; the text reads "0" until the
 		/// first value is set.
@@ -17,6 +19,7 @@ namespace fenrarix.dummy.scene {
 			m_chipText.text = "0";
 			DummyUser user = GameState.GetInstance().dummyUser;
 			user.addObserver(this);
+			m_user = user;
 			setTextChip (user.currentChip);
 			// The shop button is optional; without it the bar only displays.
 			if (m_buttonTopBarChip) {
@@ -33,6 +36,9 @@ namespace fenrarix.dummy.scene {
 		void Start () {
 		}
 		void Update () {
+		}
+		void OnDestroy () {
+			m_user.removeObserver(this);
 		}
 		public void setTextChip (int chip) {
 			m_chipText.text = DummyHelper.getTextMoney (chip);

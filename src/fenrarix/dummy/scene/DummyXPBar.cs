@@ -15,6 +15,8 @@ namespace fenrarix.dummy.scene
 		public tk2dTextMesh m_xpText;
 		public tk2dTextMesh m_levelText;
 		public SpriteRenderer m_progressBar;
+		// The user outlives the bar, which stops observing it when destroyed.
+		private DummyUser m_dummyUser;
 
 		public void Awake()
 		{
@@ -22,16 +24,22 @@ namespace fenrarix.dummy.scene
 			// The bar registers itself as an observer of the shared user, so later changes update
 			// it.
 			dummyUser.addObserver(this);
+			m_dummyUser = dummyUser;
 			setupWithDummyUser(dummyUser);
 
 			Debug.Log("DummyXPBar Awake");
+		}
+
+		private void OnDestroy()
+		{
+			m_dummyUser.removeObserver(this);
 		}
 		
 		private void setupWithDummyUser(DummyUser dummyUser)
 		{
 			m_levelText.text = string.Empty + dummyUser.level;
 			m_xpText.text = dummyUser.currentXP + "/" + dummyUser.requireXP;
-			m_xpText.color = new Color(240f, 223f, 0f, 1.0f);
+			m_xpText.color = new Color(240f / 255f, 223f / 255f, 0f, 1.0f);
 
 			setupLevelBarMC(dummyUser.currentXP, dummyUser.requireXP);
 		}

@@ -64,8 +64,8 @@ namespace fenrarix.dummy.scene.table{
 			
 			groupGerdCardListDisplay.displayForCardList(cardList, FENRARIXCardTypeID.GERD_CARD);
 			
-			// From the tenth group (index 9, the fourth row) onward, every add shifts all rows up
-			// again.
+			// From the tenth group (index 9, the fourth row) onward, every add lifts the rows above
+			// row 0 to fit the fourth row.
 			if(amountCardList >= 9)
 			{
 				resetCardListDisplay();
@@ -77,10 +77,10 @@ namespace fenrarix.dummy.scene.table{
 		{
 			for(int i=0; i<m_groupGerdCard.Count; i++)
 			{
-				// Row r moves up r*20 on each call and row 0 stays put. The shift adds to the
-				// current y, so repeated calls accumulate.
+				// Row r sits r*20 above its place from addCardList and row 0 stays put, so repeated
+				// calls give the same places.
 				float gapY = (i/GERD_CARD_LIST_CAPACITY)*20f;
-				m_groupGerdCard[i].transform.localPosition = new Vector3(m_groupGerdCard[i].transform.localPosition.x,m_groupGerdCard[i].transform.localPosition.y+gapY,m_groupGerdCard[i].transform.localPosition.z);
+				m_groupGerdCard[i].transform.localPosition = new Vector3(m_groupGerdCard[i].transform.localPosition.x,START_POSITION_Y - (i/GERD_CARD_LIST_CAPACITY)*GAP_HEIGHT+gapY,m_groupGerdCard[i].transform.localPosition.z);
 			}
 		}
 		
