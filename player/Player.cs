@@ -61,23 +61,19 @@ public static class Player
 				Wait(0.2f);
 				return "dragged " + argument;
 			case "type":
-				// Typed with the keyboard open for a frame, as the scene filters what is typed, then Done.
-				if (!TouchScreenKeyboard.Type(argument, false)) {
-					return "no keyboard open";
-				}
-				Wait(0.1f);
-				TouchScreenKeyboard.Type(TouchScreenKeyboard.Last.text, true);
-				Wait(0.1f);
-				return "typed " + argument;
 			case "cancel":
-				// TEXT typed with the keyboard open for a frame, then its back key.
+				// Typed with the keyboard open for a frame, as the scene filters what is typed, then Done (or, to cancel, its back key).
 				if (!TouchScreenKeyboard.Type(argument, false)) {
 					return "no keyboard open";
 				}
 				Wait(0.1f);
-				TouchScreenKeyboard.Cancel();
+				if (command == "cancel") {
+					TouchScreenKeyboard.Cancel();
+				} else {
+					TouchScreenKeyboard.Type(TouchScreenKeyboard.Last.text, true);
+				}
 				Wait(0.1f);
-				return "cancelled " + argument;
+				return (command == "cancel" ? "cancelled " : "typed ") + argument;
 			case "wait":
 				Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
 				return "waited " + argument;
