@@ -32,8 +32,7 @@ internal class GameState : MonoBehaviour
     }
 
     /// <summary>
-    /// The attemptJoin results below are returned as literals 1, 2 and 3, so these constants must
-    /// keep those values.
+    /// The results of attemptJoin.
     /// </summary>
     public const int ATTEMPT_JOIN_RESULT_FAIL = 1;
 
@@ -486,44 +485,44 @@ internal class GameState : MonoBehaviour
             DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert("คำเตือน",
                 "ต้องขออภัย ห้องที่เจ้าเลือกนั้นเต็ม \nกรุณาเลือกห้องใหม่นะ", null);
             FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
-            return 1;
+            return ATTEMPT_JOIN_RESULT_FAIL;
         }
 
         if (room.status == "playing")
         {
-            DummySimplePopUpAlert dummySimplePopUpAlert2 = new DummySimplePopUpAlert("คำเตือน",
+            DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert("คำเตือน",
                 "ต้องขออภัย เจ้าไม่สามารถเข้าเล่นที่ห้องนี้ได้ \nกรุณาเลือกห้องใหม่นะ", null);
-            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert2.getFENRARIXPopUp());
-            return 1;
+            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
+            return ATTEMPT_JOIN_RESULT_FAIL;
         }
 
         // Rooms flagged isNoLeaver need a rating percent of at least 80. For example, 79 is
         // refused.
         if (room.isNoLeaver && m_dummyUser.getRatingPercent() < 80)
         {
-            DummySimplePopUpAlert dummySimplePopUpAlert3 = new DummySimplePopUpAlert("คำเตือน",
+            DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert("คำเตือน",
                 "ต้องขออภัย อัตราการหลุดของเจ้า\nไม่สามารถเข้าเล่นที่ห้องนี้ได้ \nกรุณาเลือกห้องใหม่นะ", null);
-            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert3.getFENRARIXPopUp());
-            return 1;
+            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
+            return ATTEMPT_JOIN_RESULT_FAIL;
         }
 
         if (!room.verifyMinChip(m_dummyUser.currentChip))
         {
-            DummySimplePopUpAlert dummySimplePopUpAlert4 = new DummySimplePopUpAlert("คำเตือน",
+            DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert("คำเตือน",
                 "เจ้าต้องมีชิปขั้นต่ำ " + room.getMinChip() + " ถึงจะเข้าเล่นได้", null);
-            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert4.getFENRARIXPopUp());
-            return 1;
+            FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
+            return ATTEMPT_JOIN_RESULT_FAIL;
         }
 
         // A password room returns ATTEMPT_JOIN_RESULT_PASSWORD without joining. The caller must
         // ask for the password and call dummyJoin with it.
-        if (room.roomPrivacy == 2)
+        if (room.roomPrivacy == DummyRoom.ROOM_PRIVACY_PRIVATE)
         {
-            return 3;
+            return ATTEMPT_JOIN_RESULT_PASSWORD;
         }
 
         dummyJoin(room, string.Empty);
-        return 2;
+        return ATTEMPT_JOIN_RESULT_SUCCESS;
     }
 
     public void dummyRequestGameTurnData()
@@ -900,13 +899,13 @@ internal class GameState : MonoBehaviour
             return false;
         }
 
-        int num = msg.IndexOf(" ");
-        string[] array = msg.Split(new char[]
+        int spaceIndex = msg.IndexOf(" ");
+        string[] words = msg.Split(new char[]
         {
             ' '
         });
-        string cmd = array[0];
-        string param = msg.Substring(num + 1);
+        string cmd = words[0];
+        string param = msg.Substring(spaceIndex + 1);
         this.gmCommand(cmd, param);
         return true;
     }
@@ -1044,22 +1043,22 @@ internal class GameState : MonoBehaviour
     public void recvDummyDailyReward(int multiplier)
     {
         GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/DailyReward/DailyReward");
-        GameObject gameObject = (GameObject) Instantiate(prefab, new Vector2(0f, 0f), Quaternion.identity);
-        DummyDialogDailyReward component = gameObject.GetComponent<DummyDialogDailyReward>();
-        component.init(multiplier);
-        component.autoHide = false;
-        FENRARIXPopUpController.GetInstance().add(component);
+        GameObject dialogObject = (GameObject) Instantiate(prefab, new Vector2(0f, 0f), Quaternion.identity);
+        DummyDialogDailyReward dialog = dialogObject.GetComponent<DummyDialogDailyReward>();
+        dialog.init(multiplier);
+        dialog.autoHide = false;
+        FENRARIXPopUpController.GetInstance().add(dialog);
     }
 
     public void recvDummyChooseDailyReward(int chip, int multiplier)
     {
         GameObject prefab =
             FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/DailyReward/DailyReward_prize");
-        GameObject gameObject = (GameObject) Instantiate(prefab, new Vector2(0f, 0f), Quaternion.identity);
-        DummyDialogDailyRewardResult component = gameObject.GetComponent<DummyDialogDailyRewardResult>();
-        component.init(chip, multiplier);
-        component.autoHide = false;
-        FENRARIXPopUpController.GetInstance().add(component);
+        GameObject dialogObject = (GameObject) Instantiate(prefab, new Vector2(0f, 0f), Quaternion.identity);
+        DummyDialogDailyRewardResult dialog = dialogObject.GetComponent<DummyDialogDailyRewardResult>();
+        dialog.init(chip, multiplier);
+        dialog.autoHide = false;
+        FENRARIXPopUpController.GetInstance().add(dialog);
         // Schedules the next daily-reward reminder 82800 = 23 * 3600, i.e. 23 hours, after this
         // claim.
         DummyNotification.AddLocalNotification(DummyNotification.DAILY_REWARD_KEY, 82800,
@@ -1068,10 +1067,10 @@ internal class GameState : MonoBehaviour
 
     public void recvChat(int msgType, string from, string msg, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.chat(msgType, from, msg, sitIndex);
+            dummyTableScene.chat(msgType, from, msg, sitIndex);
         }
     }
 
@@ -1103,10 +1102,10 @@ internal class GameState : MonoBehaviour
         }
 
         Debug.Log(" recvDummySit camera : " + Camera.main.gameObject.name);
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.userSit(uid, accountTypeID, name, sitIndex, level, playCount, disconnectCount, isHost, isReady,
+            dummyTableScene.userSit(uid, accountTypeID, name, sitIndex, level, playCount, disconnectCount, isHost, isReady,
                 isVIP, isPlayedAlphaTest, profileID);
         }
     }
@@ -1142,39 +1141,39 @@ internal class GameState : MonoBehaviour
                 this.m_isHost = true;
             }
 
-            DummyTableScene instance = DummyTableScene.GetInstance();
-            if (instance != null)
+            DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+            if (dummyTableScene != null)
             {
-                instance.userStandup(uid, name, sitIndex, hostIndex, bAllReady);
+                dummyTableScene.userStandup(uid, name, sitIndex, hostIndex, bAllReady);
             }
         }
     }
 
     public void recvDummyReady(string uid, string name, int sitIndex, bool bAllReady)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.userReady(uid, name, sitIndex, bAllReady);
+            dummyTableScene.userReady(uid, name, sitIndex, bAllReady);
         }
     }
 
     public void recvDummyUnready(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.userUnready(uid, name, sitIndex);
+            dummyTableScene.userUnready(uid, name, sitIndex);
         }
     }
 
     public void recvDummyStart(int headCardValue, int numDeckCardLeft, int numCard, int numPlayingUsers,
         Dictionary<int, List<int>> dictSitIndex_CardValueArray)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.startRound(headCardValue, numDeckCardLeft, numCard, numPlayingUsers, dictSitIndex_CardValueArray);
+            dummyTableScene.startRound(headCardValue, numDeckCardLeft, numCard, numPlayingUsers, dictSitIndex_CardValueArray);
         }
     }
 
@@ -1186,10 +1185,10 @@ internal class GameState : MonoBehaviour
         }
 
         FENRARIXCard card = DummyCard.createCardByValue(startCardValue);
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyGeb(uid, name, sitIndex, card, bIsGebHua);
+            dummyTableScene.dummyGeb(uid, name, sitIndex, card, bIsGebHua);
         }
     }
 
@@ -1201,30 +1200,30 @@ internal class GameState : MonoBehaviour
             dummyCardList.addCardByValue(cardValueArray[i]);
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyGerd(uid, name, sitIndex, dummyCardList);
+            dummyTableScene.dummyGerd(uid, name, sitIndex, dummyCardList);
         }
     }
 
     public void recvDummyJua(string uid, string name, int sitIndex, int juacardValue)
     {
         FENRARIXCard card = DummyCard.createCardByValue(juacardValue);
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyJua(uid, name, sitIndex, card);
+            dummyTableScene.dummyJua(uid, name, sitIndex, card);
         }
     }
 
     public void recvDummyTing(string uid, string name, int sitIndex, int tingCardValue)
     {
         FENRARIXCard card = DummyCard.createCardByValue(tingCardValue);
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyTing(uid, name, sitIndex, card);
+            dummyTableScene.dummyTing(uid, name, sitIndex, card);
         }
     }
 
@@ -1245,46 +1244,46 @@ internal class GameState : MonoBehaviour
             dummyCardList2.addCardByValue(cardValueArray[j]);
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyFaak(uid, name, sitIndex, dummyCardList2, dummyCardList);
+            dummyTableScene.dummyFaak(uid, name, sitIndex, dummyCardList2, dummyCardList);
         }
     }
 
     public void recvDummyRoundScore(int numRound, List<DummyPlayer> playerArray, bool thereIsNextRound)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyRoundScore(numRound, playerArray, thereIsNextRound);
+            dummyTableScene.dummyRoundScore(numRound, playerArray, thereIsNextRound);
         }
     }
 
     public void recvDummySpecialGebHua(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummySpecialGebHua(uid, name, sitIndex);
+            dummyTableScene.dummySpecialGebHua(uid, name, sitIndex);
         }
     }
 
     public void recvDummySpecialSpeto2Club(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummySpecialSpeto2Club(uid, name, sitIndex);
+            dummyTableScene.dummySpecialSpeto2Club(uid, name, sitIndex);
         }
     }
 
     public void recvDummySpecialSpetoQSpades(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummySpecialSpetoQSpades(uid, name, sitIndex);
+            dummyTableScene.dummySpecialSpetoQSpades(uid, name, sitIndex);
         }
     }
 
@@ -1296,10 +1295,10 @@ internal class GameState : MonoBehaviour
             this.m_sitIndex = sitIndex;
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyChangeSeat(uid, accountTypeID, name, sitIndex, oldSitIndex, profileID);
+            dummyTableScene.dummyChangeSeat(uid, accountTypeID, name, sitIndex, oldSitIndex, profileID);
         }
     }
 
@@ -1314,44 +1313,44 @@ internal class GameState : MonoBehaviour
     /// </summary>
     public void recvDummyAllScore(Hashtable data)
     {
-        int num = 0;
-        List<Hashtable> list = data["players"] as List<Hashtable>;
-        foreach (Hashtable hashtable in list)
+        int chipGain = 0;
+        List<Hashtable> players = data["players"] as List<Hashtable>;
+        foreach (Hashtable player in players)
         {
-            if (this.isMe((string) hashtable["uid"]))
+            if (this.isMe((string) player["uid"]))
             {
-                num = (int) hashtable["chip_gain"];
+                chipGain = (int) player["chip_gain"];
             }
         }
 
-        this.m_dummyUser.currentChip += num;
-        if (num > 0)
+        this.m_dummyUser.currentChip += chipGain;
+        if (chipGain > 0)
         {
             DummyRateData.Instance.getChip = true;
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyAllScore(data);
+            dummyTableScene.dummyAllScore(data);
         }
     }
 
     public void recvEmoticon(string uid, string name, int sitIndex, int emoticonID)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.showEmoticon(uid, name, sitIndex, emoticonID);
+            dummyTableScene.showEmoticon(uid, name, sitIndex, emoticonID);
         }
     }
 
     public void recvDummyAniTingPeeHua(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.showAnimation(DummyAnimationTypeID.TING_PEE_HUA, name, sitIndex);
+            dummyTableScene.showAnimation(DummyAnimationTypeID.TING_PEE_HUA, name, sitIndex);
             // aniDone is sent only when the table scene exists. Without a table, the server is not
             // acknowledged. The same applies to the next two animation handlers.
             this.aniDone();
@@ -1360,68 +1359,68 @@ internal class GameState : MonoBehaviour
 
     public void recvDummyAniTingPeeSpeto(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.showAnimation(DummyAnimationTypeID.TING_PEE_SPETO, name, sitIndex);
+            dummyTableScene.showAnimation(DummyAnimationTypeID.TING_PEE_SPETO, name, sitIndex);
             this.aniDone();
         }
     }
 
     public void recvDummyAniWasFaakedSpeto(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.showAnimation(DummyAnimationTypeID.WAS_FAAKED_SPETO, name, sitIndex);
+            dummyTableScene.showAnimation(DummyAnimationTypeID.WAS_FAAKED_SPETO, name, sitIndex);
             this.aniDone();
         }
     }
 
     public void recvLobbyRoomListRefresh(List<DummyRoom> rooms, int numPlayingPublicRoom, int numPlayingPrivateRoom)
     {
-        GameObject gameObject = GameObject.Find("DummyLobbyScene");
-        if (gameObject == null)
+        GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+        if (lobbySceneObject == null)
         {
             return;
         }
 
         // Repeats the Find that was checked above instead of reusing its result.
-        DummyLobbyScene component = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
+        DummyLobbyScene lobbyScene = GameObject.Find("DummyLobbyScene").GetComponent<DummyLobbyScene>();
 
-        if (component != null)
+        if (lobbyScene != null)
         {
-            component.recvLobbyRoomListRefresh(rooms, numPlayingPublicRoom, numPlayingPrivateRoom);
+            lobbyScene.recvLobbyRoomListRefresh(rooms, numPlayingPublicRoom, numPlayingPrivateRoom);
         }
     }
 
     public void recvLobbyRoomUpdateNumPlayer(string roomID, int currentNumPlayer, int maxNumPlayer)
     {
-        GameObject gameObject = GameObject.Find("DummyLobbyScene");
-        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
-        if (component != null)
+        GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene lobbyScene = lobbySceneObject == null ? null : lobbySceneObject.GetComponent<DummyLobbyScene>();
+        if (lobbyScene != null)
         {
-            component.recvLobbyRoomUpdateNumPlayer(roomID, currentNumPlayer, maxNumPlayer);
+            lobbyScene.recvLobbyRoomUpdateNumPlayer(roomID, currentNumPlayer, maxNumPlayer);
         }
     }
 
     public void recvLobbyRoomDelete(string roomID)
     {
-        GameObject gameObject = GameObject.Find("DummyLobbyScene");
-        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
-        if (component != null)
+        GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene lobbyScene = lobbySceneObject == null ? null : lobbySceneObject.GetComponent<DummyLobbyScene>();
+        if (lobbyScene != null)
         {
-            component.recvLobbyRoomDelete(roomID);
+            lobbyScene.recvLobbyRoomDelete(roomID);
         }
     }
 
     public void recvLobbyRoomUpdateStatus(string roomID, bool isPlaying)
     {
-        GameObject gameObject = GameObject.Find("DummyLobbyScene");
-        DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
-        if (component != null)
+        GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+        DummyLobbyScene lobbyScene = lobbySceneObject == null ? null : lobbySceneObject.GetComponent<DummyLobbyScene>();
+        if (lobbyScene != null)
         {
-            component.recvLobbyRoomUpdateStatus(roomID, isPlaying);
+            lobbyScene.recvLobbyRoomUpdateStatus(roomID, isPlaying);
         }
     }
 
@@ -1435,11 +1434,11 @@ internal class GameState : MonoBehaviour
         }
         else
         {
-            GameObject gameObject = GameObject.Find("DummyLobbyScene");
-            DummyLobbyScene component = gameObject == null ? null : gameObject.GetComponent<DummyLobbyScene>();
-            if (component != null)
+            GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+            DummyLobbyScene lobbyScene = lobbySceneObject == null ? null : lobbySceneObject.GetComponent<DummyLobbyScene>();
+            if (lobbyScene != null)
             {
-                component.recvLobbyRoomAdd(room);
+                lobbyScene.recvLobbyRoomAdd(room);
             }
         }
     }
@@ -1457,19 +1456,19 @@ internal class GameState : MonoBehaviour
             this.m_dummyUser.currentChip += rewardChip;
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.userLevelUp(uid, name, sitIndex, newLevel, currentXP, requireXP, rewardChip);
+            dummyTableScene.userLevelUp(uid, name, sitIndex, newLevel, currentXP, requireXP, rewardChip);
         }
     }
 
     public void recvDummyAITakePlace(string uid, string name, int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyAITakePlace(uid, name, sitIndex);
+            dummyTableScene.dummyAITakePlace(uid, name, sitIndex);
         }
     }
 
@@ -1519,23 +1518,23 @@ internal class GameState : MonoBehaviour
     {
         Vector3 position = new Vector3(0f, 0f, 0f);
         GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Dialog_profileInfo");
-        GameObject gameObject = (GameObject) Instantiate(prefab, position, Quaternion.identity);
-        DummyDialogUserProfile component = gameObject.GetComponent<DummyDialogUserProfile>();
-        component.autoHide = false;
+        GameObject dialogObject = (GameObject) Instantiate(prefab, position, Quaternion.identity);
+        DummyDialogUserProfile dialog = dialogObject.GetComponent<DummyDialogUserProfile>();
+        dialog.autoHide = false;
         if (this.isMe(dummyUser.uid))
         {
         }
 
-        component.setUserData(dummyUser);
-        FENRARIXPopUpController.GetInstance().add(component);
+        dialog.setUserData(dummyUser);
+        FENRARIXPopUpController.GetInstance().add(dialog);
     }
 
     public void recvDummyNotEnoughPlayerEnd(int chip)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyNotEnoughPlayerEnd(chip);
+            dummyTableScene.dummyNotEnoughPlayerEnd(chip);
         }
     }
 
@@ -1570,28 +1569,28 @@ internal class GameState : MonoBehaviour
             this.m_isMyTurn = false;
         }
 
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.setActivePlayer(activePlayerSitIndex, isLastTurn);
+            dummyTableScene.setActivePlayer(activePlayerSitIndex, isLastTurn);
         }
     }
 
     public void recvDummyWarningPeeHua()
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyWarningPeeHua();
+            dummyTableScene.dummyWarningPeeHua();
         }
     }
 
     public void recvDummyWarningPeeSpeto()
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.dummyWarningPeeSpeto();
+            dummyTableScene.dummyWarningPeeSpeto();
         }
     }
 
@@ -1599,17 +1598,16 @@ internal class GameState : MonoBehaviour
     {
         Debug.Log("recvLoginDuplicatedLoggedIn");
         this.m_notShowDisconnectedPopup = true;
-        // 2 is LOGIN_STATE_DUPLICATED_LOGIN. The popup is suppressed because the server is
-        // expected to close this connection.
-        this.SetLoginStateAndFinishInitializing(2);
+        // The popup is suppressed because the server is expected to close this connection.
+        this.SetLoginStateAndFinishInitializing(LOGIN_STATE_DUPLICATED_LOGIN);
     }
 
     public void recvLoginNotActivatedAC()
     {
         Debug.Log("recvLoginNotActivatedAC");
         this.m_notShowDisconnectedPopup = true;
-        // 4 is LOGIN_STATE_NOT_ACTIVATED_AC. Only the state is stored and no scene change follows.
-        SetLoginStateAndFinishInitializing(4);
+        // Only the state is stored and no scene change follows.
+        SetLoginStateAndFinishInitializing(LOGIN_STATE_NOT_ACTIVATED_AC);
     }
 
     public void recvDummyKick(string title, string message)
@@ -1623,19 +1621,19 @@ internal class GameState : MonoBehaviour
 
     public void recvStartWaitReadyTimeout(int time)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.startKickTimer(time);
+            dummyTableScene.startKickTimer(time);
         }
     }
 
     public void recvStopWaitReadyTimeout()
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.stopKickTimer();
+            dummyTableScene.stopKickTimer();
         }
     }
 
@@ -1655,19 +1653,19 @@ internal class GameState : MonoBehaviour
 
     public void recvAni(List<Hashtable> tt_ani)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.queueAnimation(tt_ani);
+            dummyTableScene.queueAnimation(tt_ani);
         }
     }
 
     public void recvRemoveUserFromRoom(int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.removeUserFromRoom(sitIndex);
+            dummyTableScene.removeUserFromRoom(sitIndex);
         }
     }
 
@@ -1688,21 +1686,19 @@ internal class GameState : MonoBehaviour
 
     public void recvLobbyUpdateNumPlayingRoom(int numPlayingPublicRoom, int numPlayingPrivateRoom)
     {
-        GameObject gameObject = GameObject.Find("DummyLobbyScene");
-        if (gameObject == null)
+        GameObject lobbySceneObject = GameObject.Find("DummyLobbyScene");
+        if (lobbySceneObject == null)
         {
             return;
         }
 
-        DummyLobbyScene component = gameObject.GetComponent<DummyLobbyScene>();
-        component.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
+        DummyLobbyScene lobbyScene = lobbySceneObject.GetComponent<DummyLobbyScene>();
+        lobbyScene.recvLobbyUpdateNumPlayingRoom(numPlayingPublicRoom, numPlayingPrivateRoom);
     }
 
     public void recvBatchItem(int batch_chip, int batch_gold, string title, string message)
     {
-        string pTitle = title;
-        string pMsg = message;
-        DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert(pTitle, pMsg, null);
+        DummySimplePopUpAlert dummySimplePopUpAlert = new DummySimplePopUpAlert(title, message, null);
         FENRARIXPopUpController.GetInstance().add(dummySimplePopUpAlert.getFENRARIXPopUp());
         this.m_dummyUser.currentChip += batch_chip;
         this.m_dummyUser.gold += batch_gold;
@@ -1752,10 +1748,10 @@ internal class GameState : MonoBehaviour
 
     public void recvSticker(string uid, string name, int sitIndex, int stickerId)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.showSticker(uid, name, sitIndex, stickerId);
+            dummyTableScene.showSticker(uid, name, sitIndex, stickerId);
         }
     }
 
@@ -1815,19 +1811,19 @@ internal class GameState : MonoBehaviour
 
     public void recvAnotherUserReconnected(int sitIndex)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.anotherUserReconnected(sitIndex);
+            dummyTableScene.anotherUserReconnected(sitIndex);
         }
     }
 
     public void recvDummyResponseGameTurnData(int activeSitIndex, int timeLeft, bool isLastTurn)
     {
-        DummyTableScene instance = DummyTableScene.GetInstance();
-        if (instance != null)
+        DummyTableScene dummyTableScene = DummyTableScene.GetInstance();
+        if (dummyTableScene != null)
         {
-            instance.updateGameTurnData(activeSitIndex, timeLeft, isLastTurn);
+            dummyTableScene.updateGameTurnData(activeSitIndex, timeLeft, isLastTurn);
         }
     }
 
@@ -1858,9 +1854,9 @@ internal class GameState : MonoBehaviour
     public void recvLoginServerBusy()
     {
         this.m_notShowDisconnectedPopup = true;
-        // 3 is LOGIN_STATE_SERVER_BUSY, which switches to the busy scene. The popup is suppressed
-        // for the expected disconnect.
-        SetLoginStateAndFinishInitializing(3);
+        // The busy state switches to the busy scene. The popup is suppressed for the expected
+        // disconnect.
+        SetLoginStateAndFinishInitializing(LOGIN_STATE_SERVER_BUSY);
     }
 
     public void recvResponseDailyAbsorbChip(int chip)
@@ -1912,8 +1908,8 @@ internal class GameState : MonoBehaviour
         this.m_serverList = new Dictionary<int, DummyServer>();
         foreach (KeyValuePair<int, DummyServer> keyValuePair in serverList)
         {
-            DummyServer value = keyValuePair.Value;
-            this.m_serverList.Add(value.serverID, value);
+            DummyServer server = keyValuePair.Value;
+            this.m_serverList.Add(server.serverID, server);
         }
 
         StartCoroutine(FENRARIXSceneController.Instance.ChangeGameScene("ServerSelectScene"));
@@ -2103,7 +2099,7 @@ internal class GameState : MonoBehaviour
         UnityEngine.Object prefab =
             FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName,
                 "dialog_shopDailyChip_Reward");
-        GameObject popupReward = (Instantiate(prefab)) as GameObject;
+        GameObject popupReward = Instantiate(prefab) as GameObject;
         // Parented to the persistent GameState object, so the popup is not destroyed by a scene
         // load.
         popupReward.transform.parent = this.gameObject.transform;
