@@ -600,12 +600,12 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 	
 	public void dummyWarningPeeHua ()
 	{
-		m_dummyHint.show(14);
+		m_dummyHint.show(DummyHint.HINT_PEE_HUA);
 	}
 
 	public void dummyWarningPeeSpeto ()
 	{
-		m_dummyHint.show(15);
+		m_dummyHint.show(DummyHint.HINT_PEE_SPETO);
 	}
 
 	public void showSticker (string uid, string name, int sitIndex, int stickerId)
@@ -1142,9 +1142,9 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		setupMyCardListDisplayConsole(new DummyCardList());
 		
 		// remove cards in PlayerSlot
-		foreach (GameObject checkIsEmtryPlayerSlot in m_playerSlots)
+		foreach (GameObject playerSlotMC in m_playerSlots)
 		{
-			DummyPlayerSlot playerSlot = checkIsEmtryPlayerSlot.GetComponent<DummyPlayerSlot>();
+			DummyPlayerSlot playerSlot = playerSlotMC.GetComponent<DummyPlayerSlot>();
 			if (playerSlot.user != null)
 			{
                 playerSlot.getCardListDisplay().clearCardList();
@@ -1185,9 +1185,9 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
     public int getCurrentNumPlayer()
 	{
 		int numPlayer = 0;
-		foreach(GameObject m_playerSlot in m_playerSlots)
+		foreach(GameObject playerSlotMC in m_playerSlots)
 		{
-			if (m_playerSlot.GetComponent<DummyPlayerSlot>().user != null)
+			if (playerSlotMC.GetComponent<DummyPlayerSlot>().user != null)
 			{
 				numPlayer++;
 			}
@@ -1212,7 +1212,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		{
 			if (faakCardList.numCard() == m_myCardListDisplay.cardList.numCard())
 			{
-				m_dummyHint.show(12);
+				m_dummyHint.show(DummyHint.CANNOT_LONG_HAVE_TO_LEFT_1_CARD_FOR_TING);
 				return;
 			}
 			
@@ -1410,7 +1410,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			m_onTableTingCardListDisplay = GameObject.Find("pkGuideOnTableTingCard").GetComponent<DummyCardListDisplay>();
 		   
 			m_onTableTingCardListDisplay.gameParent = GameObject.Find("pkGuideOnTableTingCard");
-			m_onTableTingCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 17, 30, 0.6f, 0.6f, 1, 41.76f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER, FENRARIXCardListDisplay.DISTRIBUTE_HORIZONTAL_MODE_LEFT, true);
+			m_onTableTingCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 17, 30, 0.6f, 0.6f, FENRARIXCardListDisplay.MODE_SPRING, 41.76f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER, FENRARIXCardListDisplay.DISTRIBUTE_HORIZONTAL_MODE_LEFT, true);
 			m_onTableTingCardListDisplay.startCardX = 0;
 			m_onTableTingCardListDisplay.startCardY = -12;
 			m_onTableTingCardListDisplay.setClickCallback(onClickTableTingCardListDisplay);
@@ -1501,7 +1501,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			m_myCardListDisplay.gameParent = GameObject.Find("pkConsoleMyCard");
 			m_myCardListDisplay.startCardX = displayListStartX;
 			m_myCardListDisplay.startCardY = displayListStartY;
-			m_myCardListDisplay.initMyCardListDisplay(DummyCardListDisplayDelegate.GetInstance(), 15, 42, 1, 1, 1, 55.5f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER);
+			m_myCardListDisplay.initMyCardListDisplay(DummyCardListDisplayDelegate.GetInstance(), 15, 42, 1, 1, FENRARIXCardListDisplay.MODE_SPRING, 55.5f, FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_CENTER);
 			
 		}
 		
@@ -1574,7 +1574,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		// dark knock is disabled.
 		if (isLastTurn)
 		{
-			m_dummyHint.show(13);
+			m_dummyHint.show(DummyHint.HINT_SPECIAL_ROUND);
 			showDummyActionButtonEnd();
 			hideDummyActionButtonTing();
 			
@@ -1794,9 +1794,9 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		
 		int sitIndex = 1;
 		
-		foreach(FENRARIXButton tempBt in m_listButtonChangeSeat)
+		foreach(FENRARIXButton changeSeatButton in m_listButtonChangeSeat)
 		{
-			if(tempBt.Equals(button))
+			if(changeSeatButton.Equals(button))
 			{
 				GameState.GetInstance().dummyChangeSeat(sitIndex);
 				playSoundClickButton();
@@ -2181,20 +2181,20 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		
 		if (m_dummyPlayerState != DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING)
 		{
-			m_dummyHint.show(0);
+			m_dummyHint.show(DummyHint.PLEASE_JUA_OR_GEB);
 			return;
 		}
 		
 		FENRARIXCardList selectedCardList = m_myCardListDisplay.getSelectedCardList();
 		if (selectedCardList == null)
 		{
-			m_dummyHint.show(3);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_TING);
 			return;
 		}
 		
 		if (selectedCardList.numCard() != 1)
 		{
-			m_dummyHint.show(3);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_TING);
 			return;
 		}
 		
@@ -2211,7 +2211,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
                 }
                 else
                 {
-                    m_dummyHint.show(0);
+                    m_dummyHint.show(DummyHint.PLEASE_JUA_OR_GEB);
                     notActiveDummyActionButtonDarkKnock();
                     return;
                 }
@@ -2235,24 +2235,24 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		
 		// The discard phase is reached by drawing from the deck. A first meld here is refused with
 		// hint 1; it is allowed only after taking from the ting pile.
-		bool isMyTurn = m_dummyPlayerState == DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING;
+		bool isDiscardPhase = m_dummyPlayerState == DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING;
 		
-		if (isMyTurn)
+		if (isDiscardPhase)
 		{
-			m_dummyHint.show(1);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_BEFORE_GERD);
 			return;
 		}
 		
-		if (!isMyTurn && !m_bDidGebCanGerd)
+		if (!isDiscardPhase && !m_bDidGebCanGerd)
 		{
-			m_dummyHint.show(0);
+			m_dummyHint.show(DummyHint.PLEASE_JUA_OR_GEB);
 			return;
 		}
 		
 		DummyCardList selectedCardList = m_myCardListDisplay.getSelectedCardList() as DummyCardList;
 		if (selectedCardList == null || selectedCardList.numCard() < 3)
 		{
-			m_dummyHint.show(4);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_AT_LEAST_3_CARDS_FOR_LONG);
 			return;
 		}
 		
@@ -2262,7 +2262,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		// from the real hand.
 		if (m_myCardListMockupForGeb.isSuperSetOfCardList(selectedCardList))
 		{
-			m_dummyHint.show(11);
+			m_dummyHint.show(DummyHint.CANNOT_GEB_TEM_TO_GERD);
 			return;
 		}
 		
@@ -2272,7 +2272,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		if (!selectedCardList.hasCard(cardGeb))
 		{
 			
-			m_dummyHint.show(5);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 			return;
 		}
 		
@@ -2281,7 +2281,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		// allowed.
 		if (selectedCardList.numCard() == m_myCardListDisplay.cardList.numCard())
 		{
-			m_dummyHint.show(12);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_HAVE_TO_LEFT_1_CARD_FOR_TING);
 			return;
 		}
 		
@@ -2303,7 +2303,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		}
 		else
 		{
-			m_dummyHint.show(5);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 			return;
 		}
 	}
@@ -2324,26 +2324,26 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 
 		if (!m_bDidGebCanGerd && m_dummyPlayerState != DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING)
 		{
-			m_dummyHint.show(0);
+			m_dummyHint.show(DummyHint.PLEASE_JUA_OR_GEB);
 			return;
 		}
 		
 		if (!m_bDidGerd)
 		{
-			m_dummyHint.show(1);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_BEFORE_GERD);
 			return;
 		}
 		
 		DummyCardList selectedCardList = m_myCardListDisplay.getSelectedCardList() as DummyCardList;
 		if (selectedCardList == null || selectedCardList.numCard() < 3)
 		{
-			m_dummyHint.show(4);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_AT_LEAST_3_CARDS_FOR_LONG);
 			return;
 		}
 		
 		if (selectedCardList.numCard() == m_myCardListDisplay.cardList.numCard())
 		{
-			m_dummyHint.show(12);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_HAVE_TO_LEFT_1_CARD_FOR_TING);
 			return;
 		}
 		
@@ -2357,7 +2357,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			{
 				if (m_myCardListMockupForGeb.isSuperSetOfCardList(selectedCardList))
 				{
-					m_dummyHint.show(11);
+					m_dummyHint.show(DummyHint.CANNOT_GEB_TEM_TO_GERD);
 					return;
 				}
 				
@@ -2372,7 +2372,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		}
 		else
 		{
-			m_dummyHint.show(5);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 			return;
 		}
 	}
@@ -2385,16 +2385,16 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 	{
 		if (m_bTryingDarkKnock)
 		{
-			FENRARIXCardList gerdCardList = m_myCardListDisplay.getSelectedCardList();
-			if (gerdCardList == null)
+			FENRARIXCardList selectedCardList = m_myCardListDisplay.getSelectedCardList();
+			if (selectedCardList == null)
 			{
-				m_dummyHint.show(10);
+				m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_PID_DARKKNOCK);
 				return;
 			}
 			
-			if (gerdCardList.numCard() != 1)
+			if (selectedCardList.numCard() != 1)
 			{
-				m_dummyHint.show(10);
+				m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_PID_DARKKNOCK);
 				return;
 			}
 		}
@@ -2427,13 +2427,13 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		
 		if (m_dummyPlayerState != DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING)
 		{
-			m_dummyHint.show(0);
+			m_dummyHint.show(DummyHint.PLEASE_JUA_OR_GEB);
 			return;
 		}
 		
 		if (!m_bDidGerd)
 		{
-			m_dummyHint.show(2);
+			m_dummyHint.show(DummyHint.CANNOT_FAAK_BEFORE_GERD);
 			return;
 		}
 		
@@ -2504,7 +2504,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		DummyCardList selectedCardList = m_myCardListDisplay.getSelectedCardList() as DummyCardList;
 		if (selectedCardList == null)
 		{
-			m_dummyHint.show(6);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_CARD_FOR_FAAK);
 			return;
 		}
 		
@@ -2538,11 +2538,11 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		{
 			if (m_bTryingDarkKnock)
 			{
-				m_dummyHint.show(9);
+				m_dummyHint.show(DummyHint.CANNOT_FAAK_YOURSELF_DARKKNOCK);
 			}
 			else
 			{
-				m_dummyHint.show(7);
+				m_dummyHint.show(DummyHint.CANNOT_FAAK);
 			}
 			
 			return;
@@ -2616,7 +2616,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 				// both together.
 				if (m_myCardListMockupForGeb.isSuperSetOfCardList(selectedCardList))
 				{
-					m_dummyHint.show(11);
+					m_dummyHint.show(DummyHint.CANNOT_GEB_TEM_TO_GERD);
 					return;
 				}
 				
@@ -2636,7 +2636,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		}
 		else
 		{
-			m_dummyHint.show(5);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 			return;
 		}
 		
@@ -2658,7 +2658,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 			{
 				if (m_myCardListMockupForGeb.isSuperSetOfCardList(selectedCardList))
 				{
-					m_dummyHint.show(11);
+					m_dummyHint.show(DummyHint.CANNOT_GEB_TEM_TO_GERD);
 					return;
 				}
 				
@@ -2666,7 +2666,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 				
 				if (!selectedCardList.hasCard(cardGeb))
 				{
-					m_dummyHint.show(5);
+					m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 					return;
 				}
 				
@@ -2685,7 +2685,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		}
 		else
 		{
-			m_dummyHint.show(5);
+			m_dummyHint.show(DummyHint.CANNOT_LONG_AND_GERD);
 			return;
 		}
 	}
@@ -2695,7 +2695,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		// Layoffs are blocked while a pickup is still waiting to be used by a meld.
 		if (m_bDidGebCanGerd)
 		{
-			m_dummyHint.show(2);
+			m_dummyHint.show(DummyHint.CANNOT_FAAK_BEFORE_GERD);
 			return;
 		}
 		
@@ -2712,7 +2712,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		{
 			if (m_consoleDarkKnock.pidCard == null)
 			{
-				m_dummyHint.show(10);
+				m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_PID_DARKKNOCK);
 				return;
 			}
 			
@@ -2749,7 +2749,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		}
 		else
 		{
-			m_dummyHint.show(8);
+			m_dummyHint.show(DummyHint.CANNOT_DARK_KNOCK);
 			return;
 		}
 	}
@@ -2785,19 +2785,19 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		FENRARIXCardList selectedCardList = m_myCardListDisplay.getSelectedCardList();
 		if (selectedCardList == null)
 		{
-			m_dummyHint.show(3);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_TING);
 			return;
 		}
 		
 		if (selectedCardList.numCard() != 1)
 		{
-			m_dummyHint.show(3);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_TING);
 			return;
 		}
 		
 		if (m_consoleDarkKnock.pidCard != null)
 		{
-			m_dummyHint.show(10);
+			m_dummyHint.show(DummyHint.PLEASE_SELECT_1_CARD_FOR_PID_DARKKNOCK);
 			return;
 		}
 		
@@ -3161,7 +3161,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
         if (FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "table_bg"))
         {
             var prefabObj = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "table_bg");
-            var newObj = Instantiate(prefabObj) as GameObject;
+            Instantiate(prefabObj);
         }
 
         // The change-seat list is filled only when the theme bundle contains this asset; its
