@@ -123,7 +123,7 @@ public class DummyConsoleDarkKnock:MonoBehaviour{
         GameObject groupFaak = new GameObject("groupFaak");
         groupFaak.AddComponent<DummyCardListDisplay>();
         DummyCardListDisplay faakCardListDisplay = groupFaak.GetComponent<DummyCardListDisplay>();
-        faakCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, 1);
+        faakCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, FENRARIXCardListDisplay.MODE_SPRING);
         groupFaak.transform.parent =  gameObject.transform;
         faakCardListDisplay.gameParent = gameObject;
         m_faakCardListDisplays.Add(faakCardListDisplay);
@@ -168,7 +168,7 @@ public class DummyConsoleDarkKnock:MonoBehaviour{
         GameObject groupPid = new GameObject("groupPid");
         groupPid.AddComponent<DummyCardListDisplay>();
         DummyCardListDisplay pidCardListDisplay = groupPid.GetComponent<DummyCardListDisplay>();
-        pidCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, 1);
+        pidCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, FENRARIXCardListDisplay.MODE_SPRING);
         groupPid.transform.parent = gameObject.transform;
         pidCardListDisplay.gameParent = gameObject;
 
@@ -198,7 +198,7 @@ public class DummyConsoleDarkKnock:MonoBehaviour{
         GameObject groupGerd = new GameObject("groupGerd");
         groupGerd.AddComponent<DummyCardListDisplay>();
         DummyCardListDisplay gerdCardListDisplay = groupGerd.GetComponent<DummyCardListDisplay>();
-        gerdCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, 1);
+        gerdCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.7f, 0.7f, FENRARIXCardListDisplay.MODE_SPRING);
         groupGerd.transform.parent = gameObject.transform;
         gerdCardListDisplay.gameParent = gameObject;
         m_gerdCardListDisplays.Add(gerdCardListDisplay);

@@ -49,23 +49,23 @@ namespace fenrarix.card {
 		/// the full overload, so defaults are changed in one place per argument.
 		/// </summary>
 		public void init(IDGTCardListDisplayDelegate m_delegate) {
-			init(m_delegate, 4, 10, 21, 30, 1, 55f);
+			init(m_delegate, 4, 10, 21, 30, MODE_SPRING, 55f);
 		}
 
 		public void init(IDGTCardListDisplayDelegate m_delegate, int numCardFix) {
-			init(m_delegate, numCardFix, 10, 21, 30, 1, 55f);
+			init(m_delegate, numCardFix, 10, 21, 30, MODE_SPRING, 55f);
 		}
 
 		public void init(IDGTCardListDisplayDelegate m_delegate, int numCardFix, float cardGapWidth) {
-			init(m_delegate, numCardFix, cardGapWidth, 21, 30, 1, 55f);
+			init(m_delegate, numCardFix, cardGapWidth, 21, 30, MODE_SPRING, 55f);
 		}
 
 		public void init(IDGTCardListDisplayDelegate m_delegate, int numCardFix, float cardGapWidth, float cardSizeWidth) {
-			init(m_delegate, numCardFix, cardGapWidth, cardSizeWidth, 30, 1, 55f);
+			init(m_delegate, numCardFix, cardGapWidth, cardSizeWidth, 30, MODE_SPRING, 55f);
 		}
 
 		public void init(IDGTCardListDisplayDelegate m_delegate, int numCardFix, float cardGapWidth, float cardSizeWidth, float cardSizeHeight) {
-			init(m_delegate, numCardFix, cardGapWidth, cardSizeWidth, cardSizeHeight, 1, 55f);
+			init(m_delegate, numCardFix, cardGapWidth, cardSizeWidth, cardSizeHeight, MODE_SPRING, 55f);
 		}
 
 		public void init(IDGTCardListDisplayDelegate m_delegate, int numCardFix, float cardGapWidth, float cardSizeWidth, float cardSizeHeight, int mode) {

@@ -142,7 +142,7 @@ namespace fenrarix.dummy {
 		/// of 100 requires 3000.
 		/// </summary>
 		public int getMinChip() {
-			return m_exchangeRate * 30;
+			return m_exchangeRate * Game.MINIMUM_CHIP_MULTIPLIER;
 		}
 
 		public bool verifyMinChip(int chip) {

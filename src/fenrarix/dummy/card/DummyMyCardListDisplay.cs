@@ -24,12 +24,12 @@ namespace fenrarix.dummy.card
         }
 
 		/// <summary>
-		/// The horizontal distribute mode is fixed to 2. Table selection is off, so onClick ignores
+		/// The horizontal distribute mode is fixed to DISTRIBUTE_HORIZONTAL_MODE_LEFT. Table selection is off, so onClick ignores
 		/// clicks on the player's own hand.
 		/// </summary>
 		public void initMyCardListDisplay(fenrarix.card.IDGTCardListDisplayDelegate m_delegate, int numCardFix, float cardGapWidth, float cardSizeWidth, float cardSizeHeight, int mode, float cardGapHeight, int distributeVerticalMode)
 		{
-			init (m_delegate, numCardFix, cardGapWidth, cardSizeWidth, cardSizeHeight, mode, cardGapHeight, distributeVerticalMode, 2, false);
+			init (m_delegate, numCardFix, cardGapWidth, cardSizeWidth, cardSizeHeight, mode, cardGapHeight, distributeVerticalMode, DISTRIBUTE_HORIZONTAL_MODE_LEFT, false);
 
 			m_isMouseDown = false;
 			m_originalMouseDownX = 0;
