@@ -96,7 +96,7 @@ public class DummyDialogBuySticker : ZalsaVia.PopUp.FENRARIXPopUp{
         int buyCount = 0;
         this.m_itemDic = new Dictionary<ZalsaVia.Button.FENRARIXButton, DummySaleItem>();
         // check gold button
-        List<DummySaleItem> allSaleItem = new List<DummySaleItem>(DummyItemShop.GetInstance().getAllSaleItemByItemTypeId(ItemTypeID.STICKER)); ;
+        List<DummySaleItem> allSaleItem = new List<DummySaleItem>(DummyItemShop.GetInstance().getAllSaleItemByItemTypeId(ItemTypeID.STICKER));
         foreach (DummySaleItem sale in allSaleItem)
         {
             // Only available sales for the same sticker pack count toward the buttons.
@@ -116,9 +116,9 @@ public class DummyDialogBuySticker : ZalsaVia.PopUp.FENRARIXPopUp{
                     // one.
                     if (sale.oldPrice > 0)
                     {
-                        UnityEngine.Object obj = FENRARIXDownloadAssetBundleController.GetInstance().Load(
+                        UnityEngine.Object badgePrefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(
                             DummyResources.SHOP_BADGE_BUNDLE.AssetBundleName, "badge_bubble");
-                        GameObject badge = Object.Instantiate(obj) as GameObject;
+                        GameObject badge = Object.Instantiate(badgePrefab) as GameObject;
                         badge.transform.parent = m_buttonGold.gameObject.transform;
                         badge.transform.localPosition = new Vector3(0, 0, 0);
 
@@ -135,8 +135,8 @@ public class DummyDialogBuySticker : ZalsaVia.PopUp.FENRARIXPopUp{
 
                     if (sale.oldPrice > 0)
                     {
-                        UnityEngine.Object obj = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BADGE_BUNDLE.AssetBundleName, "badge_bubble");
-                        GameObject badge = Object.Instantiate(obj) as GameObject;
+                        UnityEngine.Object badgePrefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BADGE_BUNDLE.AssetBundleName, "badge_bubble");
+                        GameObject badge = Object.Instantiate(badgePrefab) as GameObject;
                         badge.transform.parent = m_buttonChip.gameObject.transform;
                         badge.transform.localPosition = new Vector3(0, 0, 0);
 

@@ -80,9 +80,9 @@ public class DummyDialogScoreAll : MonoBehaviour
         bgSpriteRenderer.sortingOrder = -1;
         bg.transform.parent = transform;
 
-        Vector3 sc = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height));
-        bg.transform.localScale = new Vector3(sc.x+500, sc.y+500);
-        bg.transform.localPosition = new Vector3(sc.x/2, sc.y/ 2);
+        Vector3 screenCorner = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height));
+        bg.transform.localScale = new Vector3(screenCorner.x+500, screenCorner.y+500);
+        bg.transform.localPosition = new Vector3(screenCorner.x/2, screenCorner.y/ 2);
         
         m_iCurrentPage = 1;
         m_iMaxPage = 1;
@@ -152,7 +152,7 @@ public class DummyDialogScoreAll : MonoBehaviour
 
         for (int i = slotId; i < m_dialogScoreSlot.Length; i++)
         {
-            (m_dialogScoreSlot[i]).gameObject.SetActive(false);
+            m_dialogScoreSlot[i].gameObject.SetActive(false);
         }
     }
 
@@ -333,7 +333,6 @@ public class DummyDialogScoreAll : MonoBehaviour
     /// </summary>
     private void setTextChip(tk2dTextMesh textChip, int chip)
     {
-        string sSignal = string.Empty;
         Color color;
         if (chip >= 0)
         {

@@ -76,7 +76,7 @@ public class DummyDialogSticker : FENRARIXPopUp
 		//Put bgSelection for parent
 		m_bgStickerSelect.transform.parent = m_containerMenu.transform;
 		
-		int item_i = 0;
+		int itemIndex = 0;
 		
 		foreach(DummyInventoryItem itemData in listItems)
 		{
@@ -90,7 +90,7 @@ public class DummyDialogSticker : FENRARIXPopUp
 			float stickerMenu_z = -0.01f;
 			// Icons are spaced menuWidth apart. For example, the third item (index 2) with
 			// m_startOffSet 100 sits at x = 64*2+100 = 228.
-			float stickerMenu_x = menuWidth*item_i + m_startOffSet;
+			float stickerMenu_x = menuWidth*itemIndex + m_startOffSet;
 			
 			stickerMenu.transform.parent = m_containerMenu.transform;		
 			stickerMenu.transform.position = new Vector3(stickerMenu_x, stickerMenu_y, stickerMenu_z);
@@ -119,7 +119,7 @@ public class DummyDialogSticker : FENRARIXPopUp
 				stickerMenu.GetComponent<FENRARIXButtonActive>().SetIsActive(true);
 			}
 			
-			item_i++;
+			itemIndex++;
 		}
 	}
 	
@@ -240,9 +240,9 @@ public class DummyDialogSticker : FENRARIXPopUp
 	private void onClickStickerIcon(FENRARIXButton button)
 	{
 
-		// count is the selected set's position in the map's enumeration, and it forms the tens
+		// setPosition is the selected set's position in the map's enumeration, and it forms the tens
 		// part of the id.
-		int count = 0;
+		int setPosition = 0;
 
 		foreach( GameObject menuSticker in m_buttonMenuSticker.Keys)
 		{
@@ -254,14 +254,14 @@ public class DummyDialogSticker : FENRARIXPopUp
 				int stickerNumber = int.Parse(stickerName);
 
 				// For example, the set at position 2 with sticker "3" sends id 2*10+3 = 23.
-				int stickerID = count*10+stickerNumber;
+				int stickerID = setPosition*10+stickerNumber;
 
 				GameState.GetInstance().SendSticker(stickerID);
 				DummyAnalytic.UserUseSticker(m_textStickerName.text, stickerID.ToString());
 				break;
 			}
 			
-			count++;
+			setPosition++;
 		}
 
 	}

@@ -29,34 +29,34 @@ namespace fenrarix.dummy.card
         {
             int cardNumber = fenrarix.card.FENRARIXCard.getNumFromValue(cardValue);
             int suit = fenrarix.card.FENRARIXCard.getSuitFromValue(cardValue);
-            string newCol = string.Empty;
+            string suitName = string.Empty;
             switch (suit)
             {
                 case 1:
-                    newCol = "club";
+                    suitName = "club";
                     break;
                 case 2:
-                    newCol = "diamond";
+                    suitName = "diamond";
                     break;
                 case 3:
-                    newCol = "heart";
+                    suitName = "heart";
                     break;
                 case 4:
-                    newCol = "spade";
+                    suitName = "spade";
                     break;
             }
             // Loads the whole sheet on every call and searches it by a name such as "club_5".
-            Sprite[] sprite = Resources.LoadAll<Sprite>("SpriteCollectionData/Table_Card");
-            Sprite tempSprite = null;
-            for (int i = 0; i < sprite.Length; i++)
+            Sprite[] sprites = Resources.LoadAll<Sprite>("SpriteCollectionData/Table_Card");
+            Sprite cardSprite = null;
+            for (int i = 0; i < sprites.Length; i++)
             {
-                if (sprite[i].name == newCol + "_" + cardNumber)
+                if (sprites[i].name == suitName + "_" + cardNumber)
                 {
-                    tempSprite = sprite[i];
+                    cardSprite = sprites[i];
                     break;
                 }
             }
-            return tempSprite;
+            return cardSprite;
         }
 
         public Sprite getBackCardObject()

@@ -29,25 +29,25 @@ namespace fenrarix.dummy.scene
 			
 			simpleDialogPopup = dialog.GetComponent<DummySimpleDialogPopup>();
 			
-			string chipMsg = string.Empty;
-			Color positiveColor;
+			string chipSign = string.Empty;
+			Color chipColor;
 			
 			// Zero counts as a gain, so a draw shows "+0" in the positive color.
 			if( m_chip >= 0)
 			{
-				chipMsg = "+";
-				positiveColor = DummyHelper.getPositiveColor();
+				chipSign = "+";
+				chipColor = DummyHelper.getPositiveColor();
 			}
 			else
 			{
-				chipMsg = "-";
-				positiveColor = DummyHelper.getNegativeColor();
+				chipSign = "-";
+				chipColor = DummyHelper.getNegativeColor();
 			}
 			
-			simpleDialogPopup.messageColor(positiveColor);
+			simpleDialogPopup.messageColor(chipColor);
 			// The sign is added by hand and the magnitude comes from Abs. For example, -250
 			// displays as "-250 ชิป".
-			simpleDialogPopup.message = chipMsg + Mathf.Abs(m_chip) + " ชิป";
+			simpleDialogPopup.message = chipSign + Mathf.Abs(m_chip) + " ชิป";
 			
 			simpleDialogPopup.buttonOK.AddEventListener(this, "onClickButtonOK");
 		}
