@@ -49,40 +49,40 @@ namespace fenrarix.card
 		}
 		
 		public String getCardString() {
-			String neutral = String.Empty;
+			String cardString = String.Empty;
 			
 			// 1 = A, 11 = J, 12 = Q, 13 = K			
 			if (mNum == 1) {
-				neutral = "A";
+				cardString = "A";
 			}
 			else if (mNum == 11) {
-				neutral = "J";
+				cardString = "J";
 			}
 			else if (mNum == 12) {
-				neutral = "Q";
+				cardString = "Q";
 			}
 			else if (mNum == 13) {
-				neutral = "K";
+				cardString = "K";
 			}
 			else {
-				neutral = String.Empty + mNum;
+				cardString = String.Empty + mNum;
 			}
 			
 			// 1 = club, 2 = diamond, 3 = heart, 4 = spade
 			if (mSuit == 1) {
-				neutral += "♣";
+				cardString += "♣";
 			}
 			else if (mSuit == 2) {
-				neutral += "♦";
+				cardString += "♦";
 			}
 			else if (mSuit == 3) {
-				neutral += "♥";
+				cardString += "♥";
 			}
 			else if (mSuit == 4) {
-				neutral += "♠";
+				cardString += "♠";
 			}
 			
-			return neutral;
+			return cardString;
 		}
 		
 		/// <summary>

@@ -57,10 +57,10 @@ namespace fenrarix.card {
 		/// end sequence of 0.
 		/// </summary>
 		public virtual FENRARIXCardList clone() {
-			FENRARIXCardList neutral = new FENRARIXCardList();
-			neutral.cards = new List<FENRARIXCard>(this.m_cards);
+			FENRARIXCardList cloneCardList = new FENRARIXCardList();
+			cloneCardList.cards = new List<FENRARIXCard>(this.m_cards);
 							
-			return neutral;
+			return cloneCardList;
 		}
 		
 		/// <summary>
@@ -144,13 +144,13 @@ namespace fenrarix.card {
 				length = this.m_cards.Count - index;
 			}
 			
-			FENRARIXCardList neutral = new FENRARIXCardList();
+			FENRARIXCardList cardList = new FENRARIXCardList();
 			
 			for (int i=index; i<index + length; i++) {
-				neutral.addCard(this.m_cards[i]);							
+				cardList.addCard(this.m_cards[i]);							
 			}
 			
-			return neutral;
+			return cardList;
 		}
 		
 		/// <summary>
@@ -158,10 +158,10 @@ namespace fenrarix.card {
 		/// also sits earlier.
 		/// </summary>
 		public FENRARIXCard popCardAt(int index) {
-			FENRARIXCard neutral = this.m_cards[index];
-			this.m_cards.Remove(neutral);
+			FENRARIXCard card = this.m_cards[index];
+			this.m_cards.Remove(card);
 			this.notifyObservers();
-			return neutral;
+			return card;
 		}
 
 		public FENRARIXCardList popCardFrom(int index, int length = 0) {
@@ -169,31 +169,31 @@ namespace fenrarix.card {
 				length = this.m_cards.Count - index;
 			}
 			
-			FENRARIXCardList neutral = new FENRARIXCardList();
+			FENRARIXCardList cardList = new FENRARIXCardList();
 			
 			// Removing at the same index each time works because later cards shift left.
 			for (int i=0; i<length; i++) {
 				FENRARIXCard card = this.m_cards[index];
 				this.m_cards.RemoveAt(index);
-				neutral.addCard(card);
+				cardList.addCard(card);
 			}
 			this.notifyObservers();
-			return neutral;
+			return cardList;
 		}
 		
 		public FENRARIXCardList popCardAtIndexes(params int[] indexesArray) {
-			FENRARIXCardList neutral = new FENRARIXCardList();
+			FENRARIXCardList cardList = new FENRARIXCardList();
 			// All cards are read before any is removed, so the indexes refer to the original
 			// positions.
 			for (int i=0; i < indexesArray.Length; i++) {
-				neutral.addCard(this.getCardAt(indexesArray[i]));
+				cardList.addCard(this.getCardAt(indexesArray[i]));
 			}
 			
-			foreach (FENRARIXCard card in neutral.cards) {
+			foreach (FENRARIXCard card in cardList.cards) {
 				this.m_cards.Remove(card);
 			}
 			this.notifyObservers();
-			return neutral;
+			return cardList;
 		}
 		
 		/// <summary>
