@@ -207,39 +207,33 @@ namespace fenrarix.card {
 				bSupportRoll = true;
 			}
 
-			GameObject gameObject = null;
+			GameObject cardObject = null;
 			int iCardSortOrder = 0;
-			var strCard_num = string.Empty;
 
-			// strCard_num is built up here but never read afterward.
 			foreach (FENRARIXCard card in cardList.cards) {
-				strCard_num = strCard_num 
-					+ card.mNum + " : "
-					+ card.mSuit + " , ";
-
-				UnityEngine.Object oObj;
+				UnityEngine.Object cardPrefab;
 				if (m_cardTypeID == FENRARIXCardTypeID.BACK_CARD) {
-					oObj = Resources.Load("Prefabs/Card/BackCard");
+					cardPrefab = Resources.Load("Prefabs/Card/BackCard");
 				}
 				else {
-					oObj = Resources.Load("Prefabs/Card/FrontCard");
+					cardPrefab = Resources.Load("Prefabs/Card/FrontCard");
 				}
-				gameObject = (GameObject)GameObject.Instantiate(oObj);
+				cardObject = (GameObject)GameObject.Instantiate(cardPrefab);
 
 				// In a hand, the cards overlap and only the last one shows its full width. Each
 				// card except the last gets a collider half as wide, so a click hits the card that
 				// is visible.
 				if(m_cardTypeID == FENRARIXCardTypeID.HAND_CARD) {
-					gameObject.AddComponent<ZalsaVia.card.FENRARIXCardOnHandEvent>();
+					cardObject.AddComponent<ZalsaVia.card.FENRARIXCardOnHandEvent>();
 
-					BoxCollider2D m_BoxCollider2D = gameObject.GetComponent<Collider2D>() as BoxCollider2D;
+					BoxCollider2D boxCollider = cardObject.GetComponent<Collider2D>() as BoxCollider2D;
 
 					// 한장, 마지막 카드 일때와 아닐떄
-					m_BoxCollider2D.size = new Vector2((iCardSortOrder == (cardList.cards.Count - 1)) ? 80 : 40, 113);
-					m_BoxCollider2D.offset = new Vector2((iCardSortOrder == (cardList.cards.Count - 1)) ? 40 : 20, m_BoxCollider2D.offset.y);
+					boxCollider.size = new Vector2((iCardSortOrder == (cardList.cards.Count - 1)) ? 80 : 40, 113);
+					boxCollider.offset = new Vector2((iCardSortOrder == (cardList.cards.Count - 1)) ? 40 : 20, boxCollider.offset.y);
 
-					SpriteRenderer m_Renderer = gameObject.GetComponent<SpriteRenderer>();
-					m_Renderer.sortingLayerName = "CardOnHand";
+					SpriteRenderer cardRenderer = cardObject.GetComponent<SpriteRenderer>();
+					cardRenderer.sortingLayerName = "CardOnHand";
 
 				}
 				else if (m_cardTypeID == FENRARIXCardTypeID.GEB_CARD) {
@@ -247,49 +241,49 @@ namespace fenrarix.card {
 					// lookup fails.
 					DummyTableScene dummyTableScene = GameObject.Find("DummyTableScene").GetComponent<DummyTableScene>();
 
-					gameObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
+					cardObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
 
-					ZalsaVia.card.FENRARIXCardClickEvent cardClickEvent = gameObject.GetComponent<ZalsaVia.card.FENRARIXCardClickEvent>( );
+					ZalsaVia.card.FENRARIXCardClickEvent cardClickEvent = cardObject.GetComponent<ZalsaVia.card.FENRARIXCardClickEvent>( );
 					cardClickEvent.AddEventListener(dummyTableScene.m_onTableTingCardListDisplay, "onClick");
 
-					BoxCollider2D m_BoxCollider2D = gameObject.GetComponent<Collider2D>() as BoxCollider2D;
+					BoxCollider2D boxCollider = cardObject.GetComponent<Collider2D>() as BoxCollider2D;
 					// The collider size is 133 by 183 scaled by the card size and is offset by
 					// half of that. For example, a scale of 0.5 gives 66.5 by 91.5 with an offset
 					// of 33.25 by 45.75.
-					m_BoxCollider2D.size = new Vector2(133 * m_cardSizeWidth, 183 * m_cardSizeHeight);
-					m_BoxCollider2D.offset = new Vector2(133 * m_cardSizeWidth / 2, 183 * m_cardSizeHeight / 2);
+					boxCollider.size = new Vector2(133 * m_cardSizeWidth, 183 * m_cardSizeHeight);
+					boxCollider.offset = new Vector2(133 * m_cardSizeWidth / 2, 183 * m_cardSizeHeight / 2);
 				}else if( m_cardTypeID == FENRARIXCardTypeID.FAAK_CARD ) {
 
-					gameObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
+					cardObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
 
-					gameObject.GetComponent<Renderer>().sortingLayerName = "Popup";
-					gameObject.GetComponent<Renderer>().sortingOrder = 2;
+					cardObject.GetComponent<Renderer>().sortingLayerName = "Popup";
+					cardObject.GetComponent<Renderer>().sortingOrder = 2;
 
-					BoxCollider2D m_BoxCollider2D = gameObject.GetComponent<Collider2D>() as BoxCollider2D;
-					m_BoxCollider2D.size = new Vector2( 75, 120 );
-					m_BoxCollider2D.offset = new Vector2( 45, 50);
+					BoxCollider2D boxCollider = cardObject.GetComponent<Collider2D>() as BoxCollider2D;
+					boxCollider.size = new Vector2( 75, 120 );
+					boxCollider.offset = new Vector2( 45, 50);
 				}else if( m_cardTypeID == FENRARIXCardTypeID.GERD_CARD ) {
-					gameObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
+					cardObject.AddComponent<ZalsaVia.card.FENRARIXCardClickEvent>();
 
-					BoxCollider2D m_BoxCollider2D = gameObject.GetComponent<Collider2D>() as BoxCollider2D;
-					m_BoxCollider2D.enabled = false;
+					BoxCollider2D boxCollider = cardObject.GetComponent<Collider2D>() as BoxCollider2D;
+					boxCollider.enabled = false;
 				}
 
-				gameObject.transform.localScale = new Vector2(m_cardSizeWidth, m_cardSizeHeight);
-				gameObject.SetActive(true);
-				gameObject.transform.parent = gameParent.transform;
+				cardObject.transform.localScale = new Vector2(m_cardSizeWidth, m_cardSizeHeight);
+				cardObject.SetActive(true);
+				cardObject.transform.parent = gameParent.transform;
 				// Each card object is named after its position in the list, starting at "0".
-				gameObject.name = "" + iCardSortOrder;
+				cardObject.name = "" + iCardSortOrder;
 
 
 
-				FENRARIXCardDisplay cardDisplay = gameObject.GetComponent<FENRARIXCardDisplay>();
+				FENRARIXCardDisplay cardDisplay = cardObject.GetComponent<FENRARIXCardDisplay>();
 
 				cardDisplay.init(m_delegate, card, bSupportRoll, m_cardTypeID);
 
-				gameObject.transform.localPosition = new Vector3(startCardX, startCardY);
+				cardObject.transform.localPosition = new Vector3(startCardX, startCardY);
 
-				m_cardDisplays.Add(gameObject);
+				m_cardDisplays.Add(cardObject);
 				iCardSortOrder++;
 			}
 
