@@ -34,7 +34,7 @@ namespace fenrarix.dummy.scene.table
                 GameObject group = new GameObject("group"+i);
                 group.AddComponent<DummyCardListDisplay>();
                 DummyCardListDisplay cardListDisplay = group.GetComponent<DummyCardListDisplay>();
-                cardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.48f, 0.48f, 1);
+                cardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 4, 20.0f, 0.48f, 0.48f, FENRARIXCardListDisplay.MODE_SPRING);
                 group.transform.parent = m_consoleFaak.transform;
                 cardListDisplay.gameParent = m_consoleFaak;
                 m_cardListDisplays.Add(cardListDisplay);
@@ -123,7 +123,7 @@ namespace fenrarix.dummy.scene.table
                 m_cardListDisplays[0].startCardX = -40.0f;
                 m_cardListDisplays[0].startCardY = startY;
 
-                m_cardListDisplays[0].displayForCardList((DummyCardList)m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[0].displayForCardList(m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
 
                 for (int i = 0; i < 1; i++)
                 {
@@ -138,11 +138,11 @@ namespace fenrarix.dummy.scene.table
             {
                 m_cardListDisplays[0].startCardX = -100.0f;
                 m_cardListDisplays[0].startCardY = startY;
-                m_cardListDisplays[0].displayForCardList((DummyCardList)m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[0].displayForCardList(m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
 
                 m_cardListDisplays[1].startCardX = 60.0f;
                 m_cardListDisplays[1].startCardY = startY;
-                m_cardListDisplays[1].displayForCardList((DummyCardList)m_cardLists[1], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[1].displayForCardList(m_cardLists[1], FENRARIXCardTypeID.FAAK_CARD);
 
                 for (int i = 0; i < 2; i++)
                 {
@@ -157,15 +157,15 @@ namespace fenrarix.dummy.scene.table
             {
                 m_cardListDisplays[0].startCardX = -200.0f;
                 m_cardListDisplays[0].startCardY = startY;
-                m_cardListDisplays[0].displayForCardList((DummyCardList)m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[0].displayForCardList(m_cardLists[0], FENRARIXCardTypeID.FAAK_CARD);
 
                 m_cardListDisplays[1].startCardX = -40.0f;
                 m_cardListDisplays[1].startCardY = startY;
-                m_cardListDisplays[1].displayForCardList((DummyCardList)m_cardLists[1], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[1].displayForCardList(m_cardLists[1], FENRARIXCardTypeID.FAAK_CARD);
 
                 m_cardListDisplays[2].startCardX = 120.0f;
                 m_cardListDisplays[2].startCardY = startY;
-                m_cardListDisplays[2].displayForCardList((DummyCardList)m_cardLists[2], FENRARIXCardTypeID.FAAK_CARD);
+                m_cardListDisplays[2].displayForCardList(m_cardLists[2], FENRARIXCardTypeID.FAAK_CARD);
 
                 // Listeners are added only to cards just displayed, so cards of unused groups
                 // cannot be picked.

@@ -212,54 +212,54 @@ namespace fenrarix.dummy.scene.table
 				m_specialPointMCs.Add(getNextUnusedSpecialPointMC(SPECIAL_LABEL_PID_SPETO));
 			}
 			
-			GameObject pkSpecialPointMCTemp;
+			GameObject specialPointMC;
 			
 			// Count badges show 50 points lost per occurrence, so 3 gives "-150P". The prefab
 			// needs a child named "score" carrying a tk2dTextMesh, otherwise Find returns null and
 			// the text assignment throws.
 			if (player.numTingPeeSpeto > 0)
 			{
-				pkSpecialPointMCTemp = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_PEE_SPETO);
+				specialPointMC = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_PEE_SPETO);
 				
-				pkSpecialPointMCTemp.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingPeeSpeto) + "P";
+				specialPointMC.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingPeeSpeto) + "P";
 				
-				m_specialPointMCs.Add(pkSpecialPointMCTemp);
+				m_specialPointMCs.Add(specialPointMC);
 			}
 			
 			if (player.numTingPeeHua > 0)
 			{
-				pkSpecialPointMCTemp = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_PEE_HUA);
+				specialPointMC = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_PEE_HUA);
 				
-				pkSpecialPointMCTemp.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingPeeHua) + "P";
+				specialPointMC.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingPeeHua) + "P";
 				
-				m_specialPointMCs.Add(pkSpecialPointMCTemp);
+				m_specialPointMCs.Add(specialPointMC);
 			}
 			
 			if (player.numTingDummy > 0)
 			{
-				pkSpecialPointMCTemp = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_DUMMY);
+				specialPointMC = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_DUMMY);
 				
-				pkSpecialPointMCTemp.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingDummy) + "P";
+				specialPointMC.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingDummy) + "P";
 				
-				m_specialPointMCs.Add(pkSpecialPointMCTemp);
+				m_specialPointMCs.Add(specialPointMC);
 			}
 			
 			if (player.numTingTem > 0)
 			{
-				pkSpecialPointMCTemp = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_TEM);
+				specialPointMC = getNextUnusedSpecialPointMC(SPECIAL_LABEL_TING_TEM);
 				
-				pkSpecialPointMCTemp.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingTem) + "P";
+				specialPointMC.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numTingTem) + "P";
 				
-				m_specialPointMCs.Add(pkSpecialPointMCTemp);
+				m_specialPointMCs.Add(specialPointMC);
 			}
 			
 			if (player.numFaakedSpeto > 0)
 			{
-				pkSpecialPointMCTemp = getNextUnusedSpecialPointMC(SPECIAL_LABEL_FAAKED_SPETO);
+				specialPointMC = getNextUnusedSpecialPointMC(SPECIAL_LABEL_FAAKED_SPETO);
 				
-				pkSpecialPointMCTemp.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numFaakedSpeto) + "P";
+				specialPointMC.transform.Find("score").GetComponent<tk2dTextMesh>().text = "-" + (50 * player.numFaakedSpeto) + "P";
 				
-				m_specialPointMCs.Add(pkSpecialPointMCTemp);
+				m_specialPointMCs.Add(specialPointMC);
 			}
 			
 			if (player.isTingNgo)
@@ -281,7 +281,6 @@ namespace fenrarix.dummy.scene.table
 		
 		private void setTextChip(tk2dTextMesh textChip, int chip)
 		{
-			string chipText = string.Empty;
 
 			if (chip >= 0)
 			{
@@ -311,7 +310,7 @@ namespace fenrarix.dummy.scene.table
 
 			// Both rows share the same layout arguments and differ only in startCardY: 190 for the
 			// upper row and 110 for the on-hand row.
-			m_gerdLongFaakCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 21, 20.0f, 0.48f, 0.48f, 1, 0f, 2);
+			m_gerdLongFaakCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 21, 20.0f, 0.48f, 0.48f, fenrarix.card.FENRARIXCardListDisplay.MODE_SPRING, 0f, fenrarix.card.FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_TOP_LEFT);
 			
 			gerdLongFaakCardListDisplayObject.transform.parent = gameObject.transform;
 			
@@ -327,7 +326,7 @@ namespace fenrarix.dummy.scene.table
 			
 			m_onHandCardListDisplay = onHandCardListDisplayObject.GetComponent<DummyCardListDisplay>();
 			
-			m_onHandCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 21, 20.0f, 0.48f, 0.48f, 1, 0f, 2);
+			m_onHandCardListDisplay.init(DummyCardListDisplayDelegate.GetInstance(), 21, 20.0f, 0.48f, 0.48f, fenrarix.card.FENRARIXCardListDisplay.MODE_SPRING, 0f, fenrarix.card.FENRARIXCardListDisplay.DISTRIBUTE_VERTICAL_MODE_TOP_LEFT);
 			
 			onHandCardListDisplayObject.transform.parent = gameObject.transform;
 			
@@ -351,105 +350,104 @@ namespace fenrarix.dummy.scene.table
 		/// The label must be one of the SPECIAL_LABEL constants. Any other value leaves the prefab
 		/// null, and Instantiate then throws.
 		/// </summary>
-		private GameObject getNextUnusedSpecialPointMC(string SPECIAL_LABEL)
+		private GameObject getNextUnusedSpecialPointMC(string specialLabel)
 		{
-			Object _pkDialogScoreResultSlot_SPECIAL_MC = null;
+			Object specialPointPrefab = null;
 
-			switch (SPECIAL_LABEL)
+			switch (specialLabel)
 			{
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_KNOCK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Knock");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Knock");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_COLOR_KNOCK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_KnockColor");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_KnockColor");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_DARK_KNOCK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_DarkKnock");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_DarkKnock");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_DARK_COLOR_KNOCK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_DarkKnockColor");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_DarkKnockColor");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_PID_TUA_FAAK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_PidTuaFak");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_PidTuaFak");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_GEB_HUA:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_KebHua");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_KebHua");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_PEE:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPii");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPii");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_TEM:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingTem");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingTem");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_PEE_HUA:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPiiHua");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPiiHua");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_DUMMY:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingMii");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingMii");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_NGO:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Stupid");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Stupid");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_FAAKED_SPETO:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TookFakSpeto");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TookFakSpeto");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_DARK:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Dark");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_Dark");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_PID_SPETO:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_PidSpeto");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_PidSpeto");
 					break;
 				
 				case DummyDialogScoreResultEndRoundPlayerSlot.SPECIAL_LABEL_TING_PEE_SPETO:
 				
-					_pkDialogScoreResultSlot_SPECIAL_MC = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPiiSpeto");
+					specialPointPrefab = Resources.Load<Object>("Prefabs/Dialog/ScoreResult_Card/ScoreCard_TingPiiSpeto");
 					break;
 			}
 			
 			float startPlacedX = 19;
 			
-			float pivotX = 10;
+			float placedY = 10;
 			
-			GameObject ret = (GameObject) GameObject.Instantiate(_pkDialogScoreResultSlot_SPECIAL_MC);
+			GameObject specialPointMC = (GameObject) GameObject.Instantiate(specialPointPrefab);
 			
-			ret.transform.parent = this.gameObject.transform;
+			specialPointMC.transform.parent = this.gameObject.transform;
 			
-			// The value named pivotX is used as the local y. The shrinking z keeps later badges
-			// drawn in front of earlier ones.
-			ret.transform.localPosition = new Vector3(startPlacedX + m_nextUnusedSpecialPointMCIndex * 55,
-				pivotX,
+			// The shrinking z keeps later badges drawn in front of earlier ones.
+			specialPointMC.transform.localPosition = new Vector3(startPlacedX + m_nextUnusedSpecialPointMCIndex * 55,
+				placedY,
 				(m_nextUnusedSpecialPointMCIndex + 1) * -0.001f);
 
 			m_nextUnusedSpecialPointMCIndex++;
 			
-			return ret;
+			return specialPointMC;
 		}
 
 		void Awake()

@@ -72,19 +72,19 @@ namespace fenrarix.dummy.scene.table
 
 			// Modes 1 to 3 map to spriteGameMode[0] to [2]. Any other mode leaves the end-point
 			// text blank from Awake and keeps the current sprite.
-			if (m_room.gameMode == 1)
+			if (m_room.gameMode == DummyRoom.GAME_MODE_ONE_ROUND)
 			{
 				m_endGamePoint.text = "เกมเดียวจบ";
 				
 				m_gameMode.sprite = spriteGameMode[0];
 			}
-			else if (m_room.gameMode == 2)
+			else if (m_room.gameMode == DummyRoom.GAME_MODE_250P)
 			{
 				m_endGamePoint.text = "250P";
 				
 				m_gameMode.sprite = spriteGameMode[1];
 			}
-			else if (m_room.gameMode == 3)
+			else if (m_room.gameMode == DummyRoom.GAME_MODE_500P)
 			{
 				m_endGamePoint.text = "500P";
 				

@@ -47,26 +47,26 @@ namespace fenrarix.dummy.scene.table{
 			m_gerdCardListDisplays.Add(cardList);
 			
 			// Zero-based index of the group just added.
-			int amountCardList = m_gerdCardListDisplays.Count-1;
+			int groupIndex = m_gerdCardListDisplays.Count-1;
 			
 			// Integer division gives the row, three groups per row. For example, index 4 gives row
 			// 1.
-			int multiplierY = Mathf.CeilToInt(amountCardList/GERD_CARD_LIST_CAPACITY);
+			int multiplierY = Mathf.CeilToInt(groupIndex/GERD_CARD_LIST_CAPACITY);
 			
 			// Column 0 to 2 within the row.
-			int gapX = amountCardList % 3; //kalo di divide 3 sisanya seberapa.
+			int gapX = groupIndex % GERD_CARD_LIST_CAPACITY; //kalo di divide 3 sisanya seberapa.
 			float gapY = GAP_HEIGHT;
 			
 			// For example, index 4 is placed at x = 12 + 1*105 = 117, y = 115 - 58 = 57, z =
 			// -0.004. Each later group sits slightly nearer the camera, so overlapping groups draw
 			// on top.
-			groupGerdCard.transform.localPosition = new Vector3(START_POSITION_X + (gapX*GAP_WIDTH), START_POSITION_Y - (multiplierY*gapY),-0.001f * amountCardList);
+			groupGerdCard.transform.localPosition = new Vector3(START_POSITION_X + (gapX*GAP_WIDTH), START_POSITION_Y - (multiplierY*gapY),-0.001f * groupIndex);
 			
 			groupGerdCardListDisplay.displayForCardList(cardList, FENRARIXCardTypeID.GERD_CARD);
 			
 			// From the tenth group (index 9, the fourth row) onward, every add lifts the rows above
 			// row 0 to fit the fourth row.
-			if(amountCardList >= 9)
+			if(groupIndex >= 9)
 			{
 				resetCardListDisplay();
 			}
