@@ -1084,15 +1084,7 @@ internal class GameState : MonoBehaviour
         int playCount, int disconnectCount, bool isHost, bool isReady, bool isVIP, bool isPlayedAlphaTest,
         string profileID)
     {
-        Debug.Log(string.Concat(new object[]
-        {
-            "uid: ",
-            uid,
-            ", name: ",
-            name,
-            " has sit at ",
-            sitIndex
-        }));
+        Debug.Log("uid: " + uid + ", name: " + name + " has sit at " + sitIndex);
         // Seat and host flags are tracked only for this user. Other players are handled by the
         // table scene alone.
         if (this.isMe(uid))
@@ -1112,17 +1104,8 @@ internal class GameState : MonoBehaviour
 
     public void recvDummyStandup(string uid, string name, int sitIndex, int hostIndex, bool bAllReady)
     {
-        Debug.Log(string.Concat(new object[]
-        {
-            "uid: ",
-            uid,
-            ", name: ",
-            name,
-            " has standup at sitIndex ",
-            sitIndex,
-            ", and a new host index is ",
-            hostIndex
-        }));
+        Debug.Log("uid: " + uid + ", name: " + name + " has standup at sitIndex " + sitIndex +
+            ", and a new host index is " + hostIndex);
         Debug.Log("  Are all users ready: " + bAllReady);
         // When this user stands up, the seat and host flags are reset and the client returns to
         // the lobby.
