@@ -527,12 +527,12 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		// setActivePlayer ends in myTurn or notMyTurn, and both overwrite m_dummyPlayerState. The
 		// value from before is saved here and written back below, so a reconnecting player keeps
 		// the phase the server sent (for example, already drew and is waiting to discard).
-		int tempPlayerState = m_dummyPlayerState;
+		int savedPlayerState = m_dummyPlayerState;
 		setActivePlayer(activeSitIndex, isLastTurn);
 		m_dummyTimer.GetComponent<DummyTimer>().setTimeLeft(timeLeft);
 		
 		// user reconnect, don't change player state
-		m_dummyPlayerState = tempPlayerState;
+		m_dummyPlayerState = savedPlayerState;
 		// When the restored phase is "already drew", the deck must stay locked, because myTurn has
 		// just re-enabled it.
 		if (m_dummyPlayerState == DUMMY_PLAYER_STATE_PLAYING_ACTIVE_WAITTING)
@@ -990,7 +990,7 @@ public class DummyTableScene : MonoBehaviour, IDGTObserver {
 		m_numDeckCardLeft--;
 		setDeckCardLeft(m_numDeckCardLeft);
 		
-		StartCoroutine(ZalsaVia.animate.FENRARIXAnimateController.GetInstance().playAnimatorAtPositionAutoDestroy("Prefabs/Animations/Ani_Jua", (Vector3) new Vector2(0, 0), null));
+		StartCoroutine(ZalsaVia.animate.FENRARIXAnimateController.GetInstance().playAnimatorAtPositionAutoDestroy("Prefabs/Animations/Ani_Jua", new Vector2(0, 0), null));
 
 		// playsound
         FENRARIXSoundManager.GetInstance().playSoundEffectByFileName(DummySound.SFX_JUA_CARD, SoundType.EFFECT);

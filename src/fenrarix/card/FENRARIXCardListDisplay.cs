@@ -150,20 +150,20 @@ namespace fenrarix.card {
 		/// </summary>
 		public void switchCardList(int startIndex, int endIndex) {
 			if (startIndex > endIndex) {
-				FENRARIXCard tmp = cardList.cards[startIndex];
+				FENRARIXCard movedCard = cardList.cards[startIndex];
 				int i;
 				for (i = startIndex - 1; i >= endIndex; i--) {
 					cardList.cards[i + 1] = cardList.cards[i];
 				}
-				cardList.cards[i + 1] = tmp;
+				cardList.cards[i + 1] = movedCard;
 			}
 			else {
-				FENRARIXCard tmp = cardList.cards[startIndex];
+				FENRARIXCard movedCard = cardList.cards[startIndex];
 				int i;
 				for (i = startIndex + 1; i <= endIndex; i++) {
 					cardList.cards[i - 1] = cardList.cards[i];
 				}
-				cardList.cards[i - 1] = tmp;
+				cardList.cards[i - 1] = movedCard;
 			}
 
 			// clearDisplay must start before updateDisplay. Neither coroutine yields before it
