@@ -105,9 +105,9 @@ public class FENRARIXSpecialCampaignController : MonoBehaviour {
 	private void changeTheme()
 	{
 		// The theme background is optional; it is added only when the bundle contains it.
-		if(FENRARIXDownloadAssetBundleController.GetInstance ().AssetBundleContain (DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_special_event_bg"))
+		if(FENRARIXDownloadAssetBundleController.GetInstance ().AssetBundleContain (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_PREFAB_THEME))
 		{
-			Object prefab  = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_special_event_bg");
+			Object prefab  = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_PREFAB_THEME);
 			GameObject treeObject = (GameObject) Object.Instantiate(prefab);
 			
 			// SetParent keeps the world position by default, so the background is not moved to the

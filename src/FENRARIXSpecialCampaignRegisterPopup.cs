@@ -19,7 +19,7 @@ public class FENRARIXSpecialCampaignRegisterPopup : FENRARIXPopUp {
 	{
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		
-		var promotionPopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, "special_event_register_popup");
+		var promotionPopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_REGISTER_POPUP);
 		GameObject obj = (GameObject)Object.Instantiate(promotionPopup, position, Quaternion.identity);
 		
 		FENRARIXSpecialCampaignRegisterPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRegisterPopup>();
