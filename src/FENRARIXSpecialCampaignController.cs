@@ -108,11 +108,11 @@ public class FENRARIXSpecialCampaignController : MonoBehaviour {
 		if(FENRARIXDownloadAssetBundleController.GetInstance ().AssetBundleContain (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_PREFAB_THEME))
 		{
 			Object prefab  = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_PREFAB_THEME);
-			GameObject treeObject = (GameObject) Object.Instantiate(prefab);
+			GameObject background = (GameObject) Object.Instantiate(prefab);
 			
 			// SetParent keeps the world position by default, so the background is not moved to the
 			// panel's origin.
-			treeObject.transform.SetParent(this.gameObject.transform);
+			background.transform.SetParent(this.gameObject.transform);
 		}
 	}
 }

@@ -16,7 +16,7 @@ public class FENRARIXSpecialCampaignData
 
 	private bool m_isUserRegisterSpecialCampaign;
 	private string m_userSpecialCampaignPoint;
-	private string m_userSpecialCampaignCoupon;
+	private string m_userSpecialCampaignGamePlay;
 	private List<FENRARIXSpecialCampaignTopRankData> m_topRankList;
 	
 	private DateTime m_dateAtExpireSpecialCampaign;	// 이벤트가 끝나는 시간을 Date 로 저장
@@ -26,7 +26,7 @@ public class FENRARIXSpecialCampaignData
 		this.m_isUserRegisterSpecialCampaign = false;
 		// The top-rank list stays null until assigned; a player not registered has no points or plays.
 		this.m_userSpecialCampaignPoint = "0";
-		this.m_userSpecialCampaignCoupon = "0";
+		this.m_userSpecialCampaignGamePlay = "0";
 	}
 
 	public static FENRARIXSpecialCampaignData GetInstance()
@@ -59,8 +59,8 @@ public class FENRARIXSpecialCampaignData
 
 	public string userSpecialCampaignGamePlay
 	{
-		get{ return this.m_userSpecialCampaignCoupon; }
-		set{ this.m_userSpecialCampaignCoupon = value; }
+		get{ return this.m_userSpecialCampaignGamePlay; }
+		set{ this.m_userSpecialCampaignGamePlay = value; }
 	}
 	public List<FENRARIXSpecialCampaignTopRankData> topRankList
 	{

@@ -29,8 +29,8 @@ public class FENRARIXSpecialCampaignMainPopup : FENRARIXPopUp {
     public static FENRARIXSpecialCampaignMainPopup createMainPopup() {
         Vector3 position = new Vector3(0f, 0f, 0f);
 
-        var rulePopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_MAIN_POPUP);
-        GameObject obj = (GameObject)Object.Instantiate(rulePopup, position, Quaternion.identity);
+        var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_MAIN_POPUP);
+        GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 
         FENRARIXSpecialCampaignMainPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignMainPopup>();
 

@@ -19,8 +19,8 @@ public class FENRARIXSpecialCampaignRegisterPopup : FENRARIXPopUp {
 	{
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		
-		var promotionPopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_REGISTER_POPUP);
-		GameObject obj = (GameObject)Object.Instantiate(promotionPopup, position, Quaternion.identity);
+		var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_REGISTER_POPUP);
+		GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 		
 		FENRARIXSpecialCampaignRegisterPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRegisterPopup>();
 		

@@ -17,8 +17,8 @@ public class FENRARIXSpecialCampaignRulePopup : FENRARIXPopUp {
 		
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		
-		var promotionPopup = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_RULE_POPUP);
-		GameObject obj = (GameObject)Object.Instantiate(promotionPopup, position, Quaternion.identity);
+		var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_RULE_POPUP);
+		GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 		
 		FENRARIXSpecialCampaignRulePopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRulePopup>();
 		
