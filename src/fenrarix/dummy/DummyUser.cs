@@ -42,8 +42,8 @@ namespace fenrarix.dummy
         private int m_monthlyDaysLeft;
         private bool m_isVideoAdsAvailable;
 
-        private bool m_isSoundBackground;
-        private bool m_isSoundEffect;
+        private bool m_isMuteSoundBackground;
+        private bool m_isMuteSoundEffect;
         private bool m_isVibrate;
 
 		List<IDGTObserver> m_observers = new List<IDGTObserver>();
@@ -132,8 +132,8 @@ namespace fenrarix.dummy
 
         public string profileID { get { return m_profileID; } set { m_profileID = value; } }
 
-        public bool isMuteSoundBackground { get { return m_isSoundBackground; } set { m_isSoundBackground = value; } }
-        public bool isMuteSoundEffect { get { return m_isSoundEffect; } set { m_isSoundEffect = value; } }
+        public bool isMuteSoundBackground { get { return m_isMuteSoundBackground; } set { m_isMuteSoundBackground = value; } }
+        public bool isMuteSoundEffect { get { return m_isMuteSoundEffect; } set { m_isMuteSoundEffect = value; } }
         public bool isVibrate { get { return m_isVibrate; } set { m_isVibrate = value; } }
 
 		public int serverID { get { return m_serverID; } set { m_serverID = value; } }
