@@ -58,7 +58,7 @@ public class DummyDialogLobby : MonoBehaviour {
     private void Awake()
     {
         m_currentTabGameMode = 1;
-        currentGameMode = 1;
+        currentGameMode = (int)GameMode.ONE_ROUND;
 		currentExchangeRate = 100;
 		dataExchangeRate = new List<Hashtable>();
 
@@ -204,8 +204,8 @@ public class DummyDialogLobby : MonoBehaviour {
 
         foreach (GameObject objExchangeRate in m_listExchangeRate)
         {
-            FENRARIXButton textExchaneRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButton>();
-            textExchaneRate.AddEventListener(this, "onChangeFilterKChanged");
+            FENRARIXButton buttonExchangeRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButton>();
+            buttonExchangeRate.AddEventListener(this, "onChangeFilterKChanged");
         }
 
         m_buttonQuickJoin.AddEventListener(this, "quickJoin");
@@ -230,10 +230,10 @@ public class DummyDialogLobby : MonoBehaviour {
     {
         foreach (GameObject objExchangeRate in m_listExchangeRate)
         {
-            FENRARIXButtonActive textExchaneRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButtonActive>();
-            if (!textExchaneRate.Equals(btn))
+            FENRARIXButtonActive buttonExchangeRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButtonActive>();
+            if (!buttonExchangeRate.Equals(btn))
             {
-                textExchaneRate.SetIsActive(false);
+                buttonExchangeRate.SetIsActive(false);
             }
         }
     }
@@ -245,23 +245,23 @@ public class DummyDialogLobby : MonoBehaviour {
 
         if (button.Equals(m_listFilterGameMode[0]))
         {
-            currentGameMode = 1;
+            currentGameMode = (int)GameMode.ONE_ROUND;
 			Debug.Log("GameMode.ONE_ROUND");
         }
         else if (button.Equals(m_listFilterGameMode[1]))
         {    
-            currentGameMode = 2;
+            currentGameMode = (int)GameMode.P250;
 			Debug.Log("GameMode.P250");
         }
         else if (button.Equals(m_listFilterGameMode[2]))
         {       
-            currentGameMode = 3;
+            currentGameMode = (int)GameMode.P500;
 			Debug.Log("GameMode.P500");
         }
         else
         {
             // Any button outside the first three falls back to mode 1.
-            currentGameMode = 1; 
+            currentGameMode = (int)GameMode.ONE_ROUND; 
 			Debug.Log("GameMode.ONE_ROUND");
         }
     }
@@ -291,9 +291,9 @@ public class DummyDialogLobby : MonoBehaviour {
         int index = 0;
         foreach (GameObject objExchangeRate in m_listExchangeRate)
         {
-            FENRARIXButtonActive textExchaneRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButtonActive>();
+            FENRARIXButtonActive buttonExchangeRate = objExchangeRate.transform.FindChild("bg").GetComponent<FENRARIXButtonActive>();
 
-            if (textExchaneRate.Equals(button))
+            if (buttonExchangeRate.Equals(button))
             {
                 Hashtable hashExchangeRate = dataExchangeRateLocal[index];
                 currentExchangeRate = (int)hashExchangeRate["data"];
