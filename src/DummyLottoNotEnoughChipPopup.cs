@@ -33,7 +33,7 @@ public class DummyLottoNotEnoughChipPopup
     {
         FENRARIXPopUpController.GetInstance ().close (simpleDialogPopup);   
         // Set before the scene change starts so the shop opens on its chip tab.
-        FENRARIXSceneController.Instance.moveToTabAtIndex = 2;
+        FENRARIXSceneController.Instance.moveToTabAtIndex = (int)DummyShopScene.TabSelected.tabChip;
         // This class is not a MonoBehaviour, so the scene change runs as a coroutine on GameState.
         GameState.Instance.StartCoroutine(FENRARIXSceneController.Instance.ChangeGameScene("ShopScene"));
     }

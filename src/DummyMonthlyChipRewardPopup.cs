@@ -50,12 +50,12 @@ public class DummyMonthlyChipRewardPopup : FENRARIXPopUp {
 		FENRARIXPopUpController.GetInstance ().close (this);
 	}
 	/// <summary>
-	/// Credits the reward, then sets tab index 2 before the scene change so the shop opens on that
+	/// Credits the reward, then sets the chip tab before the scene change so the shop opens on that
 	/// tab.
 	/// </summary>
 	void onOpenShopButton (FENRARIXButton button) {
 		setChip ();
-		FENRARIXSceneController.Instance.moveToTabAtIndex = 2;
+		FENRARIXSceneController.Instance.moveToTabAtIndex = (int)DummyShopScene.TabSelected.tabChip;
 		StartCoroutine (FENRARIXSceneController.Instance.ChangeGameScene ("ShopScene"));
 		FENRARIXPopUpController.GetInstance ().close (this);
 	}
