@@ -12,30 +12,30 @@ public class DummyRemoveAdsPopup
 
     public static DummyRemoveAdsPopup CreateRemoveBannerPopup()
     {
-        DummyRemoveAdsPopup popupDeclareTinPopup = new DummyRemoveAdsPopup();
+        DummyRemoveAdsPopup popup = new DummyRemoveAdsPopup();
         Vector3 popupPosition = new Vector3(0, 0, 0);
 
         // The dialog prefab is named by string inside the shop bundle; a rename in the bundle
         // breaks this load.
-        Object go = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsBanner");
-        popupDeclareTinPopup.dialog = (GameObject)Object.Instantiate(go, popupPosition, Quaternion.identity);
-        popupDeclareTinPopup.simpleDialogPopup = popupDeclareTinPopup.dialog.GetComponent<DummySimpleDialogPopup>();
+        Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsBanner");
+        popup.dialog = (GameObject)Object.Instantiate(prefab, popupPosition, Quaternion.identity);
+        popup.simpleDialogPopup = popup.dialog.GetComponent<DummySimpleDialogPopup>();
         // The listener is bound by method name, so closePopup must keep this exact name and its
         // button parameter.
-        popupDeclareTinPopup.simpleDialogPopup.buttonOK.AddEventListener(popupDeclareTinPopup, "closePopup");
-        return popupDeclareTinPopup;
+        popup.simpleDialogPopup.buttonOK.AddEventListener(popup, "closePopup");
+        return popup;
     }
 
     public static DummyRemoveAdsPopup CreateRemoveInterstitialPopup()
     {
-        DummyRemoveAdsPopup popupDeclareTinPopup = new DummyRemoveAdsPopup();
+        DummyRemoveAdsPopup popup = new DummyRemoveAdsPopup();
         Vector3 popupPosition = new Vector3(0, 0, 0);
 
-        Object go = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsInterstitial");
-        popupDeclareTinPopup.dialog = (GameObject)Object.Instantiate(go, popupPosition, Quaternion.identity);
-        popupDeclareTinPopup.simpleDialogPopup = popupDeclareTinPopup.dialog.GetComponent<DummySimpleDialogPopup>();
-        popupDeclareTinPopup.simpleDialogPopup.buttonOK.AddEventListener(popupDeclareTinPopup, "closePopup");
-        return popupDeclareTinPopup;
+        Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_ShopRemoveAdsInterstitial");
+        popup.dialog = (GameObject)Object.Instantiate(prefab, popupPosition, Quaternion.identity);
+        popup.simpleDialogPopup = popup.dialog.GetComponent<DummySimpleDialogPopup>();
+        popup.simpleDialogPopup.buttonOK.AddEventListener(popup, "closePopup");
+        return popup;
     }
 
     public FENRARIXPopUp getFENRARIXPopUp()

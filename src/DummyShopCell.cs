@@ -55,14 +55,14 @@ public class DummyShopCell : MonoBehaviour
 				// Price is already a string; concatenation keeps it as text.
 				this.m_itemPrice.text = ""+ this.m_shopObject.price;
 				
-				Object prefabBa = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BADGE_BUNDLE.AssetBundleName, "badge");
-				this.prefabBadge = Object.Instantiate(prefabBa) as GameObject;
+				Object badgePrefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BADGE_BUNDLE.AssetBundleName, "badge");
+				this.prefabBadge = Object.Instantiate(badgePrefab) as GameObject;
 				this.prefabBadge.transform.parent = this.gameObject.transform;
 				this.prefabBadge.transform.localPosition = new Vector3(0, 0, 0);
 				this.m_shopBadge = prefabBadge.GetComponent<DummyShopSlotBadge>();
 			} else {
-				Object prefab2 = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, m_shopObject.prefabName);
-				this.prefabIcon = Object.Instantiate(prefab2) as GameObject;
+				Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, m_shopObject.prefabName);
+				this.prefabIcon = Object.Instantiate(prefab) as GameObject;
 				this.prefabIcon.transform.parent = this.gameObject.transform;
 				this.prefabIcon.transform.localPosition = new Vector3(0, 0, 0);
 

@@ -294,7 +294,7 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 
     private GameObject CreateNewCell()
     {
-        GameObject cell = (GameObject)Instantiate<GameObject>(
+        GameObject cell = Instantiate<GameObject>(
                             m_kShopCell, 
                             new Vector3(0, 0, 0), Quaternion.identity);
         cell.name = "RoomCellTemplate";
@@ -412,8 +412,8 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 						return;
 					}
 					var prefabReference = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "dialog_shopDailyChip");
-					GameObject popUpShopMy = (GameObject)Instantiate (prefabReference, new Vector3(0, 0, 0), Quaternion.identity);
-					DummyShopMonthlyBuyPopup pop = popUpShopMy.GetComponent<DummyShopMonthlyBuyPopup>();
+					GameObject popupObject = (GameObject)Instantiate (prefabReference, new Vector3(0, 0, 0), Quaternion.identity);
+					DummyShopMonthlyBuyPopup pop = popupObject.GetComponent<DummyShopMonthlyBuyPopup>();
 					pop.setCallBack(new FENRARIXSelector(this, "onBuyItemConfirmDialogOK"));
 					FENRARIXPopUpController.GetInstance().add(pop);
 				}
@@ -440,8 +440,8 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 					return;
 				}
 				Vector3 v = new Vector3(0, 0, 0);
-				GameObject popUpShopMy = (GameObject)Instantiate ( FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/shop/dialog_sticker"), v, Quaternion.identity);
-				DummyDialogBuySticker pop = popUpShopMy.GetComponent<DummyDialogBuySticker>();
+				GameObject popupObject = (GameObject)Instantiate ( FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/shop/dialog_sticker"), v, Quaternion.identity);
+				DummyDialogBuySticker pop = popupObject.GetComponent<DummyDialogBuySticker>();
 				pop.init(this, new FENRARIXSelector(this, "onBuyItemConfirmDialogOK"));
 				FENRARIXPopUpController.GetInstance().add(pop);
 			}
@@ -523,9 +523,9 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 	private void createRemoveAds() {
 		if (FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.SHOP_BUNDLE.AssetBundleName, "shop_PayThenRemoveAds")) {
 			Vector3 v = new Vector3(0, 0, 0);
-            var popUpShop = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "shop_PayThenRemoveAds");
-            GameObject popUpShopMy = (GameObject)Instantiate(popUpShop, v, Quaternion.identity);
-            m_payThenRemoveAds = popUpShopMy.GetComponent<DummyPayThenRemoveAds>();
+            var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.SHOP_BUNDLE.AssetBundleName, "shop_PayThenRemoveAds");
+            GameObject removeAdsObject = (GameObject)Instantiate(prefab, v, Quaternion.identity);
+            m_payThenRemoveAds = removeAdsObject.GetComponent<DummyPayThenRemoveAds>();
 		}
 	}
 
