@@ -17,8 +17,8 @@ public class DummyLottoAboveBetMaxPopup
 	public void Init(){
 		Vector3 position = new Vector3 (0, 0, 0);
 
-		GameObject dialogConfirm = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Lotto/lotto_dialog_warning_above_bet_max");
-		dialog = (GameObject)MonoBehaviour.Instantiate (dialogConfirm, position, Quaternion.identity);
+		GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Lotto/lotto_dialog_warning_above_bet_max");
+		dialog = (GameObject)MonoBehaviour.Instantiate (prefab, position, Quaternion.identity);
 
 		// The prefab root must carry DummySimpleDialogPopup; otherwise the listener line below
 		// throws.

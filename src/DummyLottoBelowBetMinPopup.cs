@@ -17,8 +17,8 @@ public class DummyLottoBelowBetMinPopup
 	public void Init(){
 		Vector3 position = new Vector3 (0, 0, 0);
 
-		GameObject dialogConfirm = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Lotto/lotto_dialog_warning_below_bet_min");
-		dialog = (GameObject)MonoBehaviour.Instantiate (dialogConfirm, position, Quaternion.identity);
+		GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Lotto/lotto_dialog_warning_below_bet_min");
+		dialog = (GameObject)MonoBehaviour.Instantiate (prefab, position, Quaternion.identity);
 
 		// Requires DummySimpleDialogPopup on the prefab root, or wiring the cancel button fails.
 		simpleDialogPopup = dialog.GetComponent<DummySimpleDialogPopup> ();

@@ -155,8 +155,8 @@ public class DummyLottoScene : MonoBehaviour, IDGTObserver {
     /// </summary>
     /// <param name="sender">Sender.</param>
     void onClickShowRuleButton(ZalsaVia.Button.FENRARIXButton sender) {
-        DummyLottoRulePopup _ruleLottoPopUp = new DummyLottoRulePopup();
-        FENRARIXPopUpController.GetInstance().add(_ruleLottoPopUp.getFENRARIXPopUp());
+        DummyLottoRulePopup rulePopup = new DummyLottoRulePopup();
+        FENRARIXPopUpController.GetInstance().add(rulePopup.getFENRARIXPopUp());
     }
 
     /// <summary>
@@ -214,9 +214,9 @@ public class DummyLottoScene : MonoBehaviour, IDGTObserver {
     private int GetNumberOfRowsForSection(int section) {
         // Each table row shows three bets, so the row count is the bet count divided by three,
         // rounded up; for example 7 bets give 3 rows.
-        float rowSize = (float)DummyLottoManager.Instance.getUserBetLotto().Count;
+        float betCount = DummyLottoManager.Instance.getUserBetLotto().Count;
 
-        return Mathf.CeilToInt(rowSize/3);
+        return Mathf.CeilToInt(betCount/3);
     }
 
     /// <summary>

@@ -64,8 +64,8 @@ public class DummyLottoWinLosePopup : ZalsaVia.PopUp.FENRARIXPopUp
         dialogPopup.m_isWin = isWin;
         // Only the text before the first space is kept, so "date time" shows just the date; a
         // string with no space is kept whole.
-        string[] splitName = rewardDate.Split(' ');
-        dialogPopup.m_rewardDate = splitName[0];
+        string[] dateParts = rewardDate.Split(' ');
+        dialogPopup.m_rewardDate = dateParts[0];
         dialogPopup.m_lottoNumber = lottoNumber;
         dialogPopup.m_lottoChip = lottoChip;
 
