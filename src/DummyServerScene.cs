@@ -74,9 +74,9 @@ public class DummyServerScene : MonoBehaviour
 	private void changeServer(int server_id) {
 		
 		// Looks up the server list by server ID.
-		DummyServer _server = GameState.GetInstance().serverList[server_id];
+		DummyServer server = GameState.GetInstance().serverList[server_id];
 		// A server at or above the channel limit is refused with a warning popup.
-		if(_server.userCCU >= Game.MAX_NUM_USER_IN_CHANNEL) {
+		if(server.userCCU >= Game.MAX_NUM_USER_IN_CHANNEL) {
 			string messageTitle = "คำเตือน";
 			string messageDetail = "ขออภัยเซิร์ฟเวอร์ \nที่นายท่านเลือกเต็ม \nไม่สามารถเปลี่ยน \nเซิร์ฟเวอร์ได้ในขณะนี้";
 			
@@ -126,16 +126,16 @@ public class DummyServerScene : MonoBehaviour
             // cells keep it.
             dummyServerDisplay.setButtonSelectServer(this, "onClickSelectServer");
 		}
-		DummyServerDisplay dummyServerDisplay1 = cell.GetComponent<DummyServerDisplay>();
+		DummyServerDisplay serverDisplay = cell.GetComponent<DummyServerDisplay>();
 		//info
-		dummyServerDisplay1.select = false;
+		serverDisplay.select = false;
 		// Server IDs are one-based: row 0 is server 1.
-		dummyServerDisplay1.serverID = indexPath.row+1;
+		serverDisplay.serverID = indexPath.row+1;
 		
-		if(GameState.GetInstance().dummyUser.serverID==dummyServerDisplay1.serverID){
-			dummyServerDisplay1.select = true;
+		if(GameState.GetInstance().dummyUser.serverID==serverDisplay.serverID){
+			serverDisplay.select = true;
 		}
-		dummyServerDisplay1.updateDisplay();
+		serverDisplay.updateDisplay();
 		return cell;
 	}
 
