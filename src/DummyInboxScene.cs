@@ -123,9 +123,8 @@ public class DummyInboxScene : MonoBehaviour, IDGTObserver
 		}
 		GameState.GetInstance().dummyAcceptInbox(inbox.id);
 		SeldeRioAnalytic.ReceiveItemFromInbox(inbox.bg_type.ToString());
-		DummyInboxController inboxMgr = DummyInboxController.GetInstance();
 		// Removing the inbox makes the controller notify observers, which redraws this list.
-		inboxMgr.removeInbox(inbox);
+		DummyInboxController.GetInstance().removeInbox(inbox);
 	}
 
 	private void onClickClose(FENRARIXButton sender)
@@ -143,8 +142,8 @@ public class DummyInboxScene : MonoBehaviour, IDGTObserver
 	private void changeTheme(){
 		 
 		if(FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "inbox_bg")){
-			Object tempModel = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "inbox_bg");
-			Object.Instantiate(tempModel);
+			Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "inbox_bg");
+			Object.Instantiate(prefab);
 		}
 	}	
 }

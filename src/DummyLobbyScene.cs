@@ -247,8 +247,8 @@ public class DummyLobbyScene : MonoBehaviour, IDummyButtonDelegate
 		
 		if(FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg")){
 			
-			Object tempModel = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg");
-			Object.Instantiate(tempModel);
+			Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg");
+			Object.Instantiate(prefab);
 		}
 
 		// The hot-deal coroutine is started from here, so it runs whenever the theme is applied.
@@ -265,8 +265,8 @@ public class DummyLobbyScene : MonoBehaviour, IDummyButtonDelegate
 			if(GameState.Instance.isReceivePacketHotDeal){
 				if(GameState.GetInstance().isHaveHotDeal){
 					if(FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, GameState.GetInstance().hotDealPrefabString)){
-						Object tempModel = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, GameState.GetInstance().hotDealPrefabString);
-						Object.Instantiate(tempModel);
+						Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, GameState.GetInstance().hotDealPrefabString);
+						Object.Instantiate(prefab);
 					}
 				}
 				break;

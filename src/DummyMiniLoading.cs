@@ -30,7 +30,7 @@ public class DummyMiniLoading : MonoBehaviour
 	public void show()
 	{
 
-		Vector3 myVector3  = new Vector3(0, 0, 0);
+		Vector3 position = new Vector3(0, 0, 0);
 
 		// Each show plays a new animation in place of the one still up, so hide leaves none behind.
 		// Calling hide before any show leaves popup null.
@@ -40,7 +40,7 @@ public class DummyMiniLoading : MonoBehaviour
 		}
 		miniloadingAnimationObject = FENRARIXAnimateController.GetInstance().playAnimator("Prefabs/Animations/mini_loading");
 		
-		miniloadingAnimationObject.transform.localPosition = myVector3;
+		miniloadingAnimationObject.transform.localPosition = position;
 		
 		popup = miniloadingAnimationObject.GetComponent<FENRARIXPopUp>();
 		popup.autoHide = false;

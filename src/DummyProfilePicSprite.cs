@@ -12,11 +12,10 @@ public class DummyProfilePicSprite : MonoBehaviour {
 	/// </summary>
 	private static DummyProfilePicSprite GetInstance () {
 		if (instance == null) {
-			Object obj = FENRARIXDownloadAssetBundleController.GetInstance ().Load (DummyResources.THEME_BUNDLE.AssetBundleName, "ProfilePic");
-			GameObject ins = Instantiate (obj) as GameObject;
-			DummyProfilePicSprite profilePicSprite = ins.GetComponent <DummyProfilePicSprite> ();
-			instance = profilePicSprite;
-			DontDestroyOnLoad (ins);
+			Object prefab = FENRARIXDownloadAssetBundleController.GetInstance ().Load (DummyResources.THEME_BUNDLE.AssetBundleName, "ProfilePic");
+			GameObject profilePicObject = Instantiate (prefab) as GameObject;
+			instance = profilePicObject.GetComponent <DummyProfilePicSprite> ();
+			DontDestroyOnLoad (profilePicObject);
 		}
 		return instance;
 	}

@@ -144,8 +144,8 @@ public class DummyTutorialContentScene : MonoBehaviour
 		// the scene keeps its default look.
 		if(FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask"))
 		{
-			Object prefab2 = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask");
-			Instantiate(prefab2);
+			Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask");
+			Instantiate(prefab);
 		}
 	}
 

@@ -82,8 +82,8 @@ public class DummyTutorialScene : MonoBehaviour
 	{
 		if(FENRARIXDownloadAssetBundleController.GetInstance().AssetBundleContain(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask"))
 		{
-			Object prefab2 = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask");
-			Instantiate(prefab2);
+			Object prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load(DummyResources.THEME_BUNDLE.AssetBundleName, "lobby_bg_noMask");
+			Instantiate(prefab);
 		}
 	}
 
