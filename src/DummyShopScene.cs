@@ -117,10 +117,10 @@ public class DummyShopScene : MonoBehaviour, IDGTObserver
 
 		// A positive index from the scene controller overrides both the static default and gold,
 		// for this visit only. It is cast straight to TabSelected, so 1 = gold, 2 = chip and 3 = sticker.
-		int i = FENRARIXSceneController.Instance.moveToTabAtIndex;
-		if (i > 0)
+		int tabIndex = FENRARIXSceneController.Instance.moveToTabAtIndex;
+		if (tabIndex > 0)
 		{
-			onTab = (TabSelected)i;
+			onTab = (TabSelected)tabIndex;
 			FENRARIXSceneController.Instance.moveToTabAtIndex = 0;
 		}
 		changeTabShop(onTab);
