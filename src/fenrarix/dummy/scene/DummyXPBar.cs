@@ -48,11 +48,11 @@ namespace fenrarix.dummy.scene
 		{
 			// The fill fraction is currentXP over requireXP. For example, 30 and 120 give a
 			// horizontal scale of 0.25.
-			float process = (float)currentXP/(float)requireXP;
+			float progress = (float)currentXP/(float)requireXP;
 			
 			if(m_progressBar != null)
 			{
-				m_progressBar.transform.localScale = new Vector3(process, 1f, 1f);
+				m_progressBar.transform.localScale = new Vector3(progress, 1f, 1f);
 			}
 		}
 
