@@ -157,9 +157,9 @@ public class DummyMenuBar : MonoBehaviour
 
 		Vector3 pos = new Vector3(0,0,0);
 		GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/Dialog_news");
-		GameObject obj = (GameObject) Instantiate(prefab, pos, Quaternion.identity);
+		GameObject popupObject = (GameObject) Instantiate(prefab, pos, Quaternion.identity);
 
-		DummyNewsPopup newSPopup = obj.GetComponent<DummyNewsPopup>();
+		DummyNewsPopup newSPopup = popupObject.GetComponent<DummyNewsPopup>();
 		// The popup survives scene loads, so onCloseNews can fire after this scene has changed.
 		newSPopup.isDontDestroyOnLoad = true;
 		newSPopup.callbackWhenClose = new FENRARIXSelector(this, "onCloseNews");

@@ -30,9 +30,9 @@ public class FENRARIXSpecialCampaignMainPopup : FENRARIXPopUp {
         Vector3 position = new Vector3(0f, 0f, 0f);
 
         var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_MAIN_POPUP);
-        GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
+        GameObject popupObject = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 
-        FENRARIXSpecialCampaignMainPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignMainPopup>();
+        FENRARIXSpecialCampaignMainPopup popUp = popupObject.GetComponent<FENRARIXSpecialCampaignMainPopup>();
 
         popUp.autoHide = false;
 

@@ -20,9 +20,9 @@ public class FENRARIXSpecialCampaignRegisterPopup : FENRARIXPopUp {
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		
 		var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_REGISTER_POPUP);
-		GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
+		GameObject popupObject = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 		
-		FENRARIXSpecialCampaignRegisterPopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRegisterPopup>();
+		FENRARIXSpecialCampaignRegisterPopup popUp = popupObject.GetComponent<FENRARIXSpecialCampaignRegisterPopup>();
 		
 		return popUp;
 	}

@@ -18,9 +18,9 @@ public class FENRARIXSpecialCampaignRulePopup : FENRARIXPopUp {
 		Vector3 position = new Vector3(0f, 0f, 0f);
 		
 		var prefab = FENRARIXDownloadAssetBundleController.GetInstance().Load (DummyResources.THEME_BUNDLE.AssetBundleName, FENRARIXSpecialCampaignData.SPECIAL_EVENT_RULE_POPUP);
-		GameObject obj = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
+		GameObject popupObject = (GameObject)Object.Instantiate(prefab, position, Quaternion.identity);
 		
-		FENRARIXSpecialCampaignRulePopup popUp = obj.GetComponent<FENRARIXSpecialCampaignRulePopup>();
+		FENRARIXSpecialCampaignRulePopup popUp = popupObject.GetComponent<FENRARIXSpecialCampaignRulePopup>();
 		
 		return popUp;
 	}
