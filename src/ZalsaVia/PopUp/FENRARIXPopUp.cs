@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ZalsaVia.PopUp;
 
 namespace ZalsaVia.PopUp {
 	/// <summary>
@@ -48,12 +47,12 @@ namespace ZalsaVia.PopUp {
 			// position of the top-right screen corner plus a margin so it covers the view.
 			if(backgroungDark != null){
 				GameObject go = new GameObject ();
-				SpriteRenderer spS = go.AddComponent<SpriteRenderer> ();
-				spS.sprite = backgroungDark;
-				spS.color = new Color (0, 0, 0, 0.6f);
-				spS.sortingLayerName = "Popup";
+				SpriteRenderer backdrop = go.AddComponent<SpriteRenderer> ();
+				backdrop.sprite = backgroungDark;
+				backdrop.color = new Color (0, 0, 0, 0.6f);
+				backdrop.sortingLayerName = "Popup";
 				// Read in Awake, so a sortingOrder set after Awake does not reach the backdrop.
-				spS.sortingOrder = sortingOrder;
+				backdrop.sortingOrder = sortingOrder;
 
 				go.transform.parent = transform;
 				Vector3 p = Camera.main.ScreenToWorldPoint (new Vector3(Screen.width, Screen.height));
@@ -80,15 +79,15 @@ namespace ZalsaVia.PopUp {
 
 					// A tap counts as inside only if this object's own Collider2D is among the
 					// hits; children's colliders count as outside.
-					Collider2D[] c = Physics2D.OverlapPointAll (p2);
+					Collider2D[] hits = Physics2D.OverlapPointAll (p2);
 
-					bool flag = false;
-					foreach ( Collider2D a in c){
-						if ( GetComponent<Collider2D> () == a)
-							flag = true;
+					bool isInside = false;
+					foreach ( Collider2D hit in hits){
+						if ( GetComponent<Collider2D> () == hit)
+							isInside = true;
 					}
 
-					if (flag) {
+					if (isInside) {
 						Debug.Log ("inside");
 					} else {
 						Debug.Log ("Outside");
