@@ -64,10 +64,9 @@ public class FENRARIXSound {
 	}
 
 	/// <summary>
-	/// Returns true while the clip is still playing, despite the name; the manager's wait loop
-	/// relies on that.
+	/// Returns true while the clip is still playing.
 	/// </summary>
-	public bool isStop () {
+	public bool isPlaying () {
 		return ( m_audioSource.isPlaying );
 	}
 }

@@ -31,7 +31,7 @@ public class FENRARIXSoundManager : MonoBehaviour {
 		get { return m_muteSoundEffect; }
 		set { 
 			m_muteSoundEffect = value;
-			stopEffectSound ();
+			applyEffectMute ();
 		}
 	}
 	private bool m_muteSoundEffect;
@@ -40,7 +40,7 @@ public class FENRARIXSoundManager : MonoBehaviour {
 		get { return m_muteSoundBgm; }
 		set {
 			m_muteSoundBgm = value;
-			stopBGMSound ();
+			applyBGMMute ();
 		}
 	}
 	private bool m_muteSoundBgm;
@@ -74,14 +74,14 @@ public class FENRARIXSoundManager : MonoBehaviour {
 		fenrarixSound.mute = bMuteSoundEffect;
 		// Polls each frame until the clip ends, then destroys the object and drops it from the
 		// list.
-		while ( fenrarixSound.isStop () ) {
+		while ( fenrarixSound.isPlaying () ) {
 			yield return new WaitForEndOfFrame();
 		}
 		Destroy (fenrarixSound.gameObject);
 		soundObjectList.Remove (fenrarixSound);
 	}
 
-	public void stopBGMSound() {
+	public void applyBGMMute() {
 		if ( soundBGM == null ) {
 			return;
 		}
@@ -93,7 +93,7 @@ public class FENRARIXSoundManager : MonoBehaviour {
 		}
 	}
 
-	public void stopEffectSound() {
+	public void applyEffectMute() {
 		foreach ( FENRARIXSound s in soundObjectList ) {
 			if ( s.type == SoundType.EFFECT ) {
 				if ( m_muteSoundEffect ) {
