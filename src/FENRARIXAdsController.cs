@@ -52,12 +52,12 @@ public class FENRARIXAdsController
     {
         set
         {
-            bool cache = value == 1 ? true : false;
-            if(!m_isUserRemoveBanner && cache)
+            bool isRemoved = value == 1;
+            if(!m_isUserRemoveBanner && isRemoved)
             {
                 FENRARIXPopUpController.GetInstance().add(DummyRemoveAdsPopup.CreateRemoveBannerPopup().getFENRARIXPopUp());
             }
-            m_isUserRemoveBanner = cache;
+            m_isUserRemoveBanner = isRemoved;
         }
     }
 
@@ -65,12 +65,12 @@ public class FENRARIXAdsController
     {
         set
         {
-            bool cache = value == 1 ? true : false;
-            if(!m_isUserRemoveInterstitial && cache)
+            bool isRemoved = value == 1;
+            if(!m_isUserRemoveInterstitial && isRemoved)
             {
                 FENRARIXPopUpController.GetInstance().add(DummyRemoveAdsPopup.CreateRemoveInterstitialPopup().getFENRARIXPopUp());
             }
-            m_isUserRemoveInterstitial = cache;
+            m_isUserRemoveInterstitial = isRemoved;
         }
     }
 

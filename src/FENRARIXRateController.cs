@@ -43,7 +43,7 @@ public class FENRARIXRateController : MonoBehaviour {
 
 		m_isRated = false;
 		if ( PlayerPrefs.HasKey(KEYISRATED) ) {
-			m_isRated = PlayerPrefs.GetInt (KEYISRATED) == 1 ? true : false;
+			m_isRated = PlayerPrefs.GetInt (KEYISRATED) == 1;
 			// After a version change the setter is used, so the reset flag and the new version are
 			// both written back to PlayerPrefs.
 			if ( !( PlayerPrefs.GetString (KEYRATEDVERSION).Equals (Game.GAME_CLIENT_VERSION) ) ){
@@ -86,15 +86,15 @@ public class FENRARIXRateController : MonoBehaviour {
 		// Players who already rated this version never see the prompt again.
 		if ( !m_isRated )
 		{
-			FENRARIXRatePopup p = createRatePopup ();
-			FENRARIXPopUpController.GetInstance ().add (p);
+			FENRARIXRatePopup popup = createRatePopup ();
+			FENRARIXPopUpController.GetInstance ().add (popup);
 		}
 	}
 
 	private FENRARIXRatePopup createRatePopup () {
 		Vector3 position = new Vector3 (0.0f, 0.0f, 0.0f);
 		GameObject prefab = FENRARIXResourcesManager.GetInstance().GetPrefab("Prefabs/Dialog/dialog_ratingApp");
-		GameObject dialogGameObject = (GameObject)Instantiate (prefab, position, Quaternion.identity);
+		GameObject dialogGameObject = Instantiate (prefab, position, Quaternion.identity);
 
 		return dialogGameObject.GetComponent<FENRARIXRatePopup> ();
 	}

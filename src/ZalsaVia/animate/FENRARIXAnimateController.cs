@@ -18,7 +18,7 @@ namespace ZalsaVia.animate {
 		}
 
 		public GameObject playAnimator (string prefabPath) {
-			return Object.Instantiate (FENRARIXResourcesManager.GetInstance ().GetPrefab (prefabPath)) as GameObject;
+			return Object.Instantiate (FENRARIXResourcesManager.GetInstance ().GetPrefab (prefabPath));
 		}
 
 		/// <summary>

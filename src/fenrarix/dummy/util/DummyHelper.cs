@@ -12,10 +12,10 @@ namespace fenrarix.dummy.util {
 	public class DummyHelper {
 		
 		public static GameObject getBackCardObject() {
-			Sprite sprite = Resources.Load("SpriteCollectionData/PlayerSlot_CardBack", typeof(Sprite)) as Sprite ;
+			Sprite sprite = Resources.Load<Sprite>("SpriteCollectionData/PlayerSlot_CardBack");
 
 			GameObject card = new GameObject("Card");
-			SpriteRenderer sr = card.AddComponent (typeof(SpriteRenderer)) as SpriteRenderer;
+			SpriteRenderer sr = card.AddComponent<SpriteRenderer> ();
 			sr.sprite = sprite;
 
 			return card;
@@ -43,7 +43,7 @@ namespace fenrarix.dummy.util {
 
 			Sprite sprite = Resources.Load<Sprite>(suitStr + "_" + num);
 			
-			SpriteRenderer sr = card.AddComponent (typeof(SpriteRenderer)) as SpriteRenderer;
+			SpriteRenderer sr = card.AddComponent<SpriteRenderer> ();
 			sr.sprite = sprite;
 		
 			return card;
