@@ -37,13 +37,12 @@ public class DummyFacebookController
 		// characters.
 		string url = Game.SERVER_URL + PHP_FILE_SHAREACTION;
 		
-		WWW www;
 		url = url
 				+ "?ShareGenerateKey="	+ shareGenKey
 				+ "&ShareFBUID="		+ shareFBUID
 				+ "&ShareID="			+ shareID;
 		
-    	www = DGTURLRequest.GetInstance().GET(url);
+    	DGTURLRequest.GetInstance().GET(url);
 		
 		// The caller is notified right after the request is started, without waiting for the
 		// response.

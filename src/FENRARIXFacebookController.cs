@@ -25,11 +25,9 @@ public class FENRARIXFacebookController : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			GameObject obj;
-	
-			obj = new GameObject("FENRARIXFacebookController");
-			instance = obj.AddComponent<FENRARIXFacebookController>();
-			DontDestroyOnLoad(obj);
+			GameObject go = new GameObject("FENRARIXFacebookController");
+			instance = go.AddComponent<FENRARIXFacebookController>();
+			DontDestroyOnLoad(go);
 		}
 		
 		return instance;
@@ -96,14 +94,13 @@ public class FENRARIXFacebookController : MonoBehaviour
 
 	public IEnumerator setFBPhotoForUID(string uid ,SpriteRenderer renderer, int width, int height)
 	{
-		WWW url = new WWW(string.Format ("https://graph.facebook.com/{0}/picture?width={1}&height={2}", uid, width, height));
+		WWW www = new WWW(string.Format ("https://graph.facebook.com/{0}/picture?width={1}&height={2}", uid, width, height));
 
-		while ( ! url.isDone) yield return new WaitForSeconds(1);
+		while ( ! www.isDone) yield return new WaitForSeconds(1);
 
-		Sprite sprite = new Sprite ();
 		// The rect needs the returned texture to be at least width by height. The pivot is
 		// bottom-left and the scale is 1 pixel per unit.
-		sprite = Sprite.Create(url.texture, new Rect(0, 0, width, height), new Vector2(0,0), 1.0f);
+		Sprite sprite = Sprite.Create(www.texture, new Rect(0, 0, width, height), new Vector2(0,0), 1.0f);
 
 		renderer.sprite = sprite;
 	}
@@ -117,11 +114,11 @@ public class FENRARIXFacebookController : MonoBehaviour
 			yield break;
 		}
 
-		WWW url = new WWW("https://graph.facebook.com/" + uid + "?access_token=" + getFBAccessToken());	
+		WWW www = new WWW("https://graph.facebook.com/" + uid + "?access_token=" + getFBAccessToken());	
 
-		while ( ! url.isDone) yield return new WaitForSeconds(1);
+		while ( ! www.isDone) yield return new WaitForSeconds(1);
 
-		var dict = Json.Deserialize (url.text) as Dictionary<string, object>;
+		var dict = Json.Deserialize (www.text) as Dictionary<string, object>;
 		// The response must contain "first_name".
 		textUsername.text = (string)dict ["first_name"];
 	}
