@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using ZalsaVia.View;
-
 namespace ZalsaVia.View{
 	/// <summary>
 	/// Cell component that only stores the section and row it was given.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using ZalsaVia.View;
-
 namespace ZalsaVia.View{
 	/// <summary>
 	/// Clips a content transform to a scrolling window, dragging it with the pointer and gliding on
@@ -42,7 +40,7 @@ namespace ZalsaVia.View{
 			m_mouseResponder = gameObject.AddComponent<FENRARIXMouseResponder> ();
 			// The touch area is fixed from the position in Awake; moving the view later does not
 			// move the area.
-			Rect respondingArea = new Rect (transform.transform.position.x, transform.position.y, m_scrollViewWidth, m_scrollViewHeight);
+			Rect respondingArea = new Rect (transform.position.x, transform.position.y, m_scrollViewWidth, m_scrollViewHeight);
 			m_mouseResponder.Init (respondingArea, OnMouseBegan, OnMouseMoved, OnMouseEnded);
 			m_mouseResponder.m_moveThreshold = 0.2f;
 			m_moveSpeed = Vector3.zero;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ZalsaVia.View;
-
 namespace ZalsaVia.View{
 	/// <summary>
 	/// A table on the scroll view. ReloadData asks the data source for every row and lays the
