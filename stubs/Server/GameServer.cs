@@ -341,7 +341,7 @@ namespace StandIn
 				}
 				if (p == null)
 					return "no such player";
-				string[] w3 = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				string[] hintWords = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 				switch (w[0])
 				{
 					case "gift":
@@ -358,16 +358,16 @@ namespace StandIn
 						p.Conn?.Send("recvAlert", w[2], w.Length > 3 ? w[3] : "");
 						return "alert sent";
 					case "hint":
-						p.Conn?.Send("recvResponseServerHintMessage", w3.Length > 2 ? w3[2] : "");
+						p.Conn?.Send("recvResponseServerHintMessage", hintWords.Length > 2 ? hintWords[2] : "");
 						return "hint sent";
 					case "batch":
-						int bchip = int.Parse(w[2]);
-						string[] w5 = line.Trim().Split(' ', 5, StringSplitOptions.RemoveEmptyEntries);
-						int bgold = int.Parse(w5[3]);
-						p.AddChip(bchip);
-						p.Gold += bgold;
-						p.GoldBought += bgold;
-						p.Conn?.Send("recvBatchItem", bchip, bgold, "ได้รับไอเทม", w5.Length > 4 ? w5[4] : "");
+						int batchChip = int.Parse(w[2]);
+						string[] batchWords = line.Trim().Split(' ', 5, StringSplitOptions.RemoveEmptyEntries);
+						int batchGold = int.Parse(batchWords[3]);
+						p.AddChip(batchChip);
+						p.Gold += batchGold;
+						p.GoldBought += batchGold;
+						p.Conn?.Send("recvBatchItem", batchChip, batchGold, "ได้รับไอเทม", batchWords.Length > 4 ? batchWords[4] : "");
 						// Each ad removal reached is told; the client shows its popup the first time only.
 						p.Conn?.Send("recvRemoveBanner", p.GoldBought >= 300);
 						p.Conn?.Send("recvRemoveInterstitial", p.GoldBought >= 1000);

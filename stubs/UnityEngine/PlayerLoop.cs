@@ -91,10 +91,10 @@ namespace UnityEngine
             foreach (Component c in go.ComponentsRaw)
             {
                 if (!c.IsAlive) continue;
-                Collider2D c2 = c as Collider2D;
-                if ((object)c2 != null) { hasCollider = true; if (c2.enabled) enabledCollider = true; }
-                Collider c3 = c as Collider;
-                if ((object)c3 != null) { hasCollider = true; if (c3.enabled) enabledCollider = true; }
+                Collider2D collider2D = c as Collider2D;
+                if ((object)collider2D != null) { hasCollider = true; if (collider2D.enabled) enabledCollider = true; }
+                Collider collider = c as Collider;
+                if ((object)collider != null) { hasCollider = true; if (collider.enabled) enabledCollider = true; }
             }
             return !hasCollider || enabledCollider;
         }
