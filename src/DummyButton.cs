@@ -14,7 +14,7 @@ public class DummyButton : MonoBehaviour {
 	public void OnMouseDown() {
 		Debug.Log ("OnMouseDown()");			
 		if (this.m_delegate != null) {
-			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent(typeof(IDummyButtonDelegate)) as IDummyButtonDelegate;
+			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent<IDummyButtonDelegate>();
 			if (clickDelegate != null && !GameState.GetInstance().IsShowPopup()) {
 				clickDelegate.OnButtonDown(this);
 			}
@@ -23,7 +23,7 @@ public class DummyButton : MonoBehaviour {
 
 	public void OnMouseUp() {
 		if (this.m_delegate != null) {
-			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent(typeof(IDummyButtonDelegate)) as IDummyButtonDelegate;
+			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent<IDummyButtonDelegate>();
 			if (clickDelegate != null && !GameState.GetInstance().IsShowPopup()) {
 				clickDelegate.OnButtonUp(this);
 			}
@@ -35,7 +35,7 @@ public class DummyButton : MonoBehaviour {
 	/// </summary>
 	public void OnMouseUpAsButton() {
 		if (this.m_delegate != null) {
-			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent(typeof(IDummyButtonDelegate)) as IDummyButtonDelegate;
+			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent<IDummyButtonDelegate>();
 			if (clickDelegate != null && !GameState.GetInstance().IsShowPopup()) {
 				clickDelegate.OnButtonClick(this);
 			}
@@ -44,7 +44,7 @@ public class DummyButton : MonoBehaviour {
 	
 	public void OnMouseDrag() {
 		if (this.m_delegate != null) {
-			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent(typeof(IDummyButtonDelegate)) as IDummyButtonDelegate;
+			IDummyButtonDelegate clickDelegate = this.m_delegate.GetComponent<IDummyButtonDelegate>();
 			if (clickDelegate != null && !GameState.GetInstance().IsShowPopup()) {
 				clickDelegate.OnButtonDrag(this);
 			}
