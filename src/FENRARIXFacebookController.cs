@@ -38,10 +38,10 @@ public class FENRARIXFacebookController : MonoBehaviour
 		get { return GetInstance(); }
 	}
 	                            
-	public void Initialize(InitDelegate InitDelegate,
-		                         string AppID = null)
+	public void Initialize(InitDelegate onInitComplete,
+		                         string appID = null)
 	{
-		FB.Init(InitDelegate, null, null);
+		FB.Init(onInitComplete, null, null);
 	}
 		
 	public bool isFBGetDataFinish()
