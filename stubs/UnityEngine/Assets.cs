@@ -47,8 +47,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        /// <summary>Unity has no public constructor; the game's code calls one, so the stand-in has it.</summary>
-        public Sprite() { }
+        internal Sprite() { }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
